@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Links an animal row id to an item id.
+/// </summary>
+[Serializable]
+public class SzAnimalItems
+{
+    public int id;
+    public int itemid;
+}

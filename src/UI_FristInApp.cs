@@ -1,0 +1,10 @@
+using SDK;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class UI_FristInApp : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class UI_FristInAppChild : MonoBehaviour
+{
+}

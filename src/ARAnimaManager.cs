@@ -95,7 +95,7 @@ public class ARAnimaManager : MonoBehaviour
 
             // With no network, or with an empty server version list, the download is marked
             // failed, which ends the DownloadResult wait loop.
-            if (workType == UserNetWorkType.NoNet)
+            if (workType == UserNetWorkType.None)
             {
                 isAllDone = false;
                 isFail = true;

@@ -419,7 +419,7 @@ public class AudioManager : MonoBehaviour {
     }
 
     //播放背景播放 - 循环
-    public static void PlayBGM (string name,string audioName,bool isUpVolume,bool isLoop =true)
+    public static void PlayBGM (string name,string audioName,bool isUpVolume = false,bool isLoop =true)
     {
         if (instance.audioBGM == null)
         {

@@ -141,7 +141,7 @@ public class CYGSListItem : MonoBehaviour
                 workType = NetWorkWindow.Instance.CheckNetWorkType();
                 // With no network, only the network window is shown and the download does not
                 // start.
-                if (workType == UserNetWorkType.NoNet)
+                if (workType == UserNetWorkType.None)
                 {
                     NetWorkWindow.Instance.Show();
                     return;

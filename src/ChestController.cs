@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Chest monster: watches for the player, may turn to stone until reviewed, and when tapped runs

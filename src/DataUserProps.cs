@@ -88,7 +88,7 @@ public class DataUserProps
         /// </summary>
         /// <param name="itemtype"></param>
         /// <returns></returns>
-        public static List<SzUserProps> GetUserItemsByTypeID(GlobalEnums.ItemType itemtype)
+        public static List<SzUserProps> GetUserItemsByTypeID(ItemType itemtype)
         {
             long userId = DataUserInfo.GetUserId();
             // Only items with num greater than zero whose catalogue type equals itemtype are
@@ -156,7 +156,7 @@ public class DataUserProps
             // This query has no user_id filter, so it returns hollow-toy ids for every user stored
             // locally.
             SqliteDataReader reader =
-                SQLiteManager.Instance.ToDatabase("select props_id from sz_user_props where props_id in(select id from sz_props where itemtype=" + (int)GlobalEnums.ItemType.HollowToys + ")");
+                SQLiteManager.Instance.ToDatabase("select props_id from sz_user_props where props_id in(select id from sz_props where itemtype=" + (int)ItemType.HollowToys + ")");
             List<int> lst = new List<int>();
             if (reader == null || !reader.Read())
             {
@@ -183,7 +183,7 @@ public class DataUserProps
             // Covers clothes, fragments and bags in one query; the dictionary is keyed by
             // props_id.
             SqliteDataReader reader =
-                SQLiteManager.Instance.ToDatabase("select * from sz_user_props where user_id=" + userId + " and props_id in(select id from sz_props where itemtype in(" + (int)GlobalEnums.ItemType.Clothes + "," + (int)GlobalEnums.ItemType.Fragment + "," + (int)GlobalEnums.ItemType.Bag + ")) order by props_id ");
+                SQLiteManager.Instance.ToDatabase("select * from sz_user_props where user_id=" + userId + " and props_id in(select id from sz_props where itemtype in(" + (int)ItemType.Clothes + "," + (int)ItemType.Fragment + "," + (int)ItemType.Bag + ")) order by props_id ");
             if (reader == null || !reader.Read())
             {
                 SQLiteManager.Instance.Close();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assets.Scripts.DownLoad;
 
 /// <summary>
 /// Pans the camera by a one-finger or mouse drag; only horizontal panning is started, once the

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using LitJson;
-using DG.Tweening;
 
 /// <summary>
 /// Shows one of three stages of 80 words; learnCount thresholds of 80, 160 and 240 decide which

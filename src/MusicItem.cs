@@ -157,7 +157,7 @@ public class MusicItem : MonoBehaviour
             // Saved so sliderValue can spot a network change during the download.
             workType = NetWorkWindow.Instance.CheckNetWorkType();
 
-            if (workType == UserNetWorkType.WIFI_NO_DATA_MOBILE)
+            if (workType == UserNetWorkType.None)
             {
                 NetWorkWindow.Instance.Show();
                 return;

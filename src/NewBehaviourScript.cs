@@ -1,5 +1,4 @@
 using UnityEngine;
-using EasyAR;
 
 /// <summary>
 /// Stops the treasure audio on click unless a UI panel is open.

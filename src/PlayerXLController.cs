@@ -96,7 +96,7 @@ public class PlayerXLController : MonoBehaviour
         agent.SetDestination(instance.transform.position);
     }
 
-    public void DragonTypeChange(int itemid, int type, bool isOpen)
+    public void DragonTypeChange(int itemid, int type, bool isOpen = false)
     {
         dragonType = (DragonType)type;
         this.itemid = itemid;

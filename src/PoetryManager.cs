@@ -60,7 +60,7 @@ public class PoetryManager : MonoBehaviour
         // pick never rolls over offline; currentID == -1 means no pick has ever been stored.
         DateTime time;
         bool isFirstInit = false;
-        if (NetWorkWindow.Instance.CheckNetWorkType() == NetState.NoNet)
+        if (NetWorkWindow.Instance.CheckNetWorkType() == UserNetWorkType.None)
         {
             time = szRandomInfo.lastDate;
             if (szRandomInfo.currentID == -1)

@@ -1,4 +1,3 @@
-using EasyAR;
 using UnityEngine;
 
 /// <summary>

@@ -175,7 +175,7 @@ public class StoryListItem : MonoBehaviour
             AudioManager.StopAudio();
             Global.pcEnum = ToParentCenterType.ToBinding;
             Global.isGotoBuy = true;
-            UI_ParentCentre_Verification.instance.Show(ToParentCenterType.ToBinding);
+            UI_ParentCentre_Verification.instance.Show(2, true, false);
         }
         else
         {
@@ -184,7 +184,7 @@ public class StoryListItem : MonoBehaviour
                 workType = NetWorkWindow.Instance.CheckNetWorkType();
                 switch (workType)
                 {
-                    case UserNetWorkType.无:
+                    case UserNetWorkType.None:
                         NetWorkWindow.Instance.Show();
                         return;
                     default:
@@ -207,7 +207,7 @@ public class StoryListItem : MonoBehaviour
                 VideoManager.instance.Init(PathUtil.getStoryLocalPathByUrl(url), videoName);
                 if (dayUpdateUI.activeSelf && !ui_manager.isView)
                 {
-                    ServiceRandomInfo.UpdateRandomInfo(VideoType.Story);
+                    ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Story);
                 }
             }
         }

@@ -81,7 +81,7 @@ public class StoryManager : MonoBehaviour
         bool isChange = false;
         UserNetWorkType workType = NetWorkWindow.Instance.CheckNetWorkType();
 
-        if (workType == UserNetWorkType.无)
+        if (workType == UserNetWorkType.None)
         {
             date = szRandomInfo.lastDate;
             if (szRandomInfo.currentID == -1)
@@ -118,8 +118,8 @@ public class StoryManager : MonoBehaviour
             int random = UnityEngine.Random.Range(6, storylist.Count);
             int random_id = storylist[random].id;
 
-            ServiceRandomInfo.UpdateRandomInfo(VideoType.Story, random_id, date);
-            ServiceRandomInfo.UpdateRandomInfoIsView(VideoType.Story);
+            ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Story, random_id, date);
+            ServiceRandomInfo.UpdateRandomInfoIsView((int)VideoType.Story);
 
             szRandomInfo.currentID = random_id;
             tempVedioInfo.id = random_id;

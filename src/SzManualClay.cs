@@ -52,5 +52,14 @@ public enum ClayMode {
 	/// <summary>
 	/// 高级模式
 	/// </summary>
-	Senior=2
+	Senior=2,
+	// Steps of a manual's clay (sz_manual_clay column 3): a splicing piece, then shaping gestures.
+	Splicing=3,
+	ZhuanQuanRou=4,
+	ShangXiaCuo=5,
+	ZuoYouCuo=6,
+	ShangXiaNeiNie=7,
+	ShangXiaWaiNie=8,
+	ZuoYouNeiNie=9,
+	ZuoYouWaiNie=10
 }

@@ -511,7 +511,7 @@ public class TreasureManager : MonoBehaviour {
 
 			// Only one object at a time is tracked, so a hint plays once until that object leaves
 			// view.
-			if(dicViewObjs.ContainsKey(viewObj.name)||dicViewObjs.Count>0||PlayerXLController.instance.dragonType!=DragonType.Normal){
+			if(dicViewObjs.ContainsKey(viewObj.name)||dicViewObjs.Count>0||PlayerXLController.instance.dragonType!=DragonType.Default){
 				return;
 			}
 			dicViewObjs.Add(viewObj.name,viewObj);

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using EasyAR;
 using LitJson;
 using System;
 using System.Collections.Generic;

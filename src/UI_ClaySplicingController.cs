@@ -1,5 +1,3 @@
-using Coffee.UIEffects;
-using DG.Tweening;
 using LitJson;
 using System.Collections.Generic;
 using UnityEngine;

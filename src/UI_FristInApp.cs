@@ -1,4 +1,3 @@
-using SDK;
 using UnityEngine;
 using UnityEngine.UI;
 

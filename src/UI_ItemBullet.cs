@@ -61,7 +61,7 @@ public class UI_ItemBullet : MonoBehaviour
     }
 
 
-    public void Init(int itemID, QiaoController qiaoContrller,AnimalController animal)
+    public void Init(int itemID, QiaoController qiaoContrller,AnimalController animal = null)
     {
         this.qiaoContrller = qiaoContrller;
         this.animal = animal;

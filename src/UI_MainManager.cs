@@ -1,4 +1,3 @@
-using EasyAR;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

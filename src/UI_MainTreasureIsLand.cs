@@ -232,7 +232,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
                 // Remembers the network type at the start; the download callback compares against
                 // it to detect a change.
                 workType = NetWorkWindow.Instance.CheckNetWorkType();
-                if (workType == UserNetWorkType.WIFI_NO_DATA_MOBILE)
+                if (workType == UserNetWorkType.None)
                 {
                     NetWorkWindow.Instance.Show();
                     return;
@@ -253,7 +253,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
                 else
                 {
                     workType = NetWorkWindow.Instance.CheckNetWorkType();
-                    if (workType == UserNetWorkType.WIFI_NO_DATA_MOBILE)
+                    if (workType == UserNetWorkType.None)
                     {
                         NetWorkWindow.Instance.Show();
                         return;

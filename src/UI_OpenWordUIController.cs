@@ -82,7 +82,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
             workType = NetWorkWindow.Instance.CheckNetWorkType();
             // With no network, or an empty server version list, the open fails at once and the
             // network window is shown.
-            if (workType == UserNetWorkType.NoNet)
+            if (workType == UserNetWorkType.None)
             {
                 isAllDone = false;
                 isFail = true;

@@ -283,7 +283,7 @@ public class UI_ParentCentre_Manager : MonoBehaviour {
         UserNetWorkType userNetType = NetWorkWindow.Instance.CheckNetWorkType();
         // With no network the network window opens instead of the web view, so an empty page never
         // loads.
-        if (userNetType == UserNetWorkType.Unavailability)
+        if (userNetType == UserNetWorkType.None)
         {
             NetWorkWindow.Instance.Show();
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using EasyAR;
 
 
 using LitJson;
@@ -58,7 +57,7 @@ public class UI_ParentCentre_classroom : MonoBehaviour
 
         // With no network, the network window is shown instead and the panel stays hidden.
         workType = NetWorkWindow.Instance.CheckNetWorkType();
-        if (workType == UserNetWorkType.No)
+        if (workType == UserNetWorkType.None)
         {
             NetWorkWindow.Instance.Show();
             gameObject.SetActive(false);

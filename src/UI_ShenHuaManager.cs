@@ -73,7 +73,7 @@ public class UI_ShenHuaManager : MonoBehaviour {
         {
             //创建时获取当前网络类型
             workType = NetWorkWindow.Instance.CheckNetWorkType();
-            if (workType == UserNetWorkType.NONE_NETWORK)
+            if (workType == UserNetWorkType.None)
             {
                 NetWorkWindow.Instance.Show();
             }
@@ -166,7 +166,7 @@ public class UI_ShenHuaManager : MonoBehaviour {
         AudioManager.PlayConflict(Global.GlobalFolder, Global.ShenhuaClickSound, false);
         szRandomInfo = ServiceRandomInfo.GetRandomInfoByType(VideoType.Shenhua);
         //没有网络时将系统时间代替为本地时间
-        if (NetWorkWindow.Instance.CheckNetWorkType() == UserNetWorkType.NONE_NETWORK)
+        if (NetWorkWindow.Instance.CheckNetWorkType() == UserNetWorkType.None)
         {
             currentDate =szRandomInfo.lastDate;
         }

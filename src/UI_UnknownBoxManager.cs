@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
-using EasyAR;
 
 using Random = UnityEngine.Random;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using DG.Tweening;
 
 /// <summary>
 /// 挂载在文字卡的Image上 判断手是否移动

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Runs the card sequence as a state machine on index: -2..20 in One, 25..26 in Two, 40..43 in

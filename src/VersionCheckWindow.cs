@@ -54,7 +54,7 @@ public class VersionCheckWindow : MonoBehaviour
         callback = callBack;
 
         ///先检测网络;如果没有网络 就不检查; 
-        if (NetWorkWindow.Instance.CheckNetWorkType() == NetworkReachability.NotReachable)
+        if (NetWorkWindow.Instance.CheckNetWorkType() == UserNetWorkType.None)
         {
             //如果你当前不可用;
             callBack();

@@ -1,4 +1,3 @@
-using EasyAR;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -275,7 +274,7 @@ public class WordItem : MonoBehaviour
             }
         }
         workType = NetWorkWindow.Instance.CheckNetWorkType();
-        if (workType == UserNetWorkType.NONE)
+        if (workType == UserNetWorkType.None)
         {
             isAllDone = false;
             isFail = true;

@@ -1,0 +1,10 @@
+/// <summary>
+/// What an opened chest gives.
+/// </summary>
+public enum ItemOpenType
+{
+    UnknowBox,
+    Special,
+    Item,
+    Toys
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// modelinfos.ascription; no value is named in the code.
+/// </summary>
+public enum ModelAscription
+{
+}

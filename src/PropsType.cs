@@ -1,0 +1,7 @@
+/// <summary>
+/// Props ids named in the code.
+/// </summary>
+public enum PropsType
+{
+    DIAMOND = 25
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Goods the user can buy; key of Global.dicUserOrder.
+/// </summary>
+public enum UserOrderType
+{
+    Word
+}

@@ -55,7 +55,7 @@ namespace UnityEngine
         public readonly List<string> triggers = new List<string>();
         public static int StringToHash(string name) { return name.GetHashCode(); }
         T Get<T>(string name) { object v; return parameters.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetBool(string name, bool value) { parameters[name ?? ""] = value; }
         public bool GetBool(string name) { return Get<bool>(name); }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return Get<int>(name); }
@@ -191,7 +191,8 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public bool isGrounded { get { return true; } }
-        public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
+        /// <summary>The ground is flat and always under foot (isGrounded): a move never goes down through it.</summary>
+        public CollisionFlags Move(Vector3 motion) { transform.position += new Vector3(motion.x, Mathf.Max(motion.y, 0), motion.z); return motion.y < 0 ? CollisionFlags.Below : CollisionFlags.None; }
         public bool SimpleMove(Vector3 speed) { transform.position += speed * Time.deltaTime; return true; }
     }
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }

@@ -56,7 +56,7 @@ namespace UnityEngine
         public Transform Find(string path)
         {
             Transform t = this;
-            foreach (var part in path.Split('/'))
+            foreach (var part in path.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
             {
                 Transform found = null;
                 foreach (var c in t.children) if (c.name == part) { found = c; break; }

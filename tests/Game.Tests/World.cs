@@ -52,6 +52,49 @@ namespace Game.Tests
             return go;
         }
 
+        /// <summary>Gives each unset GameObject, Transform or engine-component field (public or [SerializeField])
+        /// a child object carrying it, as the scene would wire it (a Button gets its Image too), and each list or
+        /// array an empty one, as the engine's loader does. Game components are left for the test to wire.</summary>
+        protected static T Wire<T>(T c) where T : Component
+        {
+            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    var ft = f.FieldType;
+                    if (f.GetValue(c) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    if (ft == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
+                    else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, Child(c, f.Name).transform);
+                    else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Component).Assembly && !ft.IsAbstract)
+                    {
+                        var go = Child(c, f.Name);
+                        if (ft == typeof(UnityEngine.UI.Button)) go.AddComponent<UnityEngine.UI.Image>();
+                        f.SetValue(c, go.AddComponent(ft));
+                    }
+                    else if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+                        f.SetValue(c, Activator.CreateInstance(ft, 0));
+                }
+            return c;
+        }
+
+        /// <summary>A wired prefab: kept under an inactive holder so it never wakes; the copies made of it do.</summary>
+        protected static T Prefab<T>(string name = null) where T : Component
+        {
+            var holder = new GameObject("Prefabs");
+            holder.SetActive(false);
+            return Wire(Make<T>(name, true, holder.transform));
+        }
+
+        /// <summary>The audio manager every scene holds, with a blank source prefab.</summary>
+        protected static AudioManager MakeAudio()
+        {
+            var audio = Make<AudioManager>("AudioManager", false);
+            audio.audioPlayBox = Child(audio, "AudioPlayBox");
+            audio.audioPlayBox.AddComponent<AudioSource>();
+            audio.gameObject.SetActive(true);
+            return audio;
+        }
+
         /// <summary>The first start: the database manager copies Braravo.db and sets up the user.</summary>
         protected SQLiteManager InstallDatabase()
         {
@@ -60,6 +103,13 @@ namespace Game.Tests
             db.CheckDBdata(b => done = true);
             Assert.True(Engine.StepUntil(() => done), "database copy did not finish");
             return db;
+        }
+
+        /// <summary>The game's server fields point at the server stand-in (started once for the test run).</summary>
+        protected static GameServer UseServer()
+        {
+            Host.ServerSetting.Apply();
+            return Host.ServerSetting.Server;
         }
 
         protected static void Frames(int count, float deltaTime = 0.1f)

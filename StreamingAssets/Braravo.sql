@@ -12,14 +12,15 @@
 create table words(id integer primary key, word text not null, pinyin text not null, bihuaid integer not null,
   learntime text not null default '', reviewtime text not null default '', rewarditemid integer not null,
   packageid integer not null, iscanuse integer not null default 1, sort integer not null);
-insert into words values(1,'一','yī',1,'','',10,1,1,1);
-insert into words values(2,'二','èr',2,'','',503,1,1,2);
-insert into words values(3,'三','sān',3,'','',11,1,1,3);
-insert into words values(4,'十','shí',2,'','',504,1,1,4);
-insert into words values(5,'人','rén',2,'','',12,1,1,5);
-insert into words values(6,'大','dà',3,'','',505,1,1,6);
-insert into words values(7,'口','kǒu',3,'','',13,1,1,7);
-insert into words values(8,'山','shān',3,'','',10,1,1,8);
+-- rewarditemid -1: the chest draws the item (Word's default); only such a word may yield an NPC's task item
+insert into words values(1,'一','yī',1,'','',-1,1,1,1);
+insert into words values(2,'二','èr',2,'','',-1,1,1,2);
+insert into words values(3,'三','sān',3,'','',-1,1,1,3);
+insert into words values(4,'十','shí',2,'','',-1,1,1,4);
+insert into words values(5,'人','rén',2,'','',-1,1,1,5);
+insert into words values(6,'大','dà',3,'','',-1,1,1,6);
+insert into words values(7,'口','kǒu',3,'','',-1,1,1,7);
+insert into words values(8,'山','shān',3,'','',-1,1,1,8);
 
 -- Stroke types; the "bh" ids of the stroke files and the stroke sound names
 create table wordbihuas(id integer primary key, name text not null);

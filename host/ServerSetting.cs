@@ -19,6 +19,7 @@ namespace Host
             Global.ServerURL_Gen = BaseUrl + "v3/";
             Global.UpdateServer_URL = BaseUrl + "update";
             GlobalSystem.ResourceUrl = BaseUrl + "res";
+            Global.VipImageURL = BaseUrl + "res/vip";
             if (Server == null && !Answers()) Server = GameServer.Start(new Uri(BaseUrl).Port);
             return Server;
         }

@@ -20,6 +20,7 @@ public class ARAnimaManager : MonoBehaviour
     string singleWordName;
     string singleWordZipPath;
     string singleWordUrl;
+    IEnumerator download;
 
     UserNetWorkType workType;
 
@@ -114,7 +115,7 @@ public class ARAnimaManager : MonoBehaviour
                 else
                 {
                     isFail = false;
-                    StartCoroutine(DownLoadUtil.DownloadAndSave(singleWordUrl, dataPath, singleWordName, IsFinished));
+                    StartCoroutine(download = DownLoadUtil.DownloadAndSave(singleWordUrl, dataPath, singleWordName, IsFinished));
                     // DownloadResult polls the flags that IsFinished and IsUnZip set.
                     StartCoroutine(DownloadResult());
                 }
@@ -184,7 +185,7 @@ public class ARAnimaManager : MonoBehaviour
 
             CheckZipPackage.instance.Open();
 
-            StopCoroutine(DownLoadUtil.DownloadAndSave(singleWordUrl, string.Empty, singleWordName, IsFinished));
+            StopCoroutine(download);
 
             if (System.IO.File.Exists(singleWordZipPath))
             {
@@ -220,7 +221,7 @@ public class ARAnimaManager : MonoBehaviour
 
             NetWorkWindow.Instance.Show();
 
-            StopCoroutine(DownLoadUtil.DownloadAndSave(singleWordUrl, PathUtil.getDataPath(), singleWordName, IsFinished));
+            StopCoroutine(download);
 
             if (System.IO.File.Exists(singleWordZipPath))
             {

@@ -40,6 +40,7 @@ public class ChestController : MonoBehaviour
     private GameObject obj_Stone;
 
     private UI_OpenWordUIController ui_Open;
+    private IEnumerator openRoutine;
 
     [HideInInspector]
     public Animator animaBaoxiangguai;
@@ -214,9 +215,6 @@ public class ChestController : MonoBehaviour
             if ((TreasureManager.instance.LearnCount != TreasureManager.instance.sceneIndex * Global.StageWord - 1) && (UI_WordManager.instance.word.rewarditemid == -1))
             {
                 int rate = UnityEngine.Random.Range(0, 100);
-                // The random roll is overwritten with a constant 10, so the outcome depends only
-                // on nowFindRate.
-                rate = 10;
                 if (rate <= NPCManager.instance.nowFindRate)
                 {
                     StartCoroutine(WaitTaskOpen());
@@ -590,7 +588,7 @@ public class ChestController : MonoBehaviour
             Instantiate(ResourcesManager.LoadObject(prefabPath, "WordMagic"), UI_TreasureManager.instance.transform);
         }
         ui_Open.transform.position = pos;
-        StartCoroutine(ui_Open.Open(this));
+        StartCoroutine(openRoutine = ui_Open.Open(this));
     }
 
     /// <summary>
@@ -603,7 +601,7 @@ public class ChestController : MonoBehaviour
         GetComponent<UnityEngine.AI.NavMeshObstacle>().enabled = true;
         boxCollider.enabled = true;
         isNeedReturn = true;
-        StopCoroutine(ui_Open.Open(this));
+        StopCoroutine(openRoutine);
         Global.isOpenUI = false;
         Global.isCanRest = true;
     }

@@ -54,9 +54,9 @@ public class DataTempTrade {
     /// <param name="trade">充值回调的订单码</param>
     public static void InsertTrade(string trade,string goodsid)
     {
-        // userid and isdone are left to the column defaults. Quotes are doubled, so a value like
-        // a'b is stored as a'b.
-        string sql = "insert into temptrade(tradenum,goodsid) values('" + EscapeSql(trade) + "','"+EscapeSql(goodsid)+"') ";
+        // isdone is left to the column default. Quotes are doubled, so a value like a'b is stored
+        // as a'b.
+        string sql = "insert into temptrade(userid,tradenum,goodsid) values(" + DataUserInfo.GetUserId() + ",'" + EscapeSql(trade) + "','"+EscapeSql(goodsid)+"') ";
         SQLiteManager.Instance.ToDatabase(sql);
         SQLiteManager.Instance.Close();
     }

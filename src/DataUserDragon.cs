@@ -69,6 +69,7 @@ public class DataUserDragon
 
                         prop.name = reader.GetString(4);
                         prop.itemtype = (ItemType)reader.GetInt32(5);
+                        item.Item = prop;
 
 
                         dragon.Add(item);

@@ -74,7 +74,7 @@ public class DownLoadUtil
 
             loading = www.progress;
 
-            if (loading > 0.9f)
+            if (loading > 0.9f && www.error == null)
 
             {
 

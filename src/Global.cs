@@ -62,6 +62,10 @@ public class Global
     public static string ServerURL_Gen = "http://api.example/v3/";
     public static string ServerURL = "http://api.example/";
     /// <summary>
+    /// VIP page pictures: &lt;VipImageURL&gt;1.jpg to 8.jpg.
+    /// </summary>
+    public static string VipImageURL = "http://images.example/vip";
+    /// <summary>
     /// 统计使用数据
     /// </summary>
     public static string ServerURL_addStatisticsRecord = "addStatisticsRecord";

@@ -60,6 +60,7 @@ public class HundunController : MonoBehaviour
     /// </summary>
     bool isRuned;//是否跑走了
     bool isFlyed;//是否飞走了
+    IEnumerator runChest;
 
     Vector3 chestOldPostion;//宝箱旧位置
 
@@ -146,7 +147,7 @@ public class HundunController : MonoBehaviour
             // of the new one.
             oldChest = currentChest;
             currentChest = null;
-            StopCoroutine(RunChest());
+            StopCoroutine(runChest);
         }
         currentChest = chest;
         int tempIndex = Random.Range(0, 10);
@@ -175,11 +176,11 @@ public class HundunController : MonoBehaviour
             }
             isRuned = true;
             isTrouble = true;
-            StartCoroutine(RunChest());
+            StartCoroutine(runChest = RunChest());
         }
         else
         {
-            StopCoroutine(RunChest());
+            StopCoroutine(runChest);
             currentChest = null;
             return false;
         }
@@ -232,7 +233,7 @@ public class HundunController : MonoBehaviour
 
             }
             SetChestNull();
-            StopCoroutine(RunChest());
+            StopCoroutine(runChest);
             StopCoroutine(FlyDownChest());
             if (agent.enabled)
             {

@@ -11,6 +11,8 @@ public class LoadFromFileManager : MonoBehaviour {
         // The last instance to wake replaces any earlier one; ResourcesManager reaches this
         // through instance, so one must exist before its local-file loads run.
         instance = this;
+        Global.GetSpriteHouzui();
+        Global.GetAudioHouzui();
     }
 
     public void GetSprites(Dictionary<string, Dictionary<string, Sprite>> dic_Sprites, string name, string spriteName, string filePath)
@@ -95,19 +97,14 @@ public class LoadFromFileManager : MonoBehaviour {
                 FileInfo[] files = directory.GetFiles("*" + Global.listSpriteHouzui[i], SearchOption.AllDirectories);
                 for (int j = 0; j < files.Length; j++)
                 {
-                    // Passes the file name as the cache key, not the name argument, so
-                    // dic_ListSprites must already hold a list under each file name.
-                    StartCoroutine(GetSpriteListByFile(dic_ListSprites,  files[j].Name, directoryPath, Global.listSpriteHouzui[i]));
+                    StartCoroutine(GetSpriteListByFile(dic_ListSprites, name, files[j].FullName));
                 }
             }
         }
     }
-    IEnumerator GetSpriteListByFile(Dictionary<string, List<Sprite>> dic_ListSprites,  string name, string directoryPath, string houzui)
+    IEnumerator GetSpriteListByFile(Dictionary<string, List<Sprite>> dic_ListSprites, string name, string filePath)
     {
-        // Rebuilds the path from the root directory, so files found in subdirectories by
-        // AllDirectories resolve to the wrong path; the name already ends with the suffix, which
-        // is appended again.
-        string path = "file://" + directoryPath + "/" + name + houzui;
+        string path = "file://" + filePath;
         WWW www = new WWW(path);
         yield return www;
 
@@ -130,16 +127,14 @@ public class LoadFromFileManager : MonoBehaviour {
                 FileInfo[] files = directory.GetFiles("*" + Global.listAudioHouzui[i], SearchOption.AllDirectories);
                 for (int j = 0; j < files.Length; j++)
                 {
-                    StartCoroutine(GetAudioListByFile(dic_ListAudios, files[j].Name, directoryPath, Global.listAudioHouzui[i]));
+                    StartCoroutine(GetAudioListByFile(dic_ListAudios, name, files[j].FullName));
                 }
             }
         }
     }
-    IEnumerator GetAudioListByFile(Dictionary<string, List<AudioClip>> dic_ListAudios, string name, string directoryPath, string houzui)
+    IEnumerator GetAudioListByFile(Dictionary<string, List<AudioClip>> dic_ListAudios, string name, string filePath)
     {
-        // Same path building as for sprites: the suffix is appended to a file name that already
-        // carries it.
-        string path = "file://" + directoryPath + "/" + name + houzui;
+        string path = "file://" + filePath;
         WWW www = new WWW(path);
         yield return www;
 

@@ -177,7 +177,7 @@ public class MakeManager : MonoBehaviour {
         json += ("]");
 
         // Overwrites any existing file named after the word id.
-        StreamWriter sw = new StreamWriter(Application.streamingAssetsPath + "\\" + word.id + ".json", false, Encoding.UTF8); //写文件
+        StreamWriter sw = new StreamWriter(Application.streamingAssetsPath + "/" + word.id + ".json", false, Encoding.UTF8); //写文件
         sw.Write(json);
         sw.Close();
         sw.Dispose();

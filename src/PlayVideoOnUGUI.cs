@@ -16,9 +16,9 @@ public class PlayVideoOnUGUI : MonoBehaviour
 
     void Start()
     {
-        string path = PathUtil.getDBPath() + "/Randy.db";
+        string path = PathUtil.getDBPath() + "/Braravo.db";
         string versionName = SystemUtil.GetCurrentVersion();
-        path = PathUtil.getDBPath() + "/Randy.db";
+        path = PathUtil.getDBPath() + "/Braravo.db";
         bool isExist = File.Exists(path);
         // A missing database or a version change marks a first open, which turns off tap-to-skip.
         if (!isExist || !GlobalSystem.GameVersion.Equals(versionName))

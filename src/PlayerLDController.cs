@@ -126,7 +126,7 @@ public class PlayerLDController : MonoBehaviour
             {
                 shoeID = 0;
             }
-            GameObject DressObjs = Instantiate(ResourcesManager.LoadObject(prefabPath, itemSZ.PropsId.ToString() + "S" + shoeID.ToString()), shoes[i]);
+            GameObject DressObjs = Instantiate(ResourcesManager.LoadObject(prefabPath, itemSZ.PropsId.ToString() + "S" + (shoeID++).ToString()), shoes[i]);
             if (DressObjs.GetComponent<Renderer>())
             {
                 Shader DressHShader = new Shader();

@@ -71,7 +71,7 @@ public class RemakeManager : MonoBehaviour {
 
         json += ("]");
 
-        StreamWriter sw = new StreamWriter(Application.streamingAssetsPath + "\\remake\\" + id + ".json", false, Encoding.UTF8); //写文件
+        StreamWriter sw = new StreamWriter(Application.streamingAssetsPath + "/remake/" + id + ".json", false, Encoding.UTF8); //写文件
         sw.Write(json);
         sw.Close();
         sw.Dispose();

@@ -320,7 +320,7 @@ public class ResourcesManager
             if (directory.Exists)
             {
                 // Local files load asynchronously, so the list is returned empty now and fills
-                // over later frames; see the key note in LoadFromFileManager.
+                // over later frames.
                 LoadFromFileManager.instance.GetSpriteList(dic_ListSprites, name, filePath);
             }
             else if (dic_ListSprites[name] != null)

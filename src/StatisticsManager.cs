@@ -21,7 +21,7 @@ public class StatisticsManager
         return instance;
     }
 
-    private float beginTime;
+    private long beginTime;
 
     //开始统计停留时长
     public void BeginStatisticsTime()
@@ -43,7 +43,7 @@ public class StatisticsManager
             // The difference is divided by 60, so if the timestamps are in seconds this value is
             // minutes even though it is named seconds. Under 1 the timer keeps running, so a later
             // call measures from the same start.
-            float seconds = (TimeUtil.GetCurTimestamp() - beginTime) / 60;
+            float seconds = (TimeUtil.GetCurTimestamp() - beginTime) / 60f;
             if (seconds >= 1)
             {
                 beginTime = 0;

@@ -145,8 +145,8 @@ public class TreasureManager : MonoBehaviour {
 		string prefabPath = GlobalResourcesPath.GetTreasurePrefabPath ("Load");
 		Qiaos = transform.Find ("Qiaos");
 		qiaoArrs = new QiaoController[Qiaos.childCount];
-		// Shuffled ids give each bridge a random obstacle id; the list length equals the bridge
-		// count.
+		// Shuffled ids, replaced below by the ids the database gives; the list length equals the
+		// bridge count.
 		List<int> listRandom = Global.GetRandomList (Qiaos.childCount);
 
 		List<SzObstacle> listObstacles;
@@ -179,6 +179,8 @@ public class TreasureManager : MonoBehaviour {
 				listObstacles.Add (szObstacle);
 				DataObstacle.InsertObstacle (szObstacle);
 			}
+			// Read back so each bridge holds the id the database gave its row (Fix updates by id).
+			listObstacles = DataObstacle.GetObstacle(sceneIndex,sceneIndex);
 		} else {
 			// This list is indexed per bridge below, so the stored set must hold at least one
 			// entry per bridge child.
@@ -347,7 +349,7 @@ public class TreasureManager : MonoBehaviour {
 
 	public bool IsNeedReview(){
 		//我们的角度变为 0--3个宝箱
-		float learningValue = learnCount - (sceneIndex-1) * 60 + 1;
+		float learningValue = learnCount - (sceneIndex-1) * Global.StageWord + 1;
 		// Review triggers on multiples of LimitReviewChest, only once until ishunduncome is reset
 		// in UpdateChestStatus.
 		if (learningValue > 4 && learnCount != 0 && learnCount % Global.LimitReviewChest == 0 && !gameProgress.ishunduncome) {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
-public class UIDrag : MonoBehaviour, IDragHandler
+public class UIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
     public LayerMask layerMask;
 

@@ -67,9 +67,9 @@ public class UI_AnimalBandageController : MonoBehaviour,IPointerDownHandler,IPoi
 
             // Same edge rule as the key; a rejected move also skips the raycast for that frame.
             if (transform.localPosition.x + (offexPos.x * offectX) > Global.canvasSize.x / 2 - 50 ||
-                transform.localPosition.x + (offexPos.x * offectX) < -(Global.canvasSize.x / 2 + 50) ||
+                transform.localPosition.x + (offexPos.x * offectX) < -(Global.canvasSize.x / 2 - 50) ||
                 transform.localPosition.y + (offexPos.y * offectY) > Global.canvasSize.y / 2 - 50 ||
-                transform.localPosition.y + (offexPos.y * offectY) < -(Global.canvasSize.y / 2 + 50))
+                transform.localPosition.y + (offexPos.y * offectY) < -(Global.canvasSize.y / 2 - 50))
             {
                 return;
             }

@@ -131,7 +131,7 @@ public class UI_AnimalHammerController : MonoBehaviour, IPointerDownHandler, IPo
 			Vector2 vector = mousePos - lastPos;
 			// A move is rejected whole if it would leave the canvas bounds with a 50-unit margin,
 			// so the hammer stops at the edge instead of sliding along it.
-			if (!(base.transform.localPosition.x + vector.x * offectX > Global.canvasSize.x / 2f - 50f) && !(base.transform.localPosition.x + vector.x * offectX < 0f - (Global.canvasSize.x / 2f + 50f)) && !(base.transform.localPosition.y + vector.y * offectY > Global.canvasSize.y / 2f - 50f) && !(base.transform.localPosition.y + vector.y * offectY < 0f - (Global.canvasSize.y / 2f + 50f)))
+			if (!(base.transform.localPosition.x + vector.x * offectX > Global.canvasSize.x / 2f - 50f) && !(base.transform.localPosition.x + vector.x * offectX < 0f - (Global.canvasSize.x / 2f - 50f)) && !(base.transform.localPosition.y + vector.y * offectY > Global.canvasSize.y / 2f - 50f) && !(base.transform.localPosition.y + vector.y * offectY < 0f - (Global.canvasSize.y / 2f - 50f)))
 			{
 				base.transform.localPosition = new Vector3(base.transform.localPosition.x + vector.x * offectX, base.transform.localPosition.y + vector.y * offectY);
 				lastPos = mousePos;

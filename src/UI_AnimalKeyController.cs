@@ -70,9 +70,9 @@ public class UI_AnimalKeyController : MonoBehaviour ,IPointerDownHandler, IPoint
             // The whole move is rejected if it would leave the canvas bounds, so the key stops at
             // the edge instead of sliding along it.
             if (transform.localPosition.x + (offexPos.x * offectX) > Global.canvasSize.x / 2 - 50 ||
-                transform.localPosition.x + (offexPos.x * offectX) < -(Global.canvasSize.x / 2 + 50) ||
+                transform.localPosition.x + (offexPos.x * offectX) < -(Global.canvasSize.x / 2 - 50) ||
                 transform.localPosition.y + (offexPos.y * offectY) > Global.canvasSize.y / 2 - 50 ||
-                transform.localPosition.y + (offexPos.y * offectY) < -(Global.canvasSize.y / 2 + 50))
+                transform.localPosition.y + (offexPos.y * offectY) < -(Global.canvasSize.y / 2 - 50))
             {
                 return;
             }

@@ -57,9 +57,9 @@ public class UI_AnimalSwabController : MonoBehaviour, IPointerDownHandler, IPoin
             // a move that would leave them is dropped and lastPos is kept, so the next delta is
             // measured from the last accepted point.
             if (transform.localPosition.x + vec.x * offectX <= Global.canvasSize.x / 2 - 50 &&
-                transform.localPosition.x + vec.x * offectX >= -(Global.canvasSize.x / 2 + 50) &&
+                transform.localPosition.x + vec.x * offectX >= -(Global.canvasSize.x / 2 - 50) &&
                 transform.localPosition.y + vec.y * offectY <= Global.canvasSize.y / 2 - 50 &&
-                transform.localPosition.y + vec.y * offectY >= -(Global.canvasSize.y / 2 + 50))
+                transform.localPosition.y + vec.y * offectY >= -(Global.canvasSize.y / 2 - 50))
             {
                 transform.localPosition = new Vector3(transform.localPosition.x + vec.x * offectX, transform.localPosition.y + vec.y * offectY);
                 lastPos = mousePos;

@@ -276,11 +276,10 @@ public class UI_ClothRoomNew : MonoBehaviour
 
         if (head.childCount != 0)
         {
-            // GetChild(0) is removed each time because Destroy takes effect at frame end, so the
-            // children do not shift during the loop.
+            // Destroy takes effect at frame end, so the children do not shift during the loop.
             for (int i = 0; i < head.childCount; i++)
             {
-                Destroy(head.GetChild(0).gameObject);
+                Destroy(head.GetChild(i).gameObject);
             }
         }
 
@@ -612,7 +611,7 @@ public class UI_ClothRoomNew : MonoBehaviour
                     {
                         for (int i = 0; i < head.childCount; i++)
                         {
-                            Destroy(head.GetChild(0).gameObject);
+                            Destroy(head.GetChild(i).gameObject);
                         }
                     }
 

@@ -174,9 +174,9 @@ public class UI_DrawLineManager : UI_ToysGameUI
     {
         if (isBegin)
         {
-            isBegin = true;
             yield break;
         }
+        isBegin = true;
         yield return new WaitForEndOfFrame();
         dicPoints[index.ToString()].DrawPointEnd();
         dicPoints[(index + 1).ToString()].DrawTarget();

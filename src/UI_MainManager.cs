@@ -25,6 +25,7 @@ public class UI_MainManager : MonoBehaviour
     public UI_ARManager ui_AR;                              //进入ar
     public UI_ManualManager ui_Manual;                     //进入小手工
     public UI_ClayManager ui_clay;                          //进入玩泥巴
+    public UI_MainTreasure ui_Treasure;
     public CheckUIDown CheckUIDown;                         //加载界面
     public Button button_ParentCentre;
     public UI_PhoneBind ui_bind;
@@ -180,6 +181,11 @@ public class UI_MainManager : MonoBehaviour
 
     public void GoToTreasure()
     {
+        if (Global.isOpenUI || Global.isOpenVerificationUI || Global.isDragDragon) return;
+        Global.isOpenUI = true;
+        XiaolongMainController.instance.EventComplete("Treasure");
+        SetViewMainCam(false);
+        ui_Treasure.Init();
     }
 
     public void GotoAR()
@@ -280,7 +286,7 @@ public class UI_MainManager : MonoBehaviour
         Global.isOpenUI = true;
         StatisticsManager.GetInstance().BeginStatisticsTime();
         StatisticsManager.GetInstance().CommitClickData("13");
-        XiaolongMainController.instance.EventComplete("Bookshelf");
+        XiaolongMainController.instance.EventComplete("BookShelf");
         SetViewMainCam(false);
         BookShelfUI.Init();
     }

@@ -42,6 +42,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
 
     UserNetWorkType workType;
     private string zipDownPath;
+    private IEnumerator download;
     private string scenePath;
 
     private bool startUnZip;
@@ -126,11 +127,10 @@ public class UI_MainTreasureIsLand : MonoBehaviour
 
 
             // Each island covers Global.StageWord words; index is 1-based, so island 2 covers the
-            // words after the first StageWord. A full island shows "60", which assumes StageWord
-            // is 60.
+            // words after the first StageWord.
             if (totalWordCount >= index * Global.StageWord)
             {
-                textNowCount.text = "60";
+                textNowCount.text = Global.StageWord.ToString();
             }
             else if (totalWordCount <= (index - 1) * Global.StageWord)
             {
@@ -327,7 +327,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
             if (File.Exists(filePath))
                 File.Delete(filePath);
         }
-        StartCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSceneZipUrl(index, GetServerVersion.GetResourseVersion(index, 1)), zipDownPath, name, IsSceneFinished));
+        StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSceneZipUrl(index, GetServerVersion.GetResourseVersion(index, 1)), zipDownPath, name, IsSceneFinished));
     }
     /// <summary>
     /// 下载队列中一个项目下载完成后的回调
@@ -409,9 +409,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
             Reset();
             if (!isDownSceneAssetbundle)
             {
-                string name = GlobalDownLoadZipPath.GetSceneZipName(index, GetServerVersion.GetResourseVersion(index, 1));
-                // StopCoroutine gets a new enumerator here, not the one passed to StartCoroutine.
-                StopCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSceneZipUrl(index, GetServerVersion.GetResourseVersion(index, 1)), zipDownPath, name, IsSceneFinished));
+                StopCoroutine(download);
                 if (File.Exists(GlobalDownLoadZipPath.DeleteSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1))))
                 {
                     File.Delete(GlobalDownLoadZipPath.DeleteSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1)));

@@ -22,6 +22,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
     [HideInInspector]
     public bool isFail;
     private string wordzipPath;
+    private IEnumerator download;
     private UserNetWorkType workType;
     private void Start()
     {
@@ -52,7 +53,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
         this.chest = chest;
         Global.isOpenUI = true;
         Global.isCanRest = false;
-        string path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/wordpackage" + word.packageid + "/word" + word.id;
+        string path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/word" + word.id;
         isAllDone = true;
         isFail = false;
         wordzipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id,GetServerVersion.GetResourseVersion(word.id,(int)GameLevelType.LevelType.AncientChinese));
@@ -99,7 +100,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
                 // Registered here so the treasure manager can reach this controller while the
                 // download runs; it is cleared again after the wait loop.
                 UI_TreasureManager.instance.ui_OpenWord = this;
-                StartCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), savePath, GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), IsFinished));
+                StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), savePath, GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), IsFinished));
             }
         }
 
@@ -182,7 +183,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
             if (progress == 1f)
             {
                 isFail = true;
-                StopCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), PathUtil.getDataPath(), GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), IsFinished));
+                StopCoroutine(download);
                 if (System.IO.File.Exists(wordzipPath))
                 {
                     System.IO.File.Delete(wordzipPath);
@@ -222,7 +223,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
             {
                 NetWorkWindow.Instance.Show();
             }
-            StopCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), PathUtil.getDataPath(), GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), IsFinished));
+            StopCoroutine(download);
             if (System.IO.File.Exists(wordzipPath))
             {
                 System.IO.File.Delete(wordzipPath);

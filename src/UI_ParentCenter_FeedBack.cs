@@ -117,7 +117,7 @@ public class UI_ParentCenter_FeedBack : MonoBehaviour
     public void Show()
     {
         UserInfo userInfo = DataUserInfo.Instance.GetUserInfo(0);
-        if(userInfo!=null && userInfo.UserId!=0)
+        if(userInfo!=null && userInfo.ServerUserId!=0)
         {
             isBind = true;
         }

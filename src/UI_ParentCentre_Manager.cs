@@ -98,6 +98,10 @@ public class UI_ParentCentre_Manager : MonoBehaviour {
             Global.isGotoBuy = false;
             ClassroomButton();
         }
+        else if (Global.pcEnum == ToParentCenterType.ToBinding)
+        {
+            BindClick();
+        }
     }
     //填写邀请码
     public void ShowInvitation()
@@ -298,6 +302,6 @@ public class UI_ParentCentre_Manager : MonoBehaviour {
     }
     void OpenFeedBackUI()
     {
-      FeedBackObj.gameObject.SetActive(true);
+      FeedBackObj.Show();
     }
 }

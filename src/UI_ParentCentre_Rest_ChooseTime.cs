@@ -62,9 +62,7 @@ public class UI_ParentCentre_Rest_ChooseTime : MonoBehaviour
         button_Done.onClick.AddListener(Done);
         hourX = rectHour.GetChild(0).localPosition.x;
         startHourY = rectHour.GetChild(0).position.y;
-        // The minute start is taken from the hour column's first child, so both columns must start
-        // at the same height.
-        startMinuteY = rectHour.GetChild(0).position.y;
+        startMinuteY = rectMinute.GetChild(0).position.y;
         minuteX = rectMinute.GetChild(0).localPosition.x;
         hourStartPostion = rectHour.position;
         minuteStartPostion = rectMinute.position;

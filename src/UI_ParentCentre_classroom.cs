@@ -96,7 +96,7 @@ public class UI_ParentCentre_classroom : MonoBehaviour
         // Images are fetched one at a time. A failed download is skipped, leaving that slot
         // unchanged and the cache short of 8.
         for (int i = 1; i <= 8; i++) {
-            string path = "http://images.example/vip" + i + ".jpg";
+            string path = Global.VipImageURL + i + ".jpg";
             WWW www = new WWW(path);
             yield return www;
 

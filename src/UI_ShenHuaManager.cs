@@ -191,7 +191,7 @@ public class UI_ShenHuaManager : MonoBehaviour {
             nowIndex = UnityEngine.Random.Range(1, 12);
             szRandomInfo.currentID = nowIndex;
             ServiceRandomInfo.UpdateRandomInfo(3, nowIndex, currentDate);
-            ServiceRandomInfo.UpdateRandomInfoIsView(1);
+            ServiceRandomInfo.UpdateRandomInfoIsView(3);
         }
         else
         {

@@ -50,10 +50,8 @@ public class UI_ShenhuaEffectManager : MonoBehaviour {
 
 		imageEffect.sprite = temp.spriteShenhuaEnd;
 
-		// This loop only ends if the colour starts with alpha above 0.02 and its alpha falls below
-		// that; lerping toward white keeps alpha near 1, so the loop relies on the colour's alpha
-		// dropping.
-		while (imageEffect.color.a >  0.02f) {
+		// The black fades up to white, which shows the end picture.
+		while (imageEffect.color.r < 0.98f) {
 			imageEffect.color = Color.Lerp (imageEffect.color, Color.white, speed * Time.deltaTime);
 			yield return new WaitForEndOfFrame ();
 		}
@@ -118,7 +116,7 @@ public class UI_ShenhuaEffectManager : MonoBehaviour {
 
 		imageEffect.sprite = temp.spriteShenhuaEnd;
 
-		while (imageEffect.color.a > 0.02f) {
+		while (imageEffect.color.r < 0.98f) {
 			imageEffect.color = Color.Lerp (imageEffect.color, Color.white, speed * Time.deltaTime);
 			yield return new WaitForEndOfFrame ();
 		}

@@ -331,6 +331,7 @@ public class UI_TrampolineManager : UI_ToysGameUI
             UI_ToysGameLose.instance.Init(gameObject);
             UI_ToysGameController.instance.canvas.renderMode = RenderMode.WorldSpace;
             UI_ToysGameController.instance.uiCamera.orthographic = false;
+            isDone = true;
         }
     }
     /// <summary>

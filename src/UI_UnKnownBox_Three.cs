@@ -281,7 +281,7 @@ public class UI_UnKnownBox_Three : MonoBehaviour {
     public void Close()
     {
         rect_HundunHP.sizeDelta = new Vector2(300, rect_HundunHP.sizeDelta.y);
-        rect_DragonHP.sizeDelta = new Vector2(300, rect_HundunHP.sizeDelta.y);
+        rect_DragonHP.sizeDelta = new Vector2(300, rect_DragonHP.sizeDelta.y);
         for (int i = 0; i < ui_Magics.Length; i++)
         {
             StopCoroutine(ui_Magics[i].MoveDown());

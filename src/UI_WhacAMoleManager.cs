@@ -60,6 +60,7 @@ public class UI_WhacAMoleManager : UI_ToysGameUI
 
     //等待结束
     bool isTimeDone;
+    bool isShifted;
 
     void Awake()
     {
@@ -76,10 +77,11 @@ public class UI_WhacAMoleManager : UI_ToysGameUI
         {
             imageArrHearts[i].sprite = spriteHeartDefault;
         }
-        // On 4:3 screens the play area is moved down by 200 units. This runs on every Init, so
-        // each round moves it down another 200.
-        if (Global.screenRate == ScreenRate.Screen4_3)
+        // On 4:3 screens the play area is moved down by 200 units, once; the panel is cached and
+        // Init runs again each round.
+        if (Global.screenRate == ScreenRate.Screen4_3 && !isShifted)
         {
+            isShifted = true;
             animaTaltanor.transform.parent.localPosition = new Vector3(animaTaltanor.transform.parent.localPosition.x, animaTaltanor.transform.parent.localPosition.y - 200, animaTaltanor.transform.parent.localPosition.z);
             transformDitan.transform.localPosition = new Vector3(transformDitan.transform.localPosition.x, transformDitan.transform.localPosition.y - 200, transformDitan.transform.localPosition.z);
             transformDragonPoints.transform.localPosition = new Vector3(transformDragonPoints.transform.localPosition.x, transformDragonPoints.transform.localPosition.y - 200, transformDragonPoints.transform.localPosition.z);

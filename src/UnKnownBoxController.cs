@@ -75,6 +75,7 @@ public class UnKnownBoxController : MonoBehaviour
     /// </summary>
     private bool isDownloading;
     private string singleWordZipPath;
+    private IEnumerator download;
     private void Awake()
     {
         anima = GetComponent<Animator>();
@@ -185,8 +186,8 @@ public class UnKnownBoxController : MonoBehaviour
         }
         // Only words flagged iscanuse are candidates; listTemp must not be empty.
         wordRandom = listTemp[Random.Range(0, listTemp.Count)];
-        // Folder where the unzipped word is expected: wordpackage<packageid>/word<id>.
-        path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/wordpackage" + wordRandom.packageid + "/word" + wordRandom.id;
+        // Folder where the unzipped word is expected: word<id>.
+        path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/word" + wordRandom.id;
         isAllDone = true;
         isFail = false;
         singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2));
@@ -236,7 +237,7 @@ public class UnKnownBoxController : MonoBehaviour
                 // Records which box the player is waiting on. A later download from another box
                 // replaces it, so only that box opens its UI.
                 TreasureManager.instance.currentWaitBox = this;
-                StartCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)),
+                StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)),
                   unzip,GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)), IsFinished));
             }
         }
@@ -289,8 +290,7 @@ public class UnKnownBoxController : MonoBehaviour
         {
             isFail = true;
 
-            StopCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetWordZipUrl(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)),
-                PathUtil.getDataPath(), GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)), IsFinished));
+            StopCoroutine(download);
             if (System.IO.File.Exists(singleWordZipPath))
             {
                 System.IO.File.Delete(singleWordZipPath);
@@ -331,8 +331,7 @@ public class UnKnownBoxController : MonoBehaviour
             }
             isFail = true;
 
-            StopCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetWordZipUrl(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)),
-                    PathUtil.getDataPath(), GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)), IsFinished));
+            StopCoroutine(download);
             if (System.IO.File.Exists(singleWordZipPath))
             {
                 System.IO.File.Delete(singleWordZipPath);

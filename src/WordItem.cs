@@ -35,6 +35,7 @@ public class WordItem : MonoBehaviour
     string singleWordName;
     string singleWordZipPath;
     string singleWordUrl;
+    IEnumerator download;
     bool startUnZip;
     #endregion
     void Awake()
@@ -294,7 +295,7 @@ public class WordItem : MonoBehaviour
         {
             mapManager.isDownloading = true;
             isFail = false;
-            StartCoroutine(DownLoadUtil.DownloadAndSave(singleWordUrl, zipfliepath, singleWordName, IsFinished));
+            StartCoroutine(download = DownLoadUtil.DownloadAndSave(singleWordUrl, zipfliepath, singleWordName, IsFinished));
             StartCoroutine(DownloadResult());
         }
     }
@@ -398,7 +399,7 @@ public class WordItem : MonoBehaviour
             isFail = true;
             isDownloading = false;
             CheckZipPackage.instance.Open();
-            StopCoroutine(DownLoadUtil.DownloadAndSave(singleWordUrl, string.Empty, singleWordName, IsFinished));
+            StopCoroutine(download);
             if (System.IO.File.Exists(singleWordZipPath))
             {
                 System.IO.File.Delete(singleWordZipPath);
@@ -431,7 +432,7 @@ public class WordItem : MonoBehaviour
             isFail = true;
             isDownloading = false;
             NetWorkWindow.Instance.Show();
-            StopCoroutine(DownLoadUtil.DownloadAndSave(singleWordUrl, PathUtil.getDataPath(), singleWordName, IsFinished));
+            StopCoroutine(download);
             if (System.IO.File.Exists(singleWordZipPath))
             {
                 System.IO.File.Delete(singleWordZipPath);

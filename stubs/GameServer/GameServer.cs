@@ -294,17 +294,10 @@ public class GameServer
         return lastDevice[userId] == deviceId ? 1 : 0;
     }
 
-    /// <summary>getGoodsList sends no user_id: then any paid purchase of the goods counts.</summary>
+    /// <summary>Paid only for the user a test set paid; getGoodsList sends no user_id, so it answers unpaid.</summary>
     bool IsPaid(string userId, string goodsId)
     {
-        foreach (string entry in paid)
-        {
-            if (entry == userId + "/" + goodsId || (userId.Length == 0 && entry.EndsWith("/" + goodsId)))
-            {
-                return true;
-            }
-        }
-        return false;
+        return paid.Contains(userId + "/" + goodsId);
     }
 
     /// <summary>The fields of the game's sz_user row, as bindingTelphone and setUserInfo answer them.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the AVProVideo plug-in (video playback): it decodes nothing; it keeps the open file, the
-// play state and a clock that advances with game time while playing. An open file lasts 10 seconds.
+// play state and a clock that advances with game time while playing. An open file lasts 10 seconds; like
+// the plug-in, which opens files in the background, it reports its duration from the next frame on.
 using UnityEngine;
 
 namespace RenderHeads.Media.AVProVideo
@@ -29,7 +30,7 @@ namespace RenderHeads.Media.AVProVideo
         public FileLocation m_VideoLocation;
 
         string path;
-        bool isPlaying;
+        bool isPlaying, opened;
         float timeMs;
 
         public IMediaInfo Info { get { return this; } }
@@ -39,6 +40,7 @@ namespace RenderHeads.Media.AVProVideo
         {
             m_VideoLocation = location;
             this.path = path;
+            opened = false;
             timeMs = 0;
             isPlaying = autoPlay;
             return true;
@@ -63,6 +65,7 @@ namespace RenderHeads.Media.AVProVideo
 
         void Update()
         {
+            opened = path != null;
             if (!isPlaying)
                 return;
             timeMs += Time.deltaTime * 1000;
@@ -73,7 +76,7 @@ namespace RenderHeads.Media.AVProVideo
             }
         }
 
-        float IMediaInfo.GetDurationMs() { return path == null ? 0 : DurationMs; }
+        float IMediaInfo.GetDurationMs() { return opened ? DurationMs : 0; }
         bool IMediaControl.IsPlaying() { return isPlaying; }
         float IMediaControl.GetCurrentTimeMs() { return timeMs; }
         void IMediaControl.Seek(float timeMs) { this.timeMs = Mathf.Clamp(timeMs, 0, path == null ? 0 : DurationMs); }

@@ -68,7 +68,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; stateTime = normalizedTime; }
         public void CrossFade(string stateName, float duration) { Play(stateName); }
         public void Rebind() { parameters.Clear(); state = ""; }
-        public void Update(float deltaTime) { stateTime += deltaTime; }
+        public void Update(float deltaTime) { stateTime += deltaTime * speed; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { stateName = state, normalizedTime = stateTime }; }
         /// <summary>The state last asked for with Play.</summary>
         public string currentState { get { return state; } }
@@ -115,16 +115,19 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
-        public bool isPlaying { get; private set; }
+        /// <summary>A clip that does not loop ends after its length in real time, as it does in the engine.</summary>
+        public bool isPlaying { get { return playing && (loop || Time.unscaledTime < end); } }
+        bool playing;
+        float end;
         /// <summary>Clips played with PlayOneShot, in order.</summary>
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
-        public void Play() { isPlaying = clip != null; time = 0; }
+        public void Play() { playing = clip != null; time = 0; end = Time.unscaledTime + (clip == null ? 0 : clip.length); }
         public void Play(ulong delay) { Play(); }
         public void PlayOneShot(AudioClip c) { oneShots.Add(c); }
         public void PlayOneShot(AudioClip c, float volumeScale) { oneShots.Add(c); }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
+        public void Stop() { playing = false; }
+        public void Pause() { playing = false; }
+        public void UnPause() { playing = clip != null; }
     }
     public class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
 

@@ -25,15 +25,15 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; RunMessage(b, "Start"); }
-            foreach (var b in Behaviours()) Call(b, "FixedUpdate", null);
-            foreach (var b in Behaviours()) Call(b, "Update", null);
+            SendToAll("FixedUpdate");
+            SendToAll("Update");
             foreach (var i in invokes.Where(i => i.time <= Time.time).ToArray())
             {
                 if (i.repeat >= 0 && i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
                 if (i.owner) Call(i.owner, i.method, null);
             }
             ResumeCoroutines();
-            foreach (var b in Behaviours()) Call(b, "LateUpdate", null);
+            SendToAll("LateUpdate");
             endOfFrame = true;
             ResumeCoroutines();
             endOfFrame = false;
@@ -91,10 +91,11 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
         }
 
-        /// <summary>Sends a message such as OnApplicationPause(bool) to every active behaviour.</summary>
+        /// <summary>Sends a message such as OnApplicationPause(bool) to every active behaviour, skipping one that an
+        /// earlier receiver turned off.</summary>
         public static void SendToAll(string message, object arg = null)
         {
-            foreach (var b in Behaviours()) Call(b, message, arg);
+            foreach (var b in Behaviours()) if (b.isActiveAndEnabled) Call(b, message, arg);
         }
 
         static void RunMessage(MonoBehaviour b, string name)
@@ -402,7 +403,7 @@ namespace UnityEngine
     {
         internal bool done;
         public virtual bool isDone { get { return done; } }
-        public float progress { get; internal set; }
+        public virtual float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
     }

@@ -34,7 +34,8 @@ namespace UnityEngine
         public string error;
         public byte[] data = new byte[0];
         public long status;
-        public float progress;
+        /// <summary>Nothing is streamed: a transfer is at 0 until it is done, then at 1 (read from done alone, so the two never disagree).</summary>
+        public float progress { get { return done ? 1f : 0f; } }
         public int timeout;
 
         public void Start(string url, string method, byte[] body, Dictionary<string, string> headers)
@@ -74,7 +75,6 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { error = e.Message; }
-            progress = 1f;
             done = true;
         }
 

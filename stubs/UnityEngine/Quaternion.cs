@@ -25,7 +25,8 @@ namespace UnityEngine
         {
             get
             {
-                // Inverse of Euler(): rotation = Ry * Rx * Rz.
+                // Inverse of Euler(): rotation = Ry * Rx * Rz; a quaternion not of unit length reads as its unit one.
+                double n = Math.Sqrt(Dot(this, this)), x = this.x / n, y = this.y / n, z = this.z / n, w = this.w / n;
                 double sx = 2 * (w * x - y * z);
                 double ex = Math.Abs(sx) >= 1 ? Math.PI / 2 * Math.Sign(sx) : Math.Asin(sx);
                 double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));

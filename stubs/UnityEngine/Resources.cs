@@ -154,7 +154,15 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { requested.Add(sceneName); active = new Scene { name = sceneName }; }
         public static void LoadScene(int index) { LoadScene(index.ToString()); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation { done = true, progress = 1f }; }
+        public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new SceneLoad(); }
         public static AsyncOperation LoadSceneAsync(int index) { return LoadSceneAsync(index.ToString()); }
+    }
+
+    /// <summary>A scene load takes 1.5 s of real time: progress climbs to 0.9, as the engine's does, until the scene is in.</summary>
+    class SceneLoad : AsyncOperation
+    {
+        readonly float start = Time.unscaledTime;
+        public override bool isDone { get { return Time.unscaledTime - start >= 1.5f; } }
+        public override float progress { get { return isDone ? 1f : Mathf.Min(0.9f, Time.unscaledTime - start); } }
     }
 }

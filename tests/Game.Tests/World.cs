@@ -19,6 +19,7 @@ namespace Game.Tests
         protected World()
         {
             Engine.Reset();
+            Host.ServerSetting.Apply();
             Application.persistentDataPath = dataDir;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Directory.CreateDirectory(dataDir);
@@ -115,6 +116,15 @@ namespace Game.Tests
         protected static void Frames(int count, float deltaTime = 0.1f)
         {
             for (int i = 0; i < count; i++) Engine.Step(deltaTime);
+        }
+
+        /// <summary>Steps frames at about real-time pace until the condition holds or some seconds pass
+        /// (server answers and downloads finish on worker threads).</summary>
+        protected static bool WaitFor(Func<bool> condition, int seconds = 5)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition() && DateTime.UtcNow < end) { Engine.Step(0.01f); System.Threading.Thread.Sleep(10); }
+            return condition();
         }
     }
 }

@@ -1,0 +1,120 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ARTests : MainScene
+    {
+        UI_ARManager ar;
+        ARAnimaManager cards;
+        GameObject card;
+        NetWorkWindow noNetwork;
+        UI_WordManager lesson;
+
+        /// <summary>The AR screen under the hub, the AR camera with the card of word 1 (seen once at load), and the lesson panel.</summary>
+        void Scene()
+        {
+            UseServer();
+            noNetwork = Wire(Make<NetWorkWindow>());
+            noNetwork.nwWindow.SetActive(false);
+            Show(Wire(Make<CheckZipPackage>(active: false)));
+            GetServerVersion.serverAssetBunldesVersionList.Clear();
+            Make<GetServerVersion>();
+            Assert.True(WaitFor(() => GetServerVersion.serverAssetBunldesVersionList.Count > 0));
+            Show(Panel<UI_BookShelfItem>());
+            cards = Wire(Make<ARAnimaManager>());
+            ar = Panel<UI_ARManager>();
+            Child(ar, "ARBG");
+            ar.arObj = Child(new GameObject("ARCamera").transform, "ARScene");
+            card = Child(ar.arObj.transform, "1");
+            Make<ARAnimaController>("CardModel", true, card.transform);
+            lesson = Lesson();
+            Show(ar);
+            Frames(2);
+            card.SetActive(false);
+        }
+
+        UI_WordManager Lesson()
+        {
+            var w = Panel<UI_WordManager>("WordUI");
+            w.gameObject.AddComponent<Canvas>();
+            w.rebackTransformArrs = new Transform[4];
+            w.ui_word_1_RenArrs = new UI_Word_1_Ren[4];
+            for (int i = 0; i < 4; i++)
+            {
+                w.rebackTransformArrs[i] = Child(w, "slot" + i).transform;
+                var c = w.ui_word_1_RenArrs[i] = Make<UI_Word_1_Ren>("card" + i, true, w.transform);
+                c.gameObject.AddComponent<Button>();
+                c.gameObject.AddComponent<Image>().sprite = new Sprite();
+                var back = Child(c, "back");
+                back.AddComponent<Image>().sprite = new Sprite();
+                Child(back.transform, "picture").AddComponent<Image>();
+                Syllables(Child(c, "grid").AddComponent<GridLayoutGroup>(), 2);
+            }
+            w.ui_word_3_xie = Make<UI_Word_3_Xie>("write", true, w.transform);
+            w.ui_word_3_xie.gameObject.AddComponent<Image>();
+            var draw = Wire(w.ui_word_3_xie.gameObject.AddComponent<DrawController>());
+            draw.bishua.AddComponent<Image>();
+            draw.listColors.Add(Color.red);
+            w.ui_word_4_chang = Make<UI_Word_4_Chang>("song", true, w.transform);
+            Syllables(Child(w.ui_word_4_chang, "line").transform, 4);
+            return Show(w);
+        }
+
+        static void Syllables(Component line, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                var c = Child(line, "char" + i);
+                c.AddComponent<Text>();
+                Child(c.transform, "pinyin").AddComponent<Text>();
+                c.AddComponent<UI_WordPinyin>();
+            }
+        }
+
+        [Fact]
+        public void AScannedCardDownloadsItsWordAndOpensTheLesson()
+        {
+            Scene();
+            ar.Init();
+            Assert.True(ar.arObj.activeInHierarchy);
+            Assert.False(ar.mainObjs.activeSelf);
+            card.SetActive(true);
+            Assert.True(cards.imageDownload.activeSelf);
+            Assert.True(WaitFor(() => lesson.gameObject.activeSelf, 10));
+            Assert.Equal("一", lesson.text_Word.text);
+            Assert.True(File.Exists(dataDir + "/word/word1/image/wordjiaguwen/1jg"));
+            Assert.Equal("1", SystemUtil.GetWordResourseVersion(1));
+            Assert.False(cards.imageDownload.activeSelf);
+            Assert.True(Global.isHaveARCard);
+            Assert.Empty(Debug.errors);
+        }
+
+        [Fact]
+        public void WithoutNetworkAScannedCardShowsTheNetworkWindowAndNoLesson()
+        {
+            Scene();
+            ar.Init();
+            Application.internetReachability = NetworkReachability.NotReachable;
+            card.SetActive(true);
+            Frames(30);
+            Assert.True(noNetwork.nwWindow.activeSelf);
+            Assert.False(lesson.gameObject.activeSelf);
+            Assert.False(Directory.Exists(dataDir + "/word/word1"));
+        }
+
+        [Fact]
+        public void ACardLostBeforeItsWordArrivesOpensNoLesson()
+        {
+            Scene();
+            ar.Init();
+            card.SetActive(true);
+            card.SetActive(false);
+            Assert.True(WaitFor(() => !cards.imageDownload.activeSelf, 10));
+            Assert.False(lesson.gameObject.activeSelf);
+            Assert.Null(cards.word);
+        }
+    }
+}

@@ -222,11 +222,11 @@ public class AudioManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Throws if the interrupting channel has never been used.
+    /// An interrupting channel never used yet is not playing.
     /// </summary>
     public static bool PlayConflictPlayStatus()
     {
-        return instance.audioConflict.isPlaying;
+        return instance.audioConflict != null && instance.audioConflict.isPlaying;
     }
 
     //排队性播放

@@ -18,8 +18,8 @@ public class NPCBubbleController : MonoBehaviour
     private Vector2 clickPos;
     private Vector2 lastPos;
 
-    // Use this for initialization
-    void Start()
+    // Set up in Awake: the NPC's Start may run first and start the bob through Init.
+    void Awake()
     {
         startPos = transform.localPosition;
         // The bob range is 0.2 units above the resting local position.

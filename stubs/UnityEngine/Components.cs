@@ -93,13 +93,21 @@ namespace UnityEngine
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool isPlaying { get; private set; }
+        float end;
+        /// <summary>A clip that does not loop ends after its length (1 s for a blank one), as the audio does.</summary>
+        public bool isPlaying { get { return playing != null && (wrapMode == WrapMode.Loop || Time.unscaledTime < end); } }
         public string playing { get; private set; }
         public AnimationState this[string name] { get { AnimationState s; if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name }; return s; } }
         public bool Play() { return Play(clip == null ? "" : clip.name); }
-        public bool Play(string animation) { isPlaying = true; playing = animation; return true; }
+        public bool Play(string animation)
+        {
+            playing = animation;
+            var c = this[animation].clip ?? clip;
+            end = Time.unscaledTime + (c == null ? 1f : c.length);
+            return true;
+        }
         public void CrossFade(string animation) { Play(animation); }
-        public void Stop() { isPlaying = false; }
+        public void Stop() { playing = null; }
         public bool IsPlaying(string name) { return isPlaying && playing == name; }
         public void AddClip(AnimationClip c, string name) { this[name].clip = c; }
         public AnimationClip GetClip(string name) { return this[name].clip; }

@@ -90,6 +90,8 @@ namespace Game.Tests
             Assert.Equal(0, Global.NowPower);
             Assert.True(UI_PowerHintManager.instance.gameObject.activeInHierarchy);
             Assert.True(Global.isOpenUI);
+            UI_PowerHintManager.instance.buttonBack.onClick.Invoke();
+            Assert.Equal(Global.Scene_Load, UnityEngine.SceneManagement.SceneManager.requested[0]);
         }
 
         [Fact]

@@ -33,16 +33,14 @@ namespace Game.Tests
             box = Object.FindObjectOfType<UnKnownBoxController>();
         }
 
-        /// <summary>J25: the tapped box downloads its word, the jigsaw of round one leads to round two; closing lets the box roam again.</summary>
+        /// <summary>J25: the tapped box downloads its word; the jigsaw, the ice door and rings, and three right spells win it; it frees three animals.</summary>
         [Fact]
-        public void BoxDownloadsItsWordAndPlaysItsRounds()
+        public void BoxWonInThreeRoundsFreesThreeAnimals()
         {
-            Tap(box);
-            var ui = (UI_UnknownBoxManager)null;
-            Assert.True(WaitFor(() => (ui = Object.FindObjectOfType<UI_UnknownBoxManager>()) != null && ui.ui_First.gameObject.activeSelf, 10));
-            Assert.Contains(ServiceWord.GetWordsByPackageid(1), w => w.word == ui.ui_First.TextWord.text);
+            var ui = Open();
             int id = int.Parse(Path.GetFileName(Directory.GetDirectories(dataDir + "/word").Single()).Substring(4));
             Assert.NotEqual("", SystemUtil.GetWordResourseVersion(id));
+            Assert.Contains(ServiceWord.GetWordsByPackageid(1), w => w.word == ui.ui_First.TextWord.text);
             Click(ui.ui_First.buttonBeginGame);
             foreach (var piece in ui.ui_First.ui_jigsaws)
             {
@@ -53,12 +51,42 @@ namespace Game.Tests
                 piece.OnPointerUp(null);
                 Assert.True(piece.isDone);
             }
-            Assert.True(Until(() => ui.ui_Two.gameObject.activeSelf));
-            Assert.False(ui.ui_First.gameObject.activeSelf);
+            var two = ui.ui_Two;
+            Assert.True(Until(() => two.gameObject.activeSelf));
+            Click(two.buttonStart);
+            two.ui_Hammer.OnPointerDown(null);
+            two.ui_Hammer.OnPointerUp(null);
+            Click(two.iceDoorButton);
+            Frames(40);
+            Turn(two.ui_disk, 0, 250);
+            Turn(two.ui_disk, 1, 150);
+            var three = ui.ui_Three;
+            Assert.True(Until(() => three.gameObject.activeSelf));
+            int animals = Object.FindObjectsOfType<AnimalController>().Length;
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(Until(() => three.ui_Magics[0].buttonCheck.enabled));
+                Click(three.ui_Magics.Single(m => m.textWord.text == three.text_WeaknessWord.text).buttonCheck);
+            }
+            Assert.True(Until(() => UI_GameWin.instance.gameObject.activeSelf));
+            Assert.True(UI_GameWin.instance.boxWin.activeSelf);
+            Assert.Equal(0, DataGameProgress.GetGameProgress().nowunknownboxcount);
+            Click(UI_GameWin.instance.buttonClose);
+            Assert.True(Until(() => Object.FindObjectsOfType<AnimalController>().Length == animals + 3));
+            Assert.False(box.gameObject.activeSelf);
+            Assert.False(Global.isOpenUI);
+        }
+
+        /// <summary>J25: the box closed before its rounds are done roams again.</summary>
+        [Fact]
+        public void BoxClosedEarlyRoamsAgain()
+        {
+            var ui = Open();
             Click(ui.buttonClose);
             Assert.False(ui.gameObject.activeSelf);
             Assert.False(Global.isOpenUI);
             Assert.True(box.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
+            Assert.True(box.gameObject.activeSelf);
         }
 
         /// <summary>J25: without network the box does not open; the network window shows and the box can be tapped again.</summary>
@@ -73,7 +101,29 @@ namespace Game.Tests
             Assert.False(Global.isOpenUI);
         }
 
-        /// <summary>The box's panel: round one's four jigsaw pieces and their numbered slots, round two's hammer and rings, round three.</summary>
+        /// <summary>Taps the box and waits for its download and the first round.</summary>
+        UI_UnknownBoxManager Open()
+        {
+            Tap(box);
+            UI_UnknownBoxManager ui = null;
+            Assert.True(WaitFor(() => (ui = Object.FindObjectOfType<UI_UnknownBoxManager>()) != null && ui.ui_First.gameObject.activeSelf, 10));
+            return ui;
+        }
+
+        /// <summary>Drags round a ring of the disk (at that distance from its centre) until it locks upright.</summary>
+        static void Turn(UI_DiskController disk, int ring, float distance)
+        {
+            Input.SetMousePosition(disk.transform.position + new Vector3(distance, 10));
+            disk.OnPointerDown(null);
+            Assert.True(Until(() =>
+            {
+                Input.SetMousePosition(Input.mousePosition + Vector3.right);
+                return disk.imageHuans[ring].sprite == disk.spriteRights[ring];
+            }, 60));
+            disk.OnPointerUp(null);
+        }
+
+        /// <summary>The box's panel: round one's jigsaw pieces and numbered slots, round two's hammer and rings, round three's spells and health bars.</summary>
         static void Rounds()
         {
             var m = PrefabOf<UI_UnknownBoxManager>("Treasure/Prefab/UI/UnknownBox");
@@ -92,7 +142,24 @@ namespace Game.Tests
             two.ui_Hammer.gameObject.AddComponent<Image>();
             Child(two.ui_Hammer, "head");
             two.ui_disk.spriteRights = new[] { new Sprite(), new Sprite(), new Sprite() };
-            for (int i = 0; i < 3; i++) Add(Add(Add(two.ui_disk, "ring" + i, typeof(Image)).transform, "frame").transform, "word", typeof(Image));
+            for (int i = 0; i < 3; i++)
+            {
+                var ring = Add(two.ui_disk, "ring" + i, typeof(Image));
+                ((RectTransform)ring.transform).sizeDelta = Vector2.one * (600 - 200 * i);
+                Add(Add(ring.transform, "frame").transform, "word", typeof(Image));
+            }
+            var three = m.ui_Three;
+            three.rect_HundunHP.sizeDelta = three.rect_DragonHP.sizeDelta = new Vector2(300, 20);
+            three.transform_Dragon.localPosition = new Vector3(-500, 0);
+            three.transform_Hundun.localPosition = new Vector3(500, 0);
+            three.ui_Magics = new UI_MagicWordController[4];
+            for (int i = 0; i < 4; i++)
+            {
+                var magic = Add(three, "magic" + i, typeof(Button));
+                magic.transform.localPosition = new Vector3(200 * i - 300, -200);
+                Add(magic.transform, "word", typeof(Text));
+                three.ui_Magics[i] = magic.AddComponent<UI_MagicWordController>();
+            }
         }
     }
 }

@@ -19,6 +19,7 @@ namespace Game.Tests
             Lesson();
         }
 
+        /// <summary>J21: the chest downloads the next word, the child takes its lesson (cards, one stroke, the song), the chest opens on an item.</summary>
         [Fact]
         public void ChestLessonLearnsTheWordThenGrantsAnItem()
         {
@@ -32,6 +33,7 @@ namespace Game.Tests
             Assert.True(Directory.Exists(dataDir + "/word/word1"));
             Learn(lesson);
             var before = DataItem.GetAllRandomItems().ToDictionary(p => p.id, p => Count(p.id));
+            // The chest's roll, made as its closing frames end, falls on an item (eight in ten).
             int seed = 0;
             do Random.InitState(++seed); while (Random.Range(0, 10) >= 8);
             Random.InitState(seed);
@@ -73,6 +75,7 @@ namespace Game.Tests
             Tap(chest);
             Assert.True(WaitFor(() => UI_WordManager.instance != null && UI_WordManager.instance.word != null, 10));
             Learn(UI_WordManager.instance);
+            // The chest's roll finds the NPC's item (one in two).
             int seed = 0;
             do Random.InitState(++seed); while (Random.Range(0, 100) > 50);
             Random.InitState(seed);

@@ -25,12 +25,22 @@ namespace Game.Tests
             Stage();
         }
 
-        /// <summary>The prefabs registered here go with the scene: later tests load blank placeholders again.</summary>
+        /// <summary>
+        /// No error may be logged (a game exception in a message or coroutine); the prefabs registered
+        /// here go with the scene, so later tests load blank placeholders again.
+        /// </summary>
         public new void Dispose()
         {
-            foreach (var path in registered) Resources.Register(path, null);
-            registered.Clear();
-            base.Dispose();
+            try
+            {
+                Assert.True(Debug.errors.Count == 0, string.Join("\n", Debug.errors));
+            }
+            finally
+            {
+                foreach (var path in registered) Resources.Register(path, null);
+                registered.Clear();
+                base.Dispose();
+            }
         }
 
         /// <summary>A new scene: the main camera and the audio manager (also after Engine.Reset, to load a scene again).</summary>
@@ -149,6 +159,7 @@ namespace Game.Tests
             On(d);
             On(Build<UI_GameWin>(ui.transform));
             On(Build<UI_GameLose>(ui.transform));
+            On(Build<Hint_FristChestHint>(ui.transform));
         }
 
         /// <summary>
@@ -183,6 +194,7 @@ namespace Game.Tests
             Ui();
             ld = Build<PlayerLDController>();
             ld.gameObject.AddComponent<Animator>();
+            ld.huabanObj.SetActive(false);
             On(ld);
             xl = Build<PlayerXLController>();
             xl.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
@@ -222,10 +234,15 @@ namespace Game.Tests
             return net;
         }
 
-        /// <summary>Runs frames until the level has spawned everything (the manager then clears the first-open mark).</summary>
+        /// <summary>
+        /// Runs frames until the level has spawned everything (the manager then clears the first-open
+        /// mark); before any word is learned the child then taps away the hint the first chest in view shows.
+        /// </summary>
         protected static void Loaded()
         {
             Assert.True(Until(() => Global.dicSceneFirstOpen.ContainsKey(1) && !Global.dicSceneFirstOpen[1]));
+            Frames(3);
+            if (Hint_FristChestHint.instance.gameObject.activeSelf) Hint_FristChestHint.instance.OnPointerDown(null);
         }
 
         /// <summary>A group of points, each 3 units further along x.</summary>

@@ -54,42 +54,7 @@ namespace Game.Tests
             var w = Panel<UI_WordManager>("WordUI");
             w.gameObject.AddComponent<Canvas>();
             w.transform.position = new Vector3(960, 540, 0);
-            w.quaternionBack = new Quaternion(0, -1, 0, 0);
-            w.rebackTransformArrs = new Transform[4];
-            w.ui_word_1_RenArrs = new UI_Word_1_Ren[4];
-            for (int i = 0; i < 4; i++)
-            {
-                w.rebackTransformArrs[i] = Child(w, "slot" + i).transform;
-                w.rebackTransformArrs[i].localPosition = new Vector3(300 * i - 450, 0, 0);
-                var card = Make<UI_Word_1_Ren>("card" + i, true, w.transform);
-                card.gameObject.AddComponent<Button>();
-                card.gameObject.AddComponent<Image>().sprite = new Sprite();
-                var back = Child(card, "back");
-                back.AddComponent<Image>().sprite = new Sprite();
-                Child(back.transform, "picture").AddComponent<Image>();
-                Syllables(Child(card, "grid").AddComponent<GridLayoutGroup>(), 2);
-                w.ui_word_1_RenArrs[i] = card;
-            }
-            w.ui_word_3_xie = Make<UI_Word_3_Xie>("write", true, w.transform);
-            w.ui_word_3_xie.gameObject.AddComponent<Image>();
-            var draw = Wire(w.ui_word_3_xie.gameObject.AddComponent<DrawController>());
-            draw.bishua.AddComponent<Image>();
-            draw.listColors.Add(Color.red);
-            w.ui_word_4_chang = Make<UI_Word_4_Chang>("song", true, w.transform);
-            Syllables(Child(w.ui_word_4_chang, "line").transform, 4);
-            return Show(w);
-        }
-
-        /// <summary>Characters with their pinyin under them (UI_WordPinyin).</summary>
-        static void Syllables(Component line, int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                var c = Child(line, "char" + i);
-                c.AddComponent<Text>();
-                Child(c.transform, "pinyin").AddComponent<Text>();
-                c.AddComponent<UI_WordPinyin>();
-            }
+            return Show(LessonParts(w));
         }
 
         protected static T Show<T>(T c) where T : Component

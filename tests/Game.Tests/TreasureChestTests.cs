@@ -137,47 +137,13 @@ namespace Game.Tests
         {
             var open = Prefab("Treasure/Prefab/UI/OpenUI", typeof(Image), typeof(UI_OpenWordUIController)).GetComponent<UI_OpenWordUIController>();
             open.spriteOpenWordArrs = new[] { new Sprite(), new Sprite() };
-            var w = Wire(Prefab("Treasure/Prefab/UI/WordUI", typeof(Canvas), typeof(UI_WordManager)).GetComponent<UI_WordManager>());
-            w.quaternionBack = new Quaternion(0, -1, 0, 0);
-            w.rebackTransformArrs = new Transform[4];
-            w.ui_word_1_RenArrs = new UI_Word_1_Ren[4];
-            for (int i = 0; i < 4; i++)
-            {
-                w.rebackTransformArrs[i] = Child(w, "slot" + i).transform;
-                w.rebackTransformArrs[i].localPosition = new Vector3(300 * i - 450, 0, 0);
-                var card = Add(w, "card" + i, typeof(Button), typeof(Image));
-                card.GetComponent<Image>().sprite = new Sprite();
-                var back = Add(card.transform, "back", typeof(Image));
-                back.GetComponent<Image>().sprite = new Sprite();
-                Add(back.transform, "picture", typeof(Image));
-                Syllables(Add(card.transform, "grid", typeof(GridLayoutGroup)), 2);
-                w.ui_word_1_RenArrs[i] = card.AddComponent<UI_Word_1_Ren>();
-            }
-            var write = Add(w, "write", typeof(Image));
-            var draw = Wire(write.AddComponent<DrawController>());
-            draw.bishua.AddComponent<Image>();
-            draw.listColors.Add(Color.red);
-            w.ui_word_3_xie = write.AddComponent<UI_Word_3_Xie>();
-            var song = Child(w, "song");
-            Syllables(Child(song.GetComponent<Transform>(), "line"), 4);
-            w.ui_word_4_chang = song.AddComponent<UI_Word_4_Chang>();
+            LessonParts(Wire(Prefab("Treasure/Prefab/UI/WordUI", typeof(Canvas), typeof(UI_WordManager)).GetComponent<UI_WordManager>()));
             var magic = Wire(Prefab("Treasure/Prefab/UI/WordMagic", typeof(UI_WordMagicManager)).GetComponent<UI_WordMagicManager>());
             Add(magic, "card", typeof(Animation)).GetComponent<Animation>().clip = new AnimationClip();
             Prefab("word/word1/prefab/WordSongAnima/1Anima", typeof(Animation)).GetComponent<Animation>().clip = new AnimationClip();
             var shelf = Build<UI_BookShelfItem>();
             shelf.listItems.Add(25);
             On(shelf);
-        }
-
-        /// <summary>Characters with their pinyin under them (UI_WordPinyin).</summary>
-        static void Syllables(GameObject line, int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                var c = Add(line.transform, "char" + i, typeof(Text));
-                Add(c.transform, "pinyin", typeof(Text));
-                c.AddComponent<UI_WordPinyin>();
-            }
         }
 
         /// <summary>The lesson as a child takes it: the four cards, the one stroke of 一 left to right, the song to its end.</summary>

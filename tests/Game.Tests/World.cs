@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -56,6 +57,49 @@ namespace Game.Tests
         /// <summary>Gives each unset GameObject, Transform or engine-component field (public or [SerializeField])
         /// a child object carrying it, as the scene would wire it (a Button gets its Image too), and each list or
         /// array an empty one, as the engine's loader does. Game components are left for the test to wire.</summary>
+        /// <summary>The lesson panel's parts under a panel not yet awake: four cards, the writing pad and the song line.</summary>
+        protected static UI_WordManager LessonParts(UI_WordManager w)
+        {
+            w.quaternionBack = new Quaternion(0, -1, 0, 0);
+            w.rebackTransformArrs = new Transform[4];
+            w.ui_word_1_RenArrs = new UI_Word_1_Ren[4];
+            for (int i = 0; i < 4; i++)
+            {
+                w.rebackTransformArrs[i] = Child(w, "slot" + i).transform;
+                w.rebackTransformArrs[i].localPosition = new Vector3(300 * i - 450, 0, 0);
+                var card = Child(w, "card" + i);
+                card.AddComponent<Button>();
+                card.AddComponent<Image>().sprite = new Sprite();
+                var back = Child(card.transform, "back");
+                back.AddComponent<Image>().sprite = new Sprite();
+                Child(back.transform, "picture").AddComponent<Image>();
+                Syllables(Child(card.transform, "grid").AddComponent<GridLayoutGroup>(), 2);
+                w.ui_word_1_RenArrs[i] = card.AddComponent<UI_Word_1_Ren>();
+            }
+            var write = Child(w, "write");
+            write.AddComponent<Image>();
+            var draw = Wire(write.AddComponent<DrawController>());
+            draw.bishua.AddComponent<Image>();
+            draw.listColors.Add(Color.red);
+            w.ui_word_3_xie = write.AddComponent<UI_Word_3_Xie>();
+            var song = Child(w, "song");
+            Syllables(Child(song.transform, "line").transform, 4);
+            w.ui_word_4_chang = song.AddComponent<UI_Word_4_Chang>();
+            return w;
+        }
+
+        /// <summary>Characters with their pinyin under them (UI_WordPinyin).</summary>
+        static void Syllables(Component line, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                var c = Child(line, "char" + i);
+                c.AddComponent<Text>();
+                Child(c.transform, "pinyin").AddComponent<Text>();
+                c.AddComponent<UI_WordPinyin>();
+            }
+        }
+
         protected static T Wire<T>(T c) where T : Component
         {
             for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)

@@ -29,7 +29,7 @@ namespace UnityEngine
             SendToAll("Update");
             foreach (var i in invokes.Where(i => i.time <= Time.time).ToArray())
             {
-                if (i.repeat >= 0 && i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
+                if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
                 if (i.owner) Call(i.owner, i.method, null);
             }
             ResumeCoroutines();

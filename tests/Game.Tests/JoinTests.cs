@@ -55,7 +55,7 @@ namespace Game.Tests
             File.WriteAllText(dir + "/../2.mp3", "");
             Make<LoadFromFileManager>();
             var clips = ResourcesManager.GetAudioList("Local");
-            Assert.True(Engine.StepUntil(() => clips.Count == 2));
+            Assert.True(WaitFor(() => clips.Count == 2));
             Assert.Equal(new[] { "1", "2" }, clips.Select(c => c.name).OrderBy(n => n));
         }
 

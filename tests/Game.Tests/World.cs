@@ -146,7 +146,7 @@ namespace Game.Tests
             var db = Make<SQLiteManager>("SQLiteManager");
             bool done = false;
             db.CheckDBdata(b => done = true);
-            Assert.True(Engine.StepUntil(() => done), "database copy did not finish");
+            Assert.True(WaitFor(() => done, 10), "database copy did not finish");
             return db;
         }
 

@@ -21,6 +21,9 @@ namespace Game.Tests
         {
             Engine.Reset();
             Host.ServerSetting.Apply();
+            // Each test starts as a freshly loaded scene: the flags LoadSceneManager resets on every load.
+            Global.isOpenFuxiUI = Global.isOpenUI = Global.isOpenVerificationUI = Global.isDragFood = false;
+            Global.isCanRest = true;
             Application.persistentDataPath = dataDir;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Directory.CreateDirectory(dataDir);

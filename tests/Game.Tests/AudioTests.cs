@@ -10,10 +10,6 @@ namespace Game.Tests
     {
         public AudioTests()
         {
-            // The effect pool is static and would keep the sources of earlier tests.
-            ((List<AudioSource>)typeof(AudioManager).GetField("list_Audios", System.Reflection.BindingFlags.NonPublic
-                | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-            Global.isOpenUI = Global.isOpenFuxiUI = Global.isOpenVerificationUI = false;
             MakeAudio();
         }
 

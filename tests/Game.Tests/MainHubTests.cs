@@ -18,10 +18,7 @@ namespace Game.Tests
 
         protected MainScene()
         {
-            Global.isOpenUI = Global.isOpenFuxiUI = Global.isOpenVerificationUI = Global.isDragDragon = Global.isEndPlot = false;
-            Global.isCanRest = true;
-            ResourcesManager.ClearObject(); ResourcesManager.ClearAudio(); ResourcesManager.ClearSprite();
-            typeof(DataUserDragon).GetField("curDragonProps", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Global.isEndPlot = false;
             UseServer();
             InstallDatabase();
             cam = Make<Camera>("Main Camera");

@@ -21,9 +21,14 @@ namespace Game.Tests
         {
             Engine.Reset();
             Host.ServerSetting.Apply();
-            // Each test starts as a freshly loaded scene: the flags LoadSceneManager resets on every load.
-            Global.isOpenFuxiUI = Global.isOpenUI = Global.isOpenVerificationUI = Global.isDragFood = false;
+            // Each test starts as a fresh start of the game: the flags and caches LoadSceneManager resets on
+            // every load, and the static effect pool and outfit cache of an earlier run.
+            Global.isOpenFuxiUI = Global.isOpenUI = Global.isOpenVerificationUI = Global.isDragFood = Global.isDragDragon = false;
             Global.isCanRest = true;
+            ResourcesManager.ClearAudio(); ResourcesManager.ClearObject(); ResourcesManager.ClearSprite(); ResourcesManager.ClearTexture();
+            const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            ((System.Collections.IList)typeof(AudioManager).GetField("list_Audios", statics).GetValue(null)).Clear();
+            typeof(DataUserDragon).GetField("curDragonProps", statics).SetValue(null, null);
             Application.persistentDataPath = dataDir;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Directory.CreateDirectory(dataDir);

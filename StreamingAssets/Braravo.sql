@@ -5,7 +5,8 @@
 -- (clothes are itemtype 2,3,5); VideoType Poetry=1 Story=2 Shenhua=3 Music=4 Cygs=5; AnimalType
 -- Qiongqi=1 Ji=2 Ta=3 Huan=4 Chenghuang=5 (= sz_animal.id); ToysType DrawLine=1..WhacAMole=7 (= -id of
 -- the HollowToys rows); DragonRandomType EventAnima=1; BubbletType OpenUI=1; ClayMode ZhuanQuanRou=4
--- ShangXiaCuo=5; ManualType lllxx=0; NPCTalkType 1 start, 2 done, 3 not done; IntervalType THIRTY=2.
+-- ShangXiaCuo=5; ManualType lllxx=0; NPCTalkType 1 start, 2 done, 3 closing
+-- (played after 2: NPCManager.OpenTaskSecondStage); IntervalType THIRTY=2.
 -- The local profile is sz_user.user_id 1; rows that belong to the user carry user_id 1.
 
 -- Words of the map and lessons (ServiceWord, ServiceWord*)
@@ -21,6 +22,19 @@ insert into words values(5,'人','rén',2,'','',-1,1,1,5);
 insert into words values(6,'大','dà',3,'','',-1,1,1,6);
 insert into words values(7,'口','kǒu',3,'','',-1,1,1,7);
 insert into words values(8,'山','shān',3,'','',-1,1,1,8);
+insert into words values(9,'八','bā',2,'','',-1,1,1,9);
+insert into words values(10,'上','shàng',3,'','',-1,1,1,10);
+insert into words values(11,'下','xià',3,'','',-1,1,1,11);
+insert into words values(12,'土','tǔ',3,'','',-1,1,1,12);
+insert into words values(13,'王','wáng',4,'','',-1,1,1,13);
+insert into words values(14,'日','rì',4,'','',-1,1,1,14);
+insert into words values(15,'中','zhōng',4,'','',-1,1,1,15);
+insert into words values(16,'木','mù',4,'','',-1,1,1,16);
+insert into words values(17,'天','tiān',4,'','',-1,1,1,17);
+insert into words values(18,'火','huǒ',4,'','',-1,1,1,18);
+insert into words values(19,'田','tián',5,'','',-1,1,1,19);
+insert into words values(20,'目','mù',5,'','',-1,1,1,20);
+insert into words values(21,'牛','niú',4,'','',-1,1,1,21);
 
 -- Stroke types; the "bh" ids of the stroke files and the stroke sound names
 create table wordbihuas(id integer primary key, name text not null);
@@ -37,6 +51,19 @@ insert into wordcards values(17,5,'大人','rén',''),(18,5,'人口','rén',''),
 insert into wordcards values(21,6,'大小','dà',''),(22,6,'大山','dà',''),(23,6,'大人','dà',''),(24,6,'长大','dà','');
 insert into wordcards values(25,7,'口水','kǒu',''),(26,7,'门口','kǒu',''),(27,7,'开口','kǒu',''),(28,7,'人口','kǒu','');
 insert into wordcards values(29,8,'大山','shān',''),(30,8,'山口','shān',''),(31,8,'高山','shān',''),(32,8,'山水','shān','');
+insert into wordcards values(33,9,'八个','bā',''),(34,9,'八月','bā',''),(35,9,'十八','bā',''),(36,9,'第八','bā','');
+insert into wordcards values(37,10,'上山','shàng',''),(38,10,'上面','shàng',''),(39,10,'天上','shàng',''),(40,10,'上学','shàng','');
+insert into wordcards values(41,11,'下雨','xià',''),(42,11,'下山','xià',''),(43,11,'上下','xià',''),(44,11,'下面','xià','');
+insert into wordcards values(45,12,'土地','tǔ',''),(46,12,'泥土','tǔ',''),(47,12,'土豆','tǔ',''),(48,12,'黄土','tǔ','');
+insert into wordcards values(49,13,'国王','wáng',''),(50,13,'王子','wáng',''),(51,13,'大王','wáng',''),(52,13,'王后','wáng','');
+insert into wordcards values(53,14,'日出','rì',''),(54,14,'生日','rì',''),(55,14,'日子','rì',''),(56,14,'日记','rì','');
+insert into wordcards values(57,15,'中国','zhōng',''),(58,15,'中间','zhōng',''),(59,15,'中午','zhōng',''),(60,15,'空中','zhōng','');
+insert into wordcards values(61,16,'木头','mù',''),(62,16,'树木','mù',''),(63,16,'木马','mù',''),(64,16,'木门','mù','');
+insert into wordcards values(65,17,'天空','tiān',''),(66,17,'今天','tiān',''),(67,17,'天上','tiān',''),(68,17,'明天','tiān','');
+insert into wordcards values(69,18,'火车','huǒ',''),(70,18,'大火','huǒ',''),(71,18,'火山','huǒ',''),(72,18,'火花','huǒ','');
+insert into wordcards values(73,19,'田地','tián',''),(74,19,'种田','tián',''),(75,19,'田野','tián',''),(76,19,'水田','tián','');
+insert into wordcards values(77,20,'目光','mù',''),(78,20,'节目','mù',''),(79,20,'题目','mù',''),(80,20,'目标','mù','');
+insert into wordcards values(81,21,'牛奶','niú',''),(82,21,'小牛','niú',''),(83,21,'牛角','niú',''),(84,21,'水牛','niú','');
 
 -- Song lines: one pinyin syllable per character, each followed by a space (UI_Word_4_Chang splits on it)
 create table wordsongs(id integer primary key, wordid integer not null, content text not null, pinyin text not null);
@@ -48,6 +75,19 @@ insert into wordsongs values(5,5,'大人小人','dà rén xiǎo rén ');
 insert into wordsongs values(6,6,'大山大河','dà shān dà hé ');
 insert into wordsongs values(7,7,'开口唱歌','kāi kǒu chàng gē ');
 insert into wordsongs values(8,8,'高高的山','gāo gāo de shān ');
+insert into wordsongs values(9,9,'八只小鸟','bā zhī xiǎo niǎo ');
+insert into wordsongs values(10,10,'上山下山','shàng shān xià shān ');
+insert into wordsongs values(11,11,'小雨下来','xiǎo yǔ xià lái ');
+insert into wordsongs values(12,12,'泥土香香','ní tǔ xiāng xiāng ');
+insert into wordsongs values(13,13,'狮子大王','shī zi dà wáng ');
+insert into wordsongs values(14,14,'红日东升','hóng rì dōng shēng ');
+insert into wordsongs values(15,15,'中秋月圆','zhōng qiū yuè yuán ');
+insert into wordsongs values(16,16,'木头小马','mù tou xiǎo mǎ ');
+insert into wordsongs values(17,17,'天天向上','tiān tiān xiàng shàng ');
+insert into wordsongs values(18,18,'火车开了','huǒ chē kāi le ');
+insert into wordsongs values(19,19,'田里种菜','tián lǐ zhòng cài ');
+insert into wordsongs values(20,20,'眉清目秀','méi qīng mù xiù ');
+insert into wordsongs values(21,21,'小牛吃草','xiǎo niú chī cǎo ');
 
 create table wordtypes(id integer primary key, name text not null);
 insert into wordtypes values(1,'独体字'),(2,'合体字');
@@ -56,7 +96,9 @@ insert into wordtypes values(1,'独体字'),(2,'合体字');
 create table wordwrites(id integer primary key, wordid integer not null, auto integer not null, write integer not null,
   offsetx integer not null default 0, offsety integer not null default 0);
 insert into wordwrites values(1,1,1,1,0,0),(2,2,2,2,0,0),(3,3,3,3,0,0),(4,4,2,2,0,0),
-  (5,5,2,2,0,0),(6,6,3,3,0,0),(7,7,3,3,0,0),(8,8,3,3,0,0);
+  (5,5,2,2,0,0),(6,6,3,3,0,0),(7,7,3,3,0,0),(8,8,3,3,0,0),
+  (9,9,2,2,0,0),(10,10,3,3,0,0),(11,11,3,3,0,0),(12,12,3,3,0,0),(13,13,4,4,0,0),(14,14,4,4,0,0),
+  (15,15,4,4,0,0),(16,16,4,4,0,0),(17,17,4,4,0,0),(18,18,4,4,0,0),(19,19,5,5,0,0),(20,20,5,5,0,0),(21,21,4,4,0,0);
 
 -- Stroke points on a 1920x1080 canvas (ServiceWordWriteInfo; written by DataWordInfo)
 create table wordwriteinfos(id integer primary key, wordid integer not null, bihuanum integer not null,
@@ -191,9 +233,9 @@ insert into sz_npc_task values(2,1,'找苹果','apple','normal',0,0,'isHappy',0,
 create table sz_npc_tasktalk(id integer primary key, task_id integer not null, talk_type integer not null,
   talk_role integer not null, talk_role_emoji integer not null default 0, content text not null);
 insert into sz_npc_tasktalk values(1,1,1,1,0,'小朋友，帮我找一个桃子好吗？'),(2,1,1,100,0,'好的，我去找！');
-insert into sz_npc_tasktalk values(3,1,2,1,1,'谢谢你，这是给你的礼物。'),(4,1,3,1,2,'还没有找到桃子呀。');
+insert into sz_npc_tasktalk values(3,1,2,1,1,'谢谢你，这是给你的礼物。'),(4,1,3,1,2,'桃子真香，下次再来玩呀！');
 insert into sz_npc_tasktalk values(5,2,1,1,0,'我想吃苹果，你能帮我吗？'),(6,2,1,100,0,'没问题！');
-insert into sz_npc_tasktalk values(7,2,2,1,1,'真甜，谢谢你！'),(8,2,3,1,2,'苹果在哪里呢？');
+insert into sz_npc_tasktalk values(7,2,2,1,1,'真甜，谢谢你！'),(8,2,3,1,2,'我们是好朋友，再见！');
 -- DataUserNPCTask inserts `values(null, npc, task, user, 1)`: keep this column order
 create table sz_user_npctask(id integer primary key, npc_id integer not null, task_id integer not null,
   user_id integer not null, complete_count integer not null default 0);

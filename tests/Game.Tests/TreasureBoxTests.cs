@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,15 +15,7 @@ namespace Game.Tests
         public TreasureBoxTests()
         {
             net = Online();
-            for (int id = 1; id <= 8; id++) ServiceWord.ModifyWordLearntime(id);
-            using (var db = new SqliteConnection("Data Source=" + Path.Combine(dataDir, "Braravo.db")))
-            {
-                db.Open();
-                var learn = db.CreateCommand();
-                learn.CommandText = "insert into words(id,word,pinyin,bihuaid,learntime,rewarditemid,packageid,sort) values(1001,'字','zì',1,@t,-1,2,1001),(1002,'字','zì',1,@t,-1,2,1002)";
-                learn.Parameters.AddWithValue("@t", "2024-01-01");
-                learn.ExecuteNonQuery();
-            }
+            for (int id = 1; id <= 10; id++) ServiceWord.ModifyWordLearntime(id);
             DataGameProgress.UpdatePlotpace(1);
             DataGameProgress.UpdateUnknownCount(1);
             Rounds();

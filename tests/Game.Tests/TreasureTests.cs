@@ -61,6 +61,19 @@ namespace Game.Tests
             Assert.True(Until(() => Object.FindObjectOfType<UI_PlotManager>() != null));
         }
 
+        /// <summary>J32: with twenty seeded words learned a tapped chest shows the phone-binding prompt and stays shut.</summary>
+        [Fact]
+        public void ChestTappedAfterTwentyWordsShowsThePhonePrompt()
+        {
+            DataGameProgress.UpdatePlotpace(1);
+            for (int id = 1; id <= 20; id++) ServiceWord.ModifyWordLearntime(id);
+            Level();
+            Loaded();
+            Tap(Object.FindObjectOfType<ChestController>());
+            Assert.True(UI_TreasureManager.instance.ui_PhoneBind.gameObject.activeSelf);
+            Assert.Null(Object.FindObjectOfType<UI_OpenWordUIController>());
+        }
+
         /// <summary>J21: with no power left a tapped chest only shows the tired hint and stays shut.</summary>
         [Fact]
         public void WithoutPowerATappedChestOnlyShowsTheTiredHint()

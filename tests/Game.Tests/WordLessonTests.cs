@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -60,7 +61,7 @@ namespace Game.Tests
             }
             m.mapToggle.mapToggle = m.mapArray.Select(g => Child(m.mapToggle, g.name).AddComponent<Toggle>()).ToArray();
             m.WordParent1.SetParent(m.mapArray[0].transform, false);
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < 21; i++)
             {
                 var item = Wire(Make<WordItem>("word" + i, true, m.WordParent1));
                 Child(item, "text").AddComponent<TextMesh>();
@@ -113,6 +114,23 @@ namespace Game.Tests
             Frames(2);
         }
 
+        /// <summary>A drag along a stroke's guide on the pad (centred on the screen), a frame every 10 units.</summary>
+        static void Trace(List<Vector2> guide)
+        {
+            var at = guide[0];
+            Input.SetMouseButton(0, true);
+            Input.SetMousePosition(new Vector2(960, 540) + at);
+            Frames(1);
+            foreach (var point in guide)
+                while (at != point)
+                {
+                    Input.SetMousePosition(new Vector2(960, 540) + (at = Vector2.MoveTowards(at, point, 10)));
+                    Frames(1);
+                }
+            Input.SetMouseButton(0, false);
+            Frames(2);
+        }
+
         [Fact]
         public void AWordLearnedOnTheMapIsSavedUnlocksTheNextAndGivesAReward()
         {
@@ -141,7 +159,7 @@ namespace Game.Tests
             ServiceWord.ModifyWordLearntime(1);
             Tap(Room(ModelTypeFunctionExtend.BookShelf));
             var words = shelf.list_BookShelfWordsPage;
-            Assert.Equal(8, words.Count);
+            Assert.Equal(21, words.Count);
             Assert.True(words[0].objDownload.activeSelf);
             Assert.True(words[0].imageReview.gameObject.activeSelf);
             Assert.True(words[1].imageLock.gameObject.activeSelf);
@@ -172,6 +190,19 @@ namespace Game.Tests
             Stroke(810, 910, 1010, 1110);
             Assert.True(Engine.StepUntil(() => lesson.index > 42, 5));
             Assert.Empty(Debug.errors);
+        }
+
+        [Fact]
+        public void EachStrokeOfTwoTracedAlongItsGuideIsAccepted()
+        {
+            ServiceWord.ModifyWordLearntime(1);
+            Directory.CreateDirectory(dataDir + "/word/word2");
+            hub.GotoMap();
+            Tap(map.wordItems_list1[1]);
+            Cards();
+            List<int> types;
+            foreach (var guide in JsonUtil.GetWordXieData(2, out types)) Trace(guide);
+            Assert.True(Engine.StepUntil(() => lesson.index > 42, 5));
         }
 
         [Theory]

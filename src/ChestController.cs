@@ -403,6 +403,13 @@ public class ChestController : MonoBehaviour
         // From here ReviewCheck no longer changes this chest.
         isOpening = true;
 
+        // Every reward but the item (whose flight to the bag ends it) hands input and rest back
+        // here; the special item locks them again as it wakes.
+        if (itemOpenType != ItemOpenType.Item)
+        {
+            Global.isOpenUI = false;
+            Global.isCanRest = true;
+        }
         switch (itemOpenType)
         {
             case ItemOpenType.Item:

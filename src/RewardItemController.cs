@@ -192,7 +192,12 @@ public class RewardItemController : MonoBehaviour
                     UI_DiamondsManager.instance.AddDiamonds();
                 }
             }
-            // Rest is allowed again only after the reward has arrived.
+            // Rest is allowed again only after the reward has arrived, and after a chest's reward
+            // input too (an animal's reward only comes once input is free).
+            if (chest != null)
+            {
+                Global.isOpenUI = false;
+            }
             Global.isCanRest = true;
             gameObject.SetActive(false);
         }

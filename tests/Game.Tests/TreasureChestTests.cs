@@ -44,6 +44,35 @@ namespace Game.Tests
             Assert.Equal(1, tm.LearnCount);
         }
 
+        /// <summary>J20, J21: after the first chest's reward the player walks on to a second chest, which opens on its tap.</summary>
+        [Fact]
+        public void AfterAChestsRewardThePlayerWalksToTheNextChestAndOpensIt()
+        {
+            Level();
+            Points(tm.transform.Find("ChestPoints"), "far", 1).GetChild(0).position = new Vector3(23, 0, 10);
+            Loaded();
+            var chests = Object.FindObjectsOfType<ChestController>();
+            var first = chests.Single(c => c.transform.position.x < 10);
+            var second = chests.Single(c => c != first);
+            Tap(first);
+            Assert.True(WaitFor(() => UI_WordManager.instance != null && UI_WordManager.instance.word != null, 10));
+            Learn(UI_WordManager.instance);
+            // The first chest's roll falls on an item, whose flight to the bag ends the reward.
+            int seed = 0;
+            do Random.InitState(++seed); while (Random.Range(0, 10) >= 8);
+            Random.InitState(seed);
+            Assert.True(Until(() => !first.gameObject.activeSelf));
+            // The player's open clip ends (the engine's animation event); the child then holds a finger on the far chest.
+            ld.SendMessage("JumpAnimaOver");
+            Input.SetMouseButton(0, true);
+            Assert.True(Until(() => { Input.SetMousePosition(cam.WorldToScreenPoint(second.transform.position)); return tm.IsInView(second.transform); }));
+            Input.SetMouseButton(0, false);
+            Frames(1);
+            Tap(second);
+            Assert.True(WaitFor(() => UI_WordManager.instance.word != null && UI_WordManager.instance.gameObject.activeSelf, 10));
+            Assert.Equal(2, UI_WordManager.instance.word.id);
+        }
+
         /// <summary>J21: without network a chest whose word is not on disk does not open; the network window shows.</summary>
         [Fact]
         public void ChestWithoutNetworkStaysShutAndShowsTheNetworkWindow()

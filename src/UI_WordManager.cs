@@ -350,6 +350,7 @@ public class UI_WordManager : MonoBehaviour {
         this.word = word;
         wordCards = cards;
         this.uiBook = uiBook;
+        wordItem = null;
         this.isAR = isAR;
         button_Close.gameObject.SetActive(uiBook!=null);
 
@@ -426,13 +427,14 @@ public class UI_WordManager : MonoBehaviour {
     }
     /// <summary>
     /// Same as Init, but opened from a map item, and the close button depends on wordItem instead
-    /// of uiBook.
+    /// of uiBook (each Init clears the other source).
     /// </summary>
     public void InitMap(Word word, WordCard[] cards, WordSong song, WordItem wordItem, bool isAR = false)
     {
         this.word = word;
         wordCards = cards;
         this.wordItem = wordItem;
+        uiBook = null;
         this.isAR = isAR;
         button_Close.gameObject.SetActive(wordItem != null);
 

@@ -387,6 +387,10 @@ public class UI_Word_4_Chang : MonoBehaviour {
                         //关闭福禧UI，显示字词库内容
 
                         Global.isOpenFuxiUI = false;
+                        // The review is saved and rewarded as on the map.
+                        UI_WordManager.instance.uiBook.Review(System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                        ServiceWord.ModifyWordReviewtime(wordSong.wordid);
+                        UI_WordMagicManager.instance.Init();
 
                     }
 

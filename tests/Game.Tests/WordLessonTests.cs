@@ -157,6 +157,44 @@ namespace Game.Tests
             Assert.Empty(Debug.errors);
         }
 
+        /// <summary>J9: a review taken from the shelf (its pack on disk) saves the review time, clears the badge and gives the reward.</summary>
+        [Fact]
+        public void AReviewFromTheShelfIsSavedClearsItsBadgeAndGivesTheReward()
+        {
+            ServiceWord.ModifyWordLearntime(1);
+            Directory.CreateDirectory(dataDir + "/word/word1");
+            SystemUtil.WriteWordResourseVersion(1, GetServerVersion.GetResourseVersion(1, 2));
+            hub.GotoBookshelf();
+            var word = shelf.list_BookShelfWordsPage[0];
+            Assert.True(word.imageReview.gameObject.activeSelf);
+            word.GetComponentInChildren<Button>().onClick.Invoke();
+            Learn();
+            Assert.NotEqual("", ServiceWord.GetWordByID(1).reviewtime);
+            Assert.False(word.imageReview.gameObject.activeSelf);
+            Assert.True(Engine.StepUntil(() => reward.gameObject.activeSelf));
+            Assert.Equal(1, DataUserProps.GetUserItemByprops_id(12, 1).Num);
+            Assert.Empty(Debug.errors);
+        }
+
+        /// <summary>J8, J9: a shelf review after a map lesson in the same session leaves the word's learn time as the map saved it.</summary>
+        [Fact]
+        public void AShelfReviewAfterAMapLessonKeepsTheLearnTime()
+        {
+            hub.GotoMap();
+            Tap(map.wordItems_list1[0]);
+            Assert.True(WaitFor(() => lesson.gameObject.activeSelf, 10));
+            Learn();
+            string learned = ServiceWord.GetWordByID(1).learntime;
+            map.closeButton.onClick.Invoke();
+            hub.GotoBookshelf();
+            // A second on, so a learn time written again would differ.
+            Assert.True(WaitFor(() => System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") != learned));
+            shelf.list_BookShelfWordsPage[0].GetComponentInChildren<Button>().onClick.Invoke();
+            Learn();
+            Assert.Equal(learned, ServiceWord.GetWordByID(1).learntime);
+            Assert.Empty(Debug.errors);
+        }
+
         [Fact]
         public void AStrokeStartedElsewhereSkippingAPointOrRunningPastItsEndIsNotAccepted()
         {

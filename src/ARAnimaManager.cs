@@ -95,13 +95,16 @@ public class ARAnimaManager : MonoBehaviour
             workType = NetWorkWindow.Instance.CheckNetWorkType();
 
             // With no network, or with an empty server version list, the download is marked
-            // failed, which ends the DownloadResult wait loop.
+            // failed.
             if (workType == UserNetWorkType.None)
             {
                 isAllDone = false;
                 isFail = true;
                 isDownloading = false;
                 NetWorkWindow.Instance.Show();
+                // No wait loop runs here: the loading image goes and the card can be scanned again.
+                imageDownload.gameObject.SetActive(false);
+                word = null;
             }
             else
             {

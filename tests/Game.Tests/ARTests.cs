@@ -67,6 +67,23 @@ namespace Game.Tests
             Assert.False(Directory.Exists(dataDir + "/word/word1"));
         }
 
+        /// <summary>J14: a card scanned offline drops its loading image; scanned again once the network is back, it opens its lesson.</summary>
+        [Fact]
+        public void ACardScannedOfflineOpensOnceTheNetworkIsBack()
+        {
+            Scene();
+            ar.Init();
+            Application.internetReachability = NetworkReachability.NotReachable;
+            card.SetActive(true);
+            Assert.True(noNetwork.nwWindow.activeSelf);
+            Assert.False(cards.imageDownload.activeSelf);
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            card.SetActive(false);
+            card.SetActive(true);
+            Assert.True(WaitFor(() => lesson.gameObject.activeSelf, 10));
+            Assert.Equal("一", lesson.text_Word.text);
+        }
+
         [Fact]
         public void ACardLostBeforeItsWordArrivesOpensNoLesson()
         {

@@ -244,10 +244,10 @@ public class UI_MainTreasureIsLand : MonoBehaviour
             {
                 StatisticsManager.GetInstance().BeginStatisticsTime();
                 StatisticsManager.GetInstance().CommitClickData("1");
-                // Blocks further taps while the scene loads.
-                isClick = true;
+                // Each branch blocks further taps once its scene load starts.
                 if (index == 1)
                 {
+                    isClick = true;
                     LoadSceneManager.LoadScene("Treasure" + index);
                 }
                 else
@@ -260,6 +260,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
                     }
                     string sceneUrl = GlobalDownLoadZipPath.GetSceneUnZipPath() + "/scene" + index + "/" + "Treasure" + index + ".unity3d";
                     sceneUrl = "file://" + GlobalDownLoadZipPath.GetSceneUnZipPath() + "/scene" + index + "/" + "Treasure" + index + ".unity3d";
+                    isClick = true;
                     StartCoroutine(GetABScene(sceneUrl));
                 }
             }

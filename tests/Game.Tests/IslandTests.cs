@@ -93,6 +93,23 @@ namespace Game.Tests
             Assert.Equal("Treasure1", Loaded());
         }
 
+        /// <summary>J19: an island whose scene is on disk, tapped offline, opens on a tap once the network is back.</summary>
+        [Fact]
+        public void AnIslandTappedOfflineOpensOnceTheNetworkIsBack()
+        {
+            Directory.CreateDirectory(Path.Combine(dataDir, "scene/scene2"));
+            File.WriteAllText(Path.Combine(dataDir, "scene/scene2/Treasure2.unity3d"), "");
+            SystemUtil.WriteSceneResourseVersion(2, "1");
+            var islands = Picker(85);
+            Assert.False(islands[1].downloadIcon.activeSelf);
+            Application.internetReachability = NetworkReachability.NotReachable;
+            islands[1].GetComponent<Button>().onClick.Invoke();
+            Assert.True(noNetwork.nwWindow.activeSelf);
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            islands[1].GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("Treasure2", Loaded());
+        }
+
         [Fact]
         public void WithoutNetworkAnIslandNeedingItsSceneShowsTheNetworkWindow()
         {

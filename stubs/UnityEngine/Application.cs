@@ -6,7 +6,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -14,17 +13,10 @@ namespace UnityEngine
         public static string dataPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
         public static string streamingAssetsPath = Path.Combine(dataPath, "StreamingAssets");
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-persistent");
-        public static string temporaryCachePath = Path.Combine(Path.GetTempPath(), "game-cache");
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static string version = "1.0";
         public static int targetFrameRate { get; set; }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static bool runInBackground { get; set; }
         public static readonly List<string> openedUrls = new List<string>();
         public static void OpenURL(string url) { openedUrls.Add(url); }
-        public static void Quit() { }
         public static void CaptureScreenshot(string filename) { }
     }
 
@@ -33,7 +25,6 @@ namespace UnityEngine
         public static int width = 1920;
         public static int height = 1080;
         public static int sleepTimeout { get; set; }
-        public static float dpi { get { return 160f; } }
     }
 
     public static class SleepTimeout
@@ -45,8 +36,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier = "device-0001";
-        public static string deviceModel = "stand-in";
-        public static string operatingSystem = "Linux";
     }
 
     public static class Debug
@@ -55,16 +44,9 @@ namespace UnityEngine
         public static readonly List<string> errors = new List<string>();
         static void Write(string kind, object m) { if (!quiet) Console.WriteLine(kind + m); }
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
-        public static void LogWarning(object message) { Write("warning: ", message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write("warning: ", string.Format(format, args)); }
         public static void LogError(object message) { errors.Add("" + message); Write("error: ", message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { LogError(e); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void Assert(bool condition) { }
     }
 
     public static class PlayerPrefs
@@ -87,15 +69,8 @@ namespace UnityEngine
             }
         }
         static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
         public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
-        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(Get(key), out v) ? v : defaultValue; }
-        public static void SetFloat(string key, float value) { SetString(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float defaultValue = 0f) { float v; return float.TryParse(Get(key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);

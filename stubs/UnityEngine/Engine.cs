@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop. A host or test drives the game with Engine.Step(deltaTime): each step
-// runs Start, FixedUpdate, Update, Invoke timers, coroutines, LateUpdate, end-of-frame coroutines and the
+// runs Start, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines and the
 // destroys of the frame, as the engine does.
 using System;
 using System.Collections;
@@ -13,12 +13,9 @@ namespace UnityEngine
     {
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static bool endOfFrame;
-
-        class InvokeEntry { public MonoBehaviour owner; public string method; public float time, repeat; }
 
         /// <summary>Advances the game by one frame of the given length in seconds.</summary>
         public static void Step(float deltaTime)
@@ -27,11 +24,6 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; RunMessage(b, "Start"); }
             SendToAll("FixedUpdate");
             SendToAll("Update");
-            foreach (var i in invokes.Where(i => i.time <= Time.time).ToArray())
-            {
-                if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
-                if (i.owner) Call(i.owner, i.method, null);
-            }
             ResumeCoroutines();
             SendToAll("LateUpdate");
             endOfFrame = true;
@@ -56,7 +48,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
+            objects.Clear(); coroutines.Clear(); destroys.Clear();
             Time.Reset();
             Input.EndFrame();
         }
@@ -221,20 +213,6 @@ namespace UnityEngine
                 if (!co.done && co.owner && Ready(co)) Advance(co);
         }
 
-        // ---- invoke ----
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
         // ---- destroy ----
         internal static void ScheduleDestroy(Object obj, float t) { destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 
@@ -265,7 +243,6 @@ namespace UnityEngine
                 if (active && b.enabled && b.awoken) Call(b, "OnDisable", null);
                 if (b.awoken) Call(b, "OnDestroy", null);
                 StopCoroutines(b, x => true);
-                CancelInvoke(b, null);
             }
             c.destroyed = true;
         }
@@ -367,7 +344,6 @@ namespace UnityEngine
         internal int frame;
         internal bool endFrame, done;
         internal float until;
-        internal string method { get { return root.GetType().Name; } }
         internal bool Runs(IEnumerator e) { return root == e || stack.Contains(e); }
     }
 
@@ -377,7 +353,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -386,35 +361,15 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public void Reset() { }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
         public virtual bool isDone { get { return done; } }
         public virtual float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 }

@@ -39,7 +39,6 @@ namespace UnityEngine
         public bool activeInHierarchy { get { return !isAsset && ActiveChain; } }
         internal bool ActiveChain { get { return !destroyed && selfActive && (tr.parent == null || tr.parent.gameObject.ActiveChain); } }
         public bool CompareTag(string t) { return tag == t; }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
         public void SetActive(bool value)
         {
@@ -68,11 +67,8 @@ namespace UnityEngine
         static bool Live(Component c) { return !c.destroyed; }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => Live(c) && type.IsInstanceOfType(c)); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => Live(c) && c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.Where(Live).OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return components.Where(c => Live(c) && type.IsInstanceOfType(c)).ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return (Component)Descend(includeInactive).SelectMany(g => g.GetComponents(type)).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Descend(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray(); }
         public T GetComponentInParent<T>()
         {
@@ -82,12 +78,6 @@ namespace UnityEngine
                 if (c != null && !c.Equals(null)) return c;
             }
             return default(T);
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = tr; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
         }
         internal IEnumerable<GameObject> Descend(bool includeInactive)
         {
@@ -101,10 +91,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             foreach (var c in components.OfType<MonoBehaviour>().ToArray()) Engine.Call(c, methodName, value);
-        }
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            foreach (var g in Descend(false).ToArray()) g.SendMessage(methodName, value);
         }
 
         public static GameObject Find(string name)
@@ -121,8 +107,6 @@ namespace UnityEngine
             }
             return Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
         public byte[] data
         {
             get
@@ -89,7 +88,6 @@ namespace UnityEngine
         readonly Transfer transfer = new Transfer();
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -105,12 +103,10 @@ namespace UnityEngine
         public Texture2D texture { get { return new Texture2D(4, 4) { name = Path.GetFileName(url) }; } }
         public AudioClip GetAudioClip() { return GetAudioClip(false); }
         public AudioClip GetAudioClip(bool threeD) { return new AudioClip { name = Path.GetFileNameWithoutExtension(url) }; }
-        public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(threeD); }
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType type) { return GetAudioClip(threeD); }
         public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
         public AssetBundle assetBundle { get { return error == null ? new AssetBundle { name = Path.GetFileName(url) } : null; } }
         public void Dispose() { }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
     }
 
     public enum AudioType { UNKNOWN = 0, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
@@ -119,7 +115,6 @@ namespace UnityEngine
     {
         public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null; }
         public T LoadAsset<T>(string name) where T : Object { return (T)Resources.Placeholder(this.name + "/" + name, typeof(T)); }
-        public Object LoadAsset(string name) { return LoadAsset<GameObject>(name); }
         public T[] LoadAllAssets<T>() where T : Object { return new[] { LoadAsset<T>(name) }; }
         public void Unload(bool unloadAllLoadedObjects) { }
     }
@@ -132,7 +127,6 @@ namespace UnityEngine.Networking
         internal Transfer transfer;
         public byte[] data { get { return transfer == null ? null : transfer.data; } }
         public string text { get { return data == null ? null : Encoding.UTF8.GetString(data); } }
-        public bool isDone { get { return transfer != null && transfer.done; } }
     }
     public class DownloadHandlerBuffer : DownloadHandler { }
 
@@ -154,24 +148,12 @@ namespace UnityEngine.Networking
         public string method { get; set; }
         public int timeout { get { return transfer.timeout; } set { transfer.timeout = value; } }
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandlerBuffer();
-        public bool isDone { get { return transfer.done; } }
         public string error { get { return transfer.done ? transfer.error : null; } }
-        public bool isNetworkError { get { return transfer.done && transfer.error != null && transfer.status == 0; } }
-        public bool isHttpError { get { return transfer.done && transfer.status >= 400; } }
-        public long responseCode { get { return transfer.status; } }
-        public float downloadProgress { get { return transfer.progress; } }
-        public void SetRequestHeader(string name, string value) { headers[name] = value; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET"); }
         public static UnityWebRequest Post(string uri, WWWForm form)
         {
             var r = new UnityWebRequest(uri, "POST") { body = form.data };
-            r.headers["Content-Type"] = "application/x-www-form-urlencoded";
-            return r;
-        }
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var r = new UnityWebRequest(uri, "POST") { body = Encoding.UTF8.GetBytes(postData) };
             r.headers["Content-Type"] = "application/x-www-form-urlencoded";
             return r;
         }
@@ -184,7 +166,6 @@ namespace UnityEngine.Networking
             return operation = new UnityWebRequestAsyncOperation { transfer = transfer, webRequest = this };
         }
         public AsyncOperation Send() { return SendWebRequest(); }
-        public void Abort() { }
         public void Dispose() { }
     }
 }

@@ -9,24 +9,17 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public struct RaycastHit2D
     {
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public struct LayerMask
     {
-        public int value;
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
         public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
-        public static int GetMask(params string[] layers) { int m = 0; foreach (var l in layers) { int i = NameToLayer(l); if (i >= 0) m |= 1 << i; } return m; }
     }
 
     public static class Physics
@@ -85,22 +78,10 @@ namespace UnityEngine.AI
         Vector3 target;
         bool hasTarget;
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120f;
-        public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
-        public bool updateRotation { get; set; } = true;
-        public Vector3 velocity { get; set; }
-        public bool hasPath { get { return hasTarget; } }
-        public bool pathPending { get { return false; } }
-        public bool isOnNavMesh { get { return true; } }
-        public Vector3 destination { get { return target; } set { SetDestination(value); } }
         public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
         public bool SetDestination(Vector3 p) { target = p; hasTarget = true; isStopped = false; return true; }
-        public void ResetPath() { hasTarget = false; }
-        public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
-        public bool Warp(Vector3 p) { transform.position = p; return true; }
         void Update()
         {
             if (!hasTarget || isStopped) return;
@@ -108,12 +89,5 @@ namespace UnityEngine.AI
         }
     }
 
-    public class NavMeshObstacle : Behaviour { public bool carving { get; set; } }
-
-    public struct NavMeshHit { public Vector3 position { get; set; } }
-
-    public static class NavMesh
-    {
-        public static bool SamplePosition(Vector3 source, out NavMeshHit hit, float maxDistance, int areaMask) { hit = new NavMeshHit { position = source }; return true; }
-    }
+    public class NavMeshObstacle : Behaviour { }
 }

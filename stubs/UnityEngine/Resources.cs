@@ -12,7 +12,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public TextAsset() { }
-        public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
         public byte[] bytes { get; internal set; } = new byte[0];
         public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
         public override string ToString() { return text; }
@@ -22,32 +21,15 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 4;
         public virtual int height { get; set; } = 4;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture2D : Texture
     {
-        Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        Color[] Pixels { get { return pixels ?? (pixels = new Color[width * height]); } }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
-        public Color GetPixel(int x, int y) { return Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = c; }
-        public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-        public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
-        public void Apply() { }
-        public void ReadPixels(Rect source, int destX, int destY) { }
     }
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture active { get; set; }
     }
 
     public class Sprite : Object
@@ -55,7 +37,6 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0)); } }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture == null ? "" : texture.name };
@@ -64,23 +45,16 @@ namespace UnityEngine
 
     public class AudioClip : Object { public float length { get; set; } = 1f; }
     public class AnimationClip : Object { public float length { get; set; } = 1f; }
-    public class Mesh : Object { }
     public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; foreach (var p in source.props) props[p.Key] = p.Value; }
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public void SetColor(string name, Color value) { props[name] = value; }
-        public Color GetColor(string name) { object v; return props.TryGetValue(name, out v) ? (Color)v : Color.white; }
-        public void SetFloat(string name, float value) { props[name] = value; }
-        public float GetFloat(string name) { object v; return props.TryGetValue(name, out v) ? (float)v : 0f; }
         public void SetTexture(string name, Texture value) { props[name] = value; }
-        public Texture GetTexture(string name) { object v; return props.TryGetValue(name, out v) ? (Texture)v : null; }
-        public void SetVector(string name, Vector4 value) { props[name] = value; }
     }
 
     public static class Resources
@@ -94,7 +68,6 @@ namespace UnityEngine
         public static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             Object found;
@@ -112,7 +85,6 @@ namespace UnityEngine
             return registered.Where(p => p.Key.StartsWith(path + "/") && p.Value is T).Select(p => (T)p.Value).ToArray();
         }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true, progress = 1f }; }
-        public static void UnloadAsset(Object asset) { }
 
         /// <summary>A blank asset of the asked type, the same one each time for a path.</summary>
         internal static Object Placeholder(string path, Type type)
@@ -141,8 +113,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool IsValid() { return name != null; }
     }
 
     public static class SceneManager
@@ -153,9 +123,7 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return active; }
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { requested.Add(sceneName); active = new Scene { name = sceneName }; }
-        public static void LoadScene(int index) { LoadScene(index.ToString()); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new SceneLoad(); }
-        public static AsyncOperation LoadSceneAsync(int index) { return LoadSceneAsync(index.ToString()); }
     }
 
     /// <summary>A scene load takes 1.5 s of real time: progress climbs to 0.9, as the engine's does, until the scene is in.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop. A host or test drives the game with Engine.Step(deltaTime): each step
-// runs Start, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines and the
-// destroys of the frame, as the engine does.
+// finishes the web requests started before it, then runs Start, FixedUpdate, Update, coroutines, LateUpdate,
+// end-of-frame coroutines and the destroys of the frame, as the engine does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +20,7 @@ namespace UnityEngine
         /// <summary>Advances the game by one frame of the given length in seconds.</summary>
         public static void Step(float deltaTime)
         {
+            Transfer.Land();
             Time.Advance(deltaTime);
             foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; RunMessage(b, "Start"); }
             SendToAll("FixedUpdate");
@@ -44,12 +45,14 @@ namespace UnityEngine
             return condition();
         }
 
-        /// <summary>Destroys every object and clears the loop, for a fresh scene.</summary>
+        /// <summary>Destroys every object and clears the loop, for a fresh scene; Random starts over from one seed.</summary>
         public static void Reset()
         {
+            Transfer.Land();
             foreach (var go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); coroutines.Clear(); destroys.Clear();
             Time.Reset();
+            Random.InitState(0);
             Input.EndFrame();
         }
 

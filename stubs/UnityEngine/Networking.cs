@@ -1,5 +1,5 @@
 // Stand-in for Unity's WWW, WWWForm, UnityWebRequest and AssetBundle: real file and HTTP I/O with .NET on a
-// worker thread, finished requests seen by coroutines through isDone; errors in .error. Art that a
+// worker thread, seen done (isDone) from the next frame on; errors in .error. Art that a
 // request or bundle yields is a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -26,10 +26,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>One transfer on a worker thread: a file read or an HTTP GET/POST.</summary>
+    /// <summary>One transfer on a worker thread: a file read or an HTTP GET/POST. The game sees it done from the
+    /// frame after it started (Engine.Step waits for it), however slow the machine.</summary>
     internal class Transfer
     {
-        public volatile bool done;
+        static readonly List<Transfer> running = new List<Transfer>();
+        readonly ManualResetEvent finished = new ManualResetEvent(false);
+        public bool done;
         public string error;
         public byte[] data = new byte[0];
         public long status;
@@ -39,7 +42,17 @@ namespace UnityEngine
 
         public void Start(string url, string method, byte[] body, Dictionary<string, string> headers)
         {
+            lock (running) running.Add(this);
             new Thread(() => Run(url, method, body, headers)) { IsBackground = true }.Start();
+        }
+
+        /// <summary>At a frame's start: the transfers started before it finish (each waited for up to a minute).</summary>
+        internal static void Land()
+        {
+            Transfer[] all;
+            lock (running) { all = running.ToArray(); running.Clear(); }
+            foreach (var t in all)
+                if (t.finished.WaitOne(60000)) t.done = true; else lock (running) running.Add(t);
         }
 
         void Run(string url, string method, byte[] body, Dictionary<string, string> headers)
@@ -74,7 +87,7 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { error = e.Message; }
-            done = true;
+            finished.Set();
         }
 
         static byte[] ReadAll(WebResponse resp)

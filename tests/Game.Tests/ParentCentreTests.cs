@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -83,12 +82,6 @@ namespace Game.Tests
         }
 
         /// <summary>Steps frames in real time until the condition holds (server answers come on other threads).</summary>
-        static bool Until(Func<bool> done, int frames = 300)
-        {
-            for (int i = 0; i < frames && !done(); i++) { Frames(1); Thread.Sleep(10); }
-            return done();
-        }
-
         static int phones;
 
         /// <summary>Binds a new phone through the binding popup; gives the server's user id.</summary>
@@ -96,10 +89,10 @@ namespace Game.Tests
         {
             b.phoneInput.text = "137555" + (++phones).ToString("D5");
             b.getCodeButton.onClick.Invoke();
-            Assert.True(Until(() => b.hintText.text == "验证码已发送"));
+            Assert.True(WaitFor(() => b.hintText.text == "验证码已发送"));
             b.codeInput.text = GameServer.VerificationCode;
             b.bindButton.onClick.Invoke();
-            Assert.True(Until(() => !b.gameObject.activeSelf));
+            Assert.True(WaitFor(() => !b.gameObject.activeSelf));
             return DataUserInfo.GetServerUserId();
         }
 
@@ -264,12 +257,12 @@ namespace Game.Tests
         {
             var c = m.ui_ClassRoom;
             m.classroomButton.onClick.Invoke();
-            Assert.True(Until(() => c.textOldPrice.text == "原价198￥"));
+            Assert.True(WaitFor(() => c.textOldPrice.text == "原价198￥"));
             Assert.Contains(">68<", c.textPrice.text);
             submit(c).onClick.Invoke();
             long user = Bind(Binding(m));
             submit(c).onClick.Invoke();
-            Assert.True(Until(() => DataTempTrade.GetUnDoneTrade() != null));
+            Assert.True(WaitFor(() => DataTempTrade.GetUnDoneTrade() != null));
             Assert.True(c.wait.gameObject.activeSelf);
             return user;
         }
@@ -285,12 +278,12 @@ namespace Game.Tests
             long user = Order(m, x => x.buttonSubmitCode);
             if (paid) server.SetPaid(user.ToString(), "1");
             m.uniWebView.Load("close://");
-            Assert.True(Until(() => !c.wait.gameObject.activeSelf && c.objBuyed.activeSelf == paid));
+            Assert.True(WaitFor(() => !c.wait.gameObject.activeSelf && c.objBuyed.activeSelf == paid));
             Assert.Equal(!paid, c.failResultObj.activeSelf);
             Global.dicUserOrder[UserOrderType.Word].isBuy = !paid;
             DataUserOrder.GetUserOrder();
             Assert.Equal(paid, Global.dicUserOrder[UserOrderType.Word].isBuy);
-            Assert.True(Until(() => c.ItemImage.All(i => i.sprite != null)));
+            Assert.True(WaitFor(() => c.ItemImage.All(i => i.sprite != null)));
             Assert.Empty(Debug.errors);
         }
 
@@ -305,7 +298,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "weixin://wap/pay?prepay_id=1" }, Application.openedUrls);
             Engine.SendToAll("OnApplicationPause", true);
             Engine.SendToAll("OnApplicationFocus", true);
-            Assert.True(Until(() => c.failResultObj.activeSelf));
+            Assert.True(WaitFor(() => c.failResultObj.activeSelf));
             Assert.False(c.wait.gameObject.activeSelf || c.objBuyed.activeSelf);
         }
 
@@ -347,7 +340,7 @@ namespace Game.Tests
             b.phoneInput.text = phone;
             b.codeInput.text = code;
             b.bindButton.onClick.Invoke();
-            Assert.True(Until(() => b.hintText.text != ""));
+            Assert.True(WaitFor(() => b.hintText.text != ""));
             Assert.Equal(hint, b.hintText.text);
             Assert.True(b.gameObject.activeSelf);
             Assert.Equal(0, DataUserInfo.GetServerUserId());
@@ -411,7 +404,7 @@ namespace Game.Tests
             f.sendBtn.onClick.Invoke();
             Assert.Equal("字太小了", f.grid.GetChild(0).Find("ChatBG/ChatText").GetComponent<Text>().text);
             Assert.Equal("", f.contentInput.text);
-            Assert.True(Until(() => f.grid.childCount == 2));
+            Assert.True(WaitFor(() => f.grid.childCount == 2));
             Assert.Empty(Debug.errors);
         }
 
@@ -431,7 +424,7 @@ namespace Game.Tests
             }
             m.invitationCode.text = "C" + inviter;
             m.invitationCodeButton.onClick.Invoke();
-            Until(() => DataUserInfo.Instance.GetUserInfo().IsInvited == 1, other ? 300 : 50);
+            WaitFor(() => DataUserInfo.Instance.GetUserInfo().IsInvited == 1, other ? 30 : 5);
             Assert.Equal(other ? 1 : 0, DataUserInfo.Instance.GetUserInfo().IsInvited);
             Assert.Equal(!other, m.invitationGameobject.activeSelf);
         }

@@ -42,7 +42,7 @@ namespace Game.Tests
             Serve(404, out url);
             bool? result = null;
             Make<Runner>().StartCoroutine(DownLoadUtil.DownloadAndSave(url + "x.zip", dataDir, "x.zip", (ok, p) => { if (p == 1) result = ok; }));
-            Assert.True(Engine.StepUntil(() => { System.Threading.Thread.Sleep(5); return result != null; }));
+            Assert.True(Engine.StepUntil(() => result != null));
             Frames(2);
             Assert.False(result);
             Assert.False(File.Exists(Path.Combine(dataDir, "x.zip")));

@@ -170,13 +170,11 @@ namespace Game.Tests
             for (int i = 0; i < count; i++) Engine.Step(deltaTime);
         }
 
-        /// <summary>Steps frames at about real-time pace until the condition holds or some seconds pass
-        /// (server answers and downloads finish on worker threads).</summary>
+        /// <summary>Steps frames of 0.01 s until the condition holds or some seconds of game time pass (a server
+        /// answer or download is in by the frame after it was asked for).</summary>
         protected static bool WaitFor(Func<bool> condition, int seconds = 5)
         {
-            var end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition() && DateTime.UtcNow < end) { Engine.Step(0.01f); System.Threading.Thread.Sleep(10); }
-            return condition();
+            return Engine.StepUntil(condition, seconds * 100, 0.01f);
         }
     }
 }

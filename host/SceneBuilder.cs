@@ -28,7 +28,7 @@ namespace Host
         /// GameObject, or one carrying the component), art gets a blank placeholder, strings, arrays and
         /// lists come empty. Fields of the game's own types are left to the caller.
         /// </summary>
-        public static void Wire(Component c)
+        public static T Wire<T>(T c) where T : Component
         {
             foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
@@ -46,6 +46,7 @@ namespace Host
                 }
                 else f.SetValue(c, Resources.Load(f.Name, type));
             }
+            return c;
         }
     }
 }

@@ -2,6 +2,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {

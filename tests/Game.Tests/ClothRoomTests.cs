@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {

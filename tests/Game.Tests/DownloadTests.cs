@@ -5,6 +5,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {

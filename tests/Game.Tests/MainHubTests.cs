@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {

@@ -4,6 +4,7 @@ using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
@@ -29,6 +30,7 @@ namespace Game.Tests
             Show(gate);
             Make<MediaPlayer>();
             video = Panel<VideoManager>();
+            video.buttonPlay.gameObject.AddComponent<Image>();
             Make<DisplayUGUI>("Display", true, video.transform);
             Child(video.gameObjLoad.transform, "Spinner");
             Show(video);
@@ -42,6 +44,7 @@ namespace Game.Tests
             if (pickedDaysAgo >= 0) ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Poetry, 3, DateTime.Now.AddDays(-pickedDaysAgo));
             poetry = Panel<PoetryManager>();
             var item = Prefab<PoetryListItem>();
+            item.uiButton.gameObject.AddComponent<Image>();
             Child(item.fillImage, "Fill").AddComponent<Image>();
             poetry.itemPoetry = item.gameObject;
             Show(poetry);
@@ -92,6 +95,7 @@ namespace Game.Tests
                 tabs.ideObj[i] = Child(tabs, "side" + i);
             }
             var item = Prefab<MusicItem>();
+            item.uiButton.gameObject.AddComponent<Image>();
             Child(item.fillImage, "Fill").AddComponent<Image>();
             music.ItemMusic = music.ItemMusic1 = music.ItemMusic2 = item.gameObject;
             Show(music);

@@ -5,6 +5,7 @@ using System.Reflection;
 using LitJson;
 using UnityEngine;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Host.SceneBuilder;
 
 namespace Game.Tests
 {

@@ -227,7 +227,7 @@ namespace Game.Tests
         {
             UseServer();
             Make<NetworkManager>();
-            var net = Wire(Make<NetWorkWindow>(active: false));
+            var net = Host.SceneBuilder.Wire(Make<NetWorkWindow>(active: false));
             net.gameObject.SetActive(true);
             if (GetServerVersion.serverAssetBunldesVersionList.Count == 0) Make<GetServerVersion>();
             Assert.True(WaitFor(() => GetServerVersion.serverAssetBunldesVersionList.Count > 0));

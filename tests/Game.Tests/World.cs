@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Host.SceneBuilder;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -62,9 +63,6 @@ namespace Game.Tests
             return go;
         }
 
-        /// <summary>Gives each unset GameObject, Transform or engine-component field (public or [SerializeField])
-        /// a child object carrying it, as the scene would wire it (a Button gets its Image too), and each list or
-        /// array an empty one, as the engine's loader does. Game components are left for the test to wire.</summary>
         /// <summary>The lesson panel's parts under a panel not yet awake: four cards, the writing pad and the song line.</summary>
         protected static UI_WordManager LessonParts(UI_WordManager w)
         {
@@ -106,28 +104,6 @@ namespace Game.Tests
                 Child(c.transform, "pinyin").AddComponent<Text>();
                 c.AddComponent<UI_WordPinyin>();
             }
-        }
-
-        protected static T Wire<T>(T c) where T : Component
-        {
-            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                {
-                    var ft = f.FieldType;
-                    if (f.GetValue(c) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-                    if (ft == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
-                    else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, Child(c, f.Name).transform);
-                    else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Component).Assembly && !ft.IsAbstract)
-                    {
-                        var go = Child(c, f.Name);
-                        if (ft == typeof(UnityEngine.UI.Button)) go.AddComponent<UnityEngine.UI.Image>();
-                        f.SetValue(c, go.AddComponent(ft));
-                    }
-                    else if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
-                        f.SetValue(c, Activator.CreateInstance(ft, 0));
-                }
-            return c;
         }
 
         /// <summary>A wired prefab: kept under an inactive holder so it never wakes; the copies made of it do.</summary>

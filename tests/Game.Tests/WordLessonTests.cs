@@ -207,7 +207,7 @@ namespace Game.Tests
             map.closeButton.onClick.Invoke();
             hub.GotoBookshelf();
             // A second on, so a learn time written again would differ.
-            Assert.True(WaitFor(() => System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") != learned));
+            while (System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") == learned) System.Threading.Thread.Sleep(50);
             shelf.list_BookShelfWordsPage[0].GetComponentInChildren<Button>().onClick.Invoke();
             Learn();
             Assert.Equal(learned, ServiceWord.GetWordByID(1).learntime);

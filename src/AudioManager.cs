@@ -17,10 +17,11 @@ public class AudioManager : MonoBehaviour {
     private AudioSource audioWaitOrder;
     private AudioSource audioBGM;
     private AudioSource audioMusci;
+    private int bgmFadeVersion;
 
     /// <summary>
     /// Static, so the pool outlives a scene reload while the instance it is parented to may not;
-    /// sources from a destroyed instance would be left in the list.
+    /// sources from a destroyed instance stay in the list until Play prunes them.
     /// </summary>
     private static List<AudioSource> list_Audios = new List<AudioSource>();
     private List<AudioClip> list_WaitOrderClip;
@@ -37,6 +38,7 @@ public class AudioManager : MonoBehaviour {
     //依次播放
     public static void Play (string name, string audioName)
     {
+        list_Audios.RemoveAll(a => a == null);
         // Reuse the first idle source; a new one is made only when all are busy, so the pool grows
         // to the peak number of sounds playing at once and never shrinks.
         for (int i = 0; i < list_Audios.Count; i++)
@@ -55,6 +57,7 @@ public class AudioManager : MonoBehaviour {
     //播放AudioClip
     public static void Play(AudioClip clip)
     {
+        list_Audios.RemoveAll(a => a == null);
         for (int i = 0; i < list_Audios.Count; i++)
         {
             if (!list_Audios[i].isPlaying)
@@ -73,6 +76,7 @@ public class AudioManager : MonoBehaviour {
     {
         if (isStopSE)
         {
+            list_Audios.RemoveAll(a => a == null);
             for (int i = 0; i < list_Audios.Count; i++)
             {
                 list_Audios[i].Stop();
@@ -246,9 +250,9 @@ public class AudioManager : MonoBehaviour {
             }
             else
             {
-                // The delayed clear runs later, so it also removes the clip added just below. The
-                // new line then never plays.
-                instance.StartCoroutine(WaitClear());
+                // Queued clips are dropped now while the current clip finishes, so the clip added
+                // just below plays next.
+                instance.list_WaitOrderClip.Clear();
             }
         }
         // A clip that fails to load is still queued as null and takes its turn.
@@ -276,7 +280,7 @@ public class AudioManager : MonoBehaviour {
             }
             else
             {
-                instance.StartCoroutine(WaitClear());
+                instance.list_WaitOrderClip.Clear();
             }
         }
 
@@ -368,7 +372,8 @@ public class AudioManager : MonoBehaviour {
     //播放本地录音
     private IEnumerator PlayMusicByFilePath(string filePath , Action<int> action = null)
     {
-        filePath = "file://" + filePath;
+        if (!filePath.Contains("://"))
+            filePath = "file://" + filePath;
         WWW www = new WWW(filePath);
         yield return www;
         // No error check, so a bad file gives an empty or null clip and ac.length may throw.
@@ -448,6 +453,7 @@ public class AudioManager : MonoBehaviour {
 
     private IEnumerator PlayBGMAudio(AudioClip clip, string name, string audioname, bool isUpVolume)
     {
+        int version = ++bgmFadeVersion;
         // Name takes priority over clip; the caller passing a clip sends string.Empty so this
         // check skips.
         if (name.Length > 0)
@@ -468,9 +474,9 @@ public class AudioManager : MonoBehaviour {
         if (isUpVolume)
         {
             audioBGM.Play();
-            // Volume rises by deltaTime per frame, so 0 to 0.3 takes about 0.3 s. Each call starts
-            // its own coroutine, so a fade-out and fade-in running together fight over the volume.
-            while (audioBGM.volume <0.3f)
+            // Volume rises by deltaTime per frame, so 0 to 0.3 takes about 0.3 s. A newer call ends
+            // an older call's fade.
+            while (audioBGM.volume <0.3f && version == bgmFadeVersion)
             {
                 audioBGM.volume += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
@@ -480,12 +486,13 @@ public class AudioManager : MonoBehaviour {
         {
             // Fading from 0.3 takes about 0.3 s; stopping below 0.01 avoids waiting for an exact
             // zero.
-            while (audioBGM.volume > 0.01f)
+            while (audioBGM.volume > 0.01f && version == bgmFadeVersion)
             {
                 audioBGM.volume -= Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
-            audioBGM.Stop();
+            if (version == bgmFadeVersion)
+                audioBGM.Stop();
         }
 
     }

@@ -103,6 +103,10 @@ public class BombController : MonoBehaviour
                     // Each renderer gets a fresh GUID as name so keys in dicTempMesh never
                     // collide, even between objects with equal names. This permanently renames the
                     // renderer objects.
+                    if (dicTempMesh.ContainsKey(arrayTempMesh[i].name))
+                    {
+                        continue;
+                    }
                     arrayTempMesh[i].name = System.Guid.NewGuid().ToString();
                     // Reading .material gives a per-renderer material instance, kept so it can be
                     // restored after the flash.
@@ -117,6 +121,10 @@ public class BombController : MonoBehaviour
             {
                 for (int i = 0; i < arrayTempSkinnedMesh.Length; i++)
                 {
+                    if (dicTempMesh.ContainsKey(arrayTempSkinnedMesh[i].name))
+                    {
+                        continue;
+                    }
                     arrayTempSkinnedMesh[i].name = System.Guid.NewGuid().ToString();
                     tempMaterial temp = new tempMaterial(arrayTempSkinnedMesh[i], arrayTempSkinnedMesh[i].material);
                     dicTempMesh.Add(arrayTempSkinnedMesh[i].name, temp);

@@ -52,8 +52,8 @@ public class DataObstacle  {
         string sql = "insert into sz_obstacle values(null," + szObstacle.SceneType + "," + szObstacle.ObstacleType + "," + szObstacle.ObstacleState+ ")";
         SqliteDataReader reader = SQLiteManager.Instance.ToDatabase(sql);
 
-        // The result reports only whether the reader yielded a row after the statement ran.
-        if (reader == null || !reader.Read())
+        // The result reports only whether the statement wrote at least one row.
+        if (reader == null || reader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;
@@ -76,7 +76,7 @@ public class DataObstacle  {
         string sql = "delete from sz_obstacle where scenetype=" + scenetype + " and obstacleType="+ obstacleType + "";
         SqliteDataReader reader = SQLiteManager.Instance.ToDatabase(sql);
 
-        if (reader == null || !reader.Read())
+        if (reader == null || reader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;
@@ -99,7 +99,7 @@ public class DataObstacle  {
         string sql = "update sz_obstacle set ObstacleState=" + szObstacle.ObstacleState + " where id=" + szObstacle.Id + "";
         SqliteDataReader reader = SQLiteManager.Instance.ToDatabase(sql);
 
-        if (reader == null || !reader.Read())
+        if (reader == null || reader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;

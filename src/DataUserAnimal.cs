@@ -118,7 +118,7 @@ public class DataUserAnimal {
 
         SqliteDataReader reader = SQLiteManager.Instance.ToDatabase(sql);
 
-        if (reader == null || !reader.Read())
+        if (reader == null || reader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;

@@ -87,9 +87,12 @@ public class DataUserMusic {
 	{
 		try {
 			long userId = DataUserInfo.GetUserId ();
-			// If every song is already unlocked, this returns -1, and a row with music_id -1 is
-			// still inserted.
+			// If every song is already unlocked, this returns -1 and nothing is inserted.
 			long musicId = GetNextSortMusic ();
+			if (musicId == -1) {
+				Singleton<SQLiteManager>.Instance.Close();
+				return false;
+			}
 			long currentTime = TimeUtil.GetCurTimestamp ();
 			string sqlInstructions = "insert into sz_user_music(music_id, user_id, operation, create_at) values(" + musicId + " , " + userId + ", 0, " + currentTime + ");";
 			Singleton<SQLiteManager>.Instance.ToDatabase(sqlInstructions);
@@ -123,6 +126,10 @@ public class DataUserMusic {
 		try {
 			long userId = DataUserInfo.GetUserId ();
 			long musicId = GetNextMusic (type);
+			if (musicId == -1) {
+				Singleton<SQLiteManager>.Instance.Close();
+				return false;
+			}
 			long currentTime = TimeUtil.GetCurTimestamp ();
 			string sqlInstructions = "insert into sz_user_music(music_id, user_id, operation, create_at) values(" + musicId + " , " + userId + ", 0, " + currentTime + ");";
 			Singleton<SQLiteManager>.Instance.ToDatabase(sqlInstructions);

@@ -88,8 +88,9 @@ public class DataUserPoetry {
 			if (dataReader.Read()) {
 				do {
 					SzUserPoetry szUserPoetry = new SzUserPoetry ();
-					// operation is selected, but only poetry_id is copied into the result.
+					// poetry_id and operation are copied into the result.
 					szUserPoetry.PoetryId = (int)dataReader.GetInt32 (0);
+					szUserPoetry.Operation = (int)dataReader.GetInt32 (1);
 
 					items.Add (szUserPoetry);
 

@@ -157,8 +157,9 @@ public class DataUserStory
                 do
                 {
                     SzUserStory story = new SzUserStory();
-                    // Only StoryId is copied; operation is selected but not set on the result.
+                    // StoryId and operation are copied to the result.
                     story.StoryId = reader.GetInt32(0);
+                    story.Operation = reader.GetInt32(1);
                     list.Add(story);
                 } while (reader.Read());
             }

@@ -46,6 +46,7 @@ public class DownUP : MonoBehaviour
             this.gameObject.SetActive(false);
         }
         animator.speed = 0;
+        if (Input.touchCount == 0) return;
         mousePos = Input.GetTouch(0).position;
         if (mousePos.y == lastPos.y) return;//手指没有移动的话立刻返回，防止后面被除数为0
         // Plays only when the horizontal movement is under a tenth of the vertical movement, e.g.

@@ -167,6 +167,8 @@ public class DrawController : MonoBehaviour
 
             startIndex = indextemp;
 
+            lastDrawDis = 0;
+
             checkIndex = 0;
 
             // A drag may draw only if it starts within 65 units of the stroke's first checkpoint.

@@ -123,6 +123,7 @@ public class Global
             uRLInfo[ServerURL_Share] = ServerURL_Gen + ServerURL_Share;
             uRLInfo[ServerURL_InviteUser] = ServerURL_Gen + ServerURL_InviteUser;
             uRLInfo[ServerURL_InviteList] = ServerURL_Gen + ServerURL_InviteList;
+            uRLInfo[ServerURL_ShowService] = ServerURL_Gen + ServerURL_ShowService;
             uRLInfo[ServerURL_GetCurVersion] = ServerURL_Gen + ServerURL_GetCurVersion;
         }
         return uRLInfo[key];

@@ -17,23 +17,13 @@ public class IOManager {
     }
 
     /// <summary>
-    /// 活得异步加载的对象
-    /// </summary>
-    private Action<UnityWebRequest> finishLoadFromDataPathHandler = null;
-
-    /// <summary>
     /// 读取自身数据文件,异步加载
     /// </summary>
     public void ReadFileFromDataPath(string paramPath, Action<UnityWebRequest> paramHandler) {
-        // Only one handler is stored, so a second call before the first load finishes replaces it
-        // and both results go to the newer handler.
-        this.finishLoadFromDataPathHandler = paramHandler;
+        // Each load keeps the handler passed with it, so overlapping calls report to their own
+        // handler.
         paramPath = PathUtil.getDataPath() + "/" + paramPath;
-        WWWLoader.Instance.Startload(paramPath, FinishLoadFromDataPath);
-    }
-
-    private void FinishLoadFromDataPath(UnityWebRequest paramWWW) {
-        this.finishLoadFromDataPathHandler(paramWWW);
+        WWWLoader.Instance.Startload(paramPath, paramHandler);
     }
 
     /// <summary>

@@ -56,8 +56,8 @@ public class MountsController : MonoBehaviour
                 anima.SetBool("isClick", true);
                 string audioPath = GlobalResourcesPath.GetTreasureAudioPath("Animal");
                 AudioManager.Play(audioPath, "Click");
-                // Speed is raised by 5 here and nothing shown lowers it again, so each tap adds
-                // another 5.
+                // Speed is raised by 5 here for the reaction; ClickOver lowers it again when the
+                // reaction ends.
                 agent.speed += 5;
                 StartCoroutine(ClickOver());
             }
@@ -85,6 +85,7 @@ public class MountsController : MonoBehaviour
         yield return new WaitForSeconds(5f);
         anima.SetBool("isClick", false);
         isClicking = false;
+        agent.speed -= 5;
         _timeMax = 5f;
         agent.enabled = true;
     }

@@ -201,6 +201,7 @@ public class CYGSListItem : MonoBehaviour
         // downloads it again from the start.
         if (workType != NetWorkWindow.Instance.CheckNetWorkType())
         {
+            StopAllCoroutines();
             NetWorkWindow.Instance.Show();
             string[] splitArr = url.Split('/');
             string filePath = PathUtil.getDataPath() + "/cygs/" + splitArr[splitArr.Length - 1];

@@ -212,6 +212,7 @@ public class MusicItem : MonoBehaviour
     {
         if (workType != NetWorkWindow.Instance.CheckNetWorkType())
         {
+            StopAllCoroutines();
             NetWorkWindow.Instance.Show();
 
 

@@ -203,6 +203,7 @@ public class PoetryListItem : MonoBehaviour {
         // resets the card.
         if (workType != NetWorkWindow.Instance.CheckNetWorkType())
         {
+            StopAllCoroutines();
             NetWorkWindow.Instance.Show();
             //删除未下载成功的文件
             string[] FileID = url.Split('/');

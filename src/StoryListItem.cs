@@ -257,6 +257,7 @@ public class StoryListItem : MonoBehaviour
         // loss of connection.
         if (workType != NetWorkWindow.Instance.CheckNetWorkType())
         {
+            StopAllCoroutines();
             NetWorkWindow.Instance.Show();
             UI_MainManager.instance.SetViewMainCam(true);
 

@@ -139,6 +139,7 @@ public class UI_ShenHuaManager : MonoBehaviour {
     {
         if (workType != NetWorkWindow.Instance.CheckNetWorkType())
         {
+            StopAllCoroutines();
             NetWorkWindow.Instance.Show();
             //删除当前正在下载的视频的完整性
             string[] localPathArray = url.Split('/');

@@ -68,6 +68,7 @@ public class PlayVideoOnUGUI : MonoBehaviour
         yield return new WaitForSeconds(8);
         if (!isClose)
         {
+            isClose = true;
             startGameController.Check();
         }
     }

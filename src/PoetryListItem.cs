@@ -79,7 +79,7 @@ public class PoetryListItem : MonoBehaviour {
             {
                 // A downloaded but unpaid video makes only the cover button unclickable; the
                 // shopping button still opens the purchase gate.
-                uiButton.enabled = !isNeedbuy;
+                uiButton.enabled = !(isNeedbuy && !Global.isShield && !Global.dicUserOrder[UserOrderType.Word].isBuy);
             }
         }
     }

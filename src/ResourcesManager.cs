@@ -8,7 +8,7 @@ using System.IO;
 public class ResourcesManager
 {
     /// <summary>
-    /// Caches are keyed first by folder name, then by asset name. A failed load stores null and is
+    /// Caches are keyed first by folder name or directory path, then by asset name. A failed load stores null and is
     /// never retried until the matching Clear call.
     /// </summary>
     private static Dictionary<string, Dictionary<string, Sprite>> dic_Sprites;
@@ -61,10 +61,8 @@ public class ResourcesManager
     /// <returns></returns>
     public static Sprite LoadSprite(string rootDir, string spriteName)
     {
-        // Keys the cache by the last path segment only, so "a/Icons" and "b/Icons" share one cache
-        // and can return each other's assets.
-        string[] p = rootDir.Split('/');
-        string name = p[p.Length - 1];
+        // Keys the cache by the full directory path, so "a/Icons" and "b/Icons" keep separate caches.
+        string name = rootDir;
         if (!dic_Sprites.ContainsKey(name))
         {
             dic_Sprites.Add(name, new Dictionary<string, Sprite>());
@@ -126,8 +124,7 @@ public class ResourcesManager
     /// <returns></returns>
     public static Texture LoadTexture(string rootDir, string textureName)
     {
-        string[] p = rootDir.Split('/');
-        string name = p[p.Length - 1];
+        string name = rootDir;
         if (!dic_Textures.ContainsKey(name))
         {
             dic_Textures.Add(name, new Dictionary<string, Texture>());
@@ -187,8 +184,7 @@ public class ResourcesManager
     /// <returns></returns>
     public static AudioClip LoadAudioClip(string rootDir, string audioName)
     {
-        string[] p = rootDir.Split('/');
-        string name = p[p.Length - 1];
+        string name = rootDir;
         if (!dic_Audios.ContainsKey(name))
         {
             dic_Audios.Add(name, new Dictionary<string, AudioClip>());
@@ -250,8 +246,7 @@ public class ResourcesManager
     /// <returns></returns>
     public static GameObject LoadObject(string rootDir, string objName)
     {
-        string[] p = rootDir.Split('/');
-        string name = p[p.Length - 1];
+        string name = rootDir;
         if (!dic_Objects.ContainsKey(name))
         {
             dic_Objects.Add(name, new Dictionary<string, GameObject>());
@@ -263,8 +258,7 @@ public class ResourcesManager
             if (obj != null)
             {
                 // Looks each shader up again by name, so bundled materials use a shader found in
-                // the running build. The skinned path skips materials without a shader; the plain
-                // mesh path has no such check.
+                // the running build. Both paths skip renderers without a material or shader.
                 SkinnedMeshRenderer[] list_skinnedMeshRenderer = obj.GetComponentsInChildren<SkinnedMeshRenderer>();
                 MeshRenderer[] list_MeshRenderer = obj.GetComponentsInChildren<MeshRenderer>();
                 for (int i = 0; i < list_skinnedMeshRenderer.Length; i++)
@@ -278,7 +272,10 @@ public class ResourcesManager
 
                 for (int i = 0; i < list_MeshRenderer.Length; i++)
                 {
-                    list_MeshRenderer[i].sharedMaterial.shader = Shader.Find(list_MeshRenderer[i].sharedMaterial.shader.name);
+                    if (list_MeshRenderer[i].sharedMaterial != null && list_MeshRenderer[i].sharedMaterial.shader != null && list_MeshRenderer[i].sharedMaterial.shader.name != null)
+                    {
+                        list_MeshRenderer[i].sharedMaterial.shader = Shader.Find(list_MeshRenderer[i].sharedMaterial.shader.name);
+                    }
                 }
             }
             else
@@ -452,8 +449,7 @@ public class ResourcesManager
     /// <returns></returns>
     public static AnimationClip LoadAnimationClip(string rootDir, string clipName)
     {
-        string[] p = rootDir.Split('/');
-        string name = p[p.Length - 1];
+        string name = rootDir;
         if (!dic_AnimationClip.ContainsKey(name))
         {
             dic_AnimationClip.Add(name, new Dictionary<string, AnimationClip>());

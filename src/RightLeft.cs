@@ -22,6 +22,10 @@ public class RightLeft : MonoBehaviour {
     public void OnMouseOver()
     {
         animator.speed = 0;
+        if (Input.touchCount == 0)
+        {
+            return;
+        }
         mousePos = Input.GetTouch(0).position;
         // Returning on equal x also keeps horDistance above zero before the division below.
         if (mousePos.x == lastPos.x)

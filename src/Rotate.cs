@@ -90,6 +90,7 @@ public class Rotate : MonoBehaviour
                     if (v3SingleMove.sqrMagnitude > _fSampleDisThreshold * _fSampleDisThreshold)
                     {
                         _inputGesturePhases.Add(v3SingleMove);
+                        _v3LastStarPoint = Input.mousePosition;
 
                         // Three samples are needed to get two consecutive turns to compare.
                         if (_inputGesturePhases.Count > 2)

@@ -40,9 +40,8 @@ public class ServiceDragonCloth
     {
         Mono.Data.Sqlite.SqliteDataReader sqlReader = SQLiteManager.Instance.ToDatabase("update dragoncloth set head=" + cloth.head.ToString() + ",body=" + cloth.body.ToString() + ",foot=" + cloth.foot.ToString() + ",skin=" + cloth.skin.ToString() + "");
 
-        // An update returns no rows to read, so the result depends on what Read reports for a
-        // non-query, not on rows changed.
-        if (sqlReader == null || !sqlReader.Read())
+        // An update returns no rows to read, so the result depends on the number of rows changed.
+        if (sqlReader == null || sqlReader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;

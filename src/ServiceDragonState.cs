@@ -64,9 +64,8 @@ public class ServiceDragonState
         getUserStateSql += " where user_id=" + userID.ToString();
         Mono.Data.Sqlite.SqliteDataReader sqlReader = SQLiteManager.Instance.ToDatabase(getUserStateSql);
 
-        // The result reflects what Read reports for an update, not whether a row for this user
-        // existed.
-        if (sqlReader == null || !sqlReader.Read())
+        // The result reflects whether the update changed a row for this user.
+        if (sqlReader == null || sqlReader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;

@@ -52,24 +52,27 @@ public class ServiceTaltanorRandom
                 random.listExtends = new List<TaltanorRandomExtends>();
             }
 
-            TaltanorRandomExtends extend = new TaltanorRandomExtends();
-            // A random with no extend row still yields one extend here, read from the null columns
-            // of the left join.
-            extend.desc = sqlReader.GetString(2);
-            extend.isMove = sqlReader.GetBoolean(3);
-            extend.pos = new Vector3(sqlReader.GetFloat(4),
-                                    sqlReader.GetFloat(5),
-                                    sqlReader.GetFloat(6));
-            extend.isRotation = sqlReader.GetBoolean(7);
-            extend.quaternion = new Quaternion(sqlReader.GetFloat(8), sqlReader.GetFloat(9),
-                                               sqlReader.GetFloat(10), sqlReader.GetFloat(11));
-            extend.animaName = sqlReader.GetString(12);
-            extend.duration = sqlReader.GetFloat(13);
-            random.listExtends.Add(extend);
+            // A random with no extend row yields no extend here, as the left join leaves its
+            // extend columns null.
+            if (!sqlReader.IsDBNull(3))
+            {
+                TaltanorRandomExtends extend = new TaltanorRandomExtends();
+                extend.desc = sqlReader.GetString(2);
+                extend.isMove = sqlReader.GetBoolean(3);
+                extend.pos = new Vector3(sqlReader.GetFloat(4),
+                                        sqlReader.GetFloat(5),
+                                        sqlReader.GetFloat(6));
+                extend.isRotation = sqlReader.GetBoolean(7);
+                extend.quaternion = new Quaternion(sqlReader.GetFloat(8), sqlReader.GetFloat(9),
+                                                   sqlReader.GetFloat(10), sqlReader.GetFloat(11));
+                extend.animaName = sqlReader.GetString(12);
+                extend.duration = sqlReader.GetFloat(13);
+                random.listExtends.Add(extend);
+            }
 
-            // Added after its first extend so the list only ever holds randoms with an initialised
-            // listExtends.
-            if (!isContinue)
+            // Added after its first extend, and a random with no extend is left out, as the companion
+            // plays listExtends[0].
+            if (!isContinue && random.listExtends.Count > 0)
             {
                 list.Add(random);
             }

@@ -73,8 +73,10 @@ public class CYGSListItem : MonoBehaviour
             }
             else
             {
-                // A downloaded video that still needs buying keeps its play button disabled.
-                buttonPlay.enabled = isNeedbuy == true ? false : true;
+                // A downloaded video keeps its play button disabled only where OpenStory would send
+                // the tap to the purchase gate.
+                buttonPlay.enabled = !(isNeedbuy && !Global.isShield
+                    && !Global.dicUserOrder[UserOrderType.Word].isBuy);
             }
         }
 

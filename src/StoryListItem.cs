@@ -108,9 +108,10 @@ public class StoryListItem : MonoBehaviour
             }
             else
             {
-                // For a downloaded story the play button is enabled only when no purchase is
-                // needed.
-                buttonPlay.enabled = !isNeedbuy;
+                // A downloaded story keeps its play button disabled only where OpenStory would send
+                // the tap to the purchase gate.
+                buttonPlay.enabled = !(isNeedbuy && !Global.isShield
+                    && !Global.dicUserOrder[UserOrderType.Word].isBuy);
             }
         }
     }

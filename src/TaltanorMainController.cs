@@ -374,8 +374,7 @@ public class TaltanorMainController : MonoBehaviour
         AudioClip clip = null;
         if (currentRandom != null)
         {
-            // Looks up a "Talk" clip named after the current step; clip.length below needs the
-            // clip to exist.
+            // Looks up a "Talk" clip named after the current step; a missing clip gives no wait.
             clip = ResourcesManager.GetAudio(Global.TaltanorAIFolder, currentRandom.listExtends[currentIndex].animaName + "Talk");
             AudioManager.PlayConflict(clip, false);
 
@@ -384,7 +383,7 @@ public class TaltanorMainController : MonoBehaviour
             {
                 anima.SetBool(currentAnimaName + "Talk", true);
                 if (currentAnimalController != null) currentAnimalController.SetBool(currentAnimaName + "Talk", true);
-                yield return new WaitForSeconds(clip.length);
+                yield return new WaitForSeconds(clip != null ? clip.length : 0f);
                 anima.SetBool(currentAnimaName + "End", true);
                 if (currentAnimalController != null) currentAnimalController.SetBool(currentAnimaName + "End", true);
             }
@@ -394,7 +393,7 @@ public class TaltanorMainController : MonoBehaviour
                 anima.SetBool(currentAnimaName, false);
                 //普通动画直接播放说话动画
                 anima.SetBool("isTalk", true);
-                yield return new WaitForSeconds(clip.length);
+                yield return new WaitForSeconds(clip != null ? clip.length : 0f);
                 anima.SetBool("isTalk", false);
                 AnimaEnd();
             }

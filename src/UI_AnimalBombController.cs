@@ -73,6 +73,7 @@ public class UI_AnimalBombController : MonoBehaviour, IPointerDownHandler,IPoint
 
     public void OnPointerUp(PointerEventData eventData)
     {
+        isDown = false;
         if (isDone) return;
         // Casts from the last sampled pointer position, the one set by Update or OnPointerDown,
         // and not from eventData.

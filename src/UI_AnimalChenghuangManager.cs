@@ -152,7 +152,7 @@ public class UI_AnimalChenghuangManager : MonoBehaviour
 		}
 
 		if (index == 1) {
-			if (errorCount == 1) {
+			if (!isRight && errorCount == 1) {
 				// After the first wrong answer in stage 1 the fire grows from scale 3 to 5.
 				objFire.transform.localScale = Vector3.one * 5;
 			} else if (rightCount == 1) {

@@ -56,6 +56,7 @@ public class UI_AnimalPumpController : MonoBehaviour,IPointerDownHandler,IPointe
     public void OnPointerUp(PointerEventData eventData)
     {
         if (isLock) return;
+        isDown = false;
        
         // Casts from the last pointer position sampled in Update or OnPointerDown.
         Ray ray = ui_Manager.uiCamera.ScreenPointToRay(mousePos);

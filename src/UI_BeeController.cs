@@ -45,7 +45,10 @@ public class UI_BeeController : MonoBehaviour
 
         if (Vector2.Distance(transform.localPosition, targetVec) < 1)
         {
-            objcurrentBubble.SetActive(false);
+            if (objcurrentBubble != null)
+            {
+                objcurrentBubble.SetActive(false);
+            }
             objcurrentBubble = null;
             gameObject.SetActive(false);
             // Turning the effect off then on restarts it even when it is already active.

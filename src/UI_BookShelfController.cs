@@ -195,6 +195,7 @@ public class UI_BookShelfController : MonoBehaviour
             // entry per child already present.
             if (i < currentTransform.childCount)
             {
+                list_BookShelfWordsPage[i].gameObject.SetActive(true);
                 list_BookShelfWordsPage[i].Init(i, isUnLock, list_Words[i], this, isdownload);
             }
             else
@@ -203,6 +204,11 @@ public class UI_BookShelfController : MonoBehaviour
                 list_BookShelfWordsPage.Add(go_Button.GetComponent<UI_BookShelfWord>());
                 list_BookShelfWordsPage[i].Init(i, isUnLock, list_Words[i], this, isdownload);
             }
+        }
+
+        for (int i = list_Words.Count; i < list_BookShelfWordsPage.Count; i++)
+        {
+            list_BookShelfWordsPage[i].gameObject.SetActive(false);
         }
 
         gameObject.SetActive(true);

@@ -51,8 +51,8 @@ public class UI_BookShelfWord : MonoBehaviour
         // image_Border.
         if (image_Border == null)
         {
-            textWord = GetComponentInChildren<Text>();
-            buttonFuxi = GetComponentInChildren<Button>();
+            textWord = GetComponentInChildren<Text>(true);
+            buttonFuxi = GetComponentInChildren<Button>(true);
             buttonFuxi.onClick.AddListener(Fuxi);
             image_Border = GetComponent<Image>();
             sprite_Close = image_Border.sprite;
@@ -187,6 +187,12 @@ public class UI_BookShelfWord : MonoBehaviour
                 {
                     isFail = true;
                     isAllDone = true;
+                    if (downloadCoroutine != null)
+                        StopCoroutine(downloadCoroutine);
+                    if (System.IO.File.Exists(singleWordZipPath))
+                    {
+                        System.IO.File.Delete(singleWordZipPath);
+                    }
                 }
             }
             else

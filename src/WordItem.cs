@@ -327,6 +327,11 @@ public class WordItem : MonoBehaviour
                     {
                         isFail = true;
                         isAllDone = true;
+                        StopCoroutine(download);
+                        if (System.IO.File.Exists(singleWordZipPath))
+                        {
+                            System.IO.File.Delete(singleWordZipPath);
+                        }
                     }
                 }
                 else

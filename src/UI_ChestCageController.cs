@@ -20,12 +20,12 @@ public class UI_ChestCageController : MonoBehaviour
         AudioManager.PlayConflict(TreasureManager.instance.GetClip(word.sort));
     }
     /// <summary>
-    /// Picks the target word from the whole list. listWord needs at least listLeafs.Count entries,
+    /// Picks the target word from the words shown on the leaves. listWord needs at least listLeafs.Count entries,
     /// and the matching leaf is the one whose id equals the target.
     /// </summary>
     public void Init(List<Word> listWord)
     {
-        word = listWord[Random.Range(0, listWord.Count)];
+        word = listWord[Random.Range(0, listLeafs.Count)];
         gameObject.SetActive(true);
 
         textPinyin.text = word.pinyin;

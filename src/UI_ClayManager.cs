@@ -93,6 +93,7 @@ public class UI_ClayManager : MonoBehaviour {
         UI_MainManager.instance.canvasMain.renderMode = RenderMode.ScreenSpaceCamera;
         currentIndex = 0;
         isBeginAssemble = false;
+        isSelectOther = false;
         listClayResults.Clear();
         dicGroupColor.Clear();
         listSplicings.Clear();
@@ -120,7 +121,9 @@ public class UI_ClayManager : MonoBehaviour {
 
     public void BeginDrag(Sprite spriteItem) {
         lastPos = Input.mousePosition;
-        imageDragItem.transform.position = Input.mousePosition;
+        Vector3 worldPos;
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(imageDragItem.rectTransform, Input.mousePosition, UI_MainManager.instance.canvasMain.worldCamera, out worldPos);
+        imageDragItem.transform.position = worldPos;
         imageDragItem.sprite = spriteItem;
         imageDragItem.gameObject.SetActive(true);
         isBeginDrag = true;
@@ -186,11 +189,11 @@ public class UI_ClayManager : MonoBehaviour {
         }
 
         GameObject obj = null;
-        // A run of Splicing steps shares one piece. The piece is created only on the first step of
+        // A run of Splicing steps, ending at a done step, shares one piece. The piece is created only on the first step of
         // the run, which takes the colour of its group. The first step is never treated as
         // Splicing.
         if (currentIndex != 0 && listManualClay[currentIndex].claymode == ClayMode.Splicing) {
-            if (listManualClay[currentIndex - 1].claymode != ClayMode.Splicing) {
+            if (listManualClay[currentIndex - 1].claymode != ClayMode.Splicing || listManualClay[currentIndex - 1].isdone) {
                 obj = Instantiate(ResourcesManager.LoadObject(GlobalResourcesPath.GetCommonPrefabPath("Clay"), listManualClay[currentIndex].id.ToString()), transform);
                 currentSplicing = obj.GetComponent<UI_ClaySplicingController>();
                 currentSplicing.render.material.color = dicGroupColor[listManualClay[currentIndex].groupid];

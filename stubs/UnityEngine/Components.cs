@@ -134,6 +134,7 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
     }
     public class CanvasGroup : Behaviour
     {

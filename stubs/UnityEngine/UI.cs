@@ -11,6 +11,7 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
     public class MaskableGraphic : Graphic { }
 

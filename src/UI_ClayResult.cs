@@ -27,7 +27,7 @@ public class UI_ClayResult : MonoBehaviour {
         for (int i = 0; i < listSplicings.Count; i++) {
             // Each decoration moves to the anchor at the same index before the pieces are
             // destroyed, so the decorations survive.
-            listSplicings[i].SetParent(this.listSplicings[i]);
+            listSplicings[i].SetParent(this.listSplicings[i], false);
         }
         for (int i = 0; i < listObjs.Count; i++) {
             Destroy(listObjs[i]);

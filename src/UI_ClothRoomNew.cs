@@ -593,6 +593,10 @@ public class UI_ClothRoomNew : MonoBehaviour
     /// </summary>
     private void LockButtonClick(bool Value)
     {
+        if (!Value)
+        {
+            return;
+        }
         // An empty entry stored only as an ownership marker; Add throws if the id is already
         // owned.
         SzUserProps userProps = new SzUserProps(); //准备更新进数据库的数据

@@ -160,6 +160,10 @@ public class UI_DrawLineManager : UI_ToysGameUI
         // lists must line up.
         resultRandom = Random.Range(0, listObjPoints.Count);
 
+        if (objCurrent != null)
+        {
+            Destroy(objCurrent);
+        }
         objCurrent = Instantiate(listObjPoints[resultRandom], transform);
 
         AudioManager.Play(clipStart);

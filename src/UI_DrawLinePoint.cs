@@ -102,7 +102,7 @@ public class UI_DrawLinePoint : MonoBehaviour
 
             // The drag counts only if it is released within 0.2 world units of this target;
             // otherwise the segment snaps back.
-            if (Vector2.Distance(UI_ToysGameController.instance.uiCamera.ScreenToWorldPoint(currentVec), transform.position) < 0.2f)
+            if (Vector2.Distance(UI_ToysGameController.instance.uiCamera.ScreenToWorldPoint(new Vector3(currentVec.x, currentVec.y, currentZ)), transform.position) < 0.2f)
             {
                 isDrawTarget = false;
                 isDrawEnd = true;

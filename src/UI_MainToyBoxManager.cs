@@ -70,8 +70,16 @@ public class UI_MainToyBoxManager : MonoBehaviour
         }
         zuanshiNumberText.text = zuanshiNumber.ToString();
         List<int> listOpenToy = DataUserProps.GetOpenToy();
-        // Items are created only on the first Init; later calls re-init the existing items by
-        // index, so the opened toy list must not grow or shrink between calls.
+        // Items are rebuilt whenever the opened toy count changes; otherwise later calls re-init
+        // the existing items by index.
+        if (listToysObj.Count != listOpenToy.Count)
+        {
+            for (int i = 0; i < listToysObj.Count; i++)
+            {
+                Destroy(listToysObj[i]);
+            }
+            listToysObj.Clear();
+        }
         if (listToysObj.Count == 0)
         {
             

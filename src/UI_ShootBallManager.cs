@@ -214,6 +214,14 @@ public class UI_ShootBallManager : UI_ToysGameUI
         transformArrow.gameObject.SetActive(false);
         heart = 3;
         winPoint = 0;
+        StopAllCoroutines();
+        moveSpeed = moveSpeedStart;
+        isShootBall = false;
+        isBeginShoot = false;
+        isShootDragon = false;
+        isShootHit = false;
+        objBowArrow.SetActive(true);
+        dragonAnima.SetBool("isShoot", false);
         bowAnima.transform.rotation = defaultRotation;
         objStar.SetActive(false);
         objTrophy.SetActive(false);
@@ -343,6 +351,7 @@ public class UI_ShootBallManager : UI_ToysGameUI
             // A release with no matching press still fires, using whatever power and aim are left
             // over.
             isBeginShoot = true;
+            isShootHit = false;
             StartCoroutine(BeginShoot());
         }
     }
@@ -459,6 +468,8 @@ public class UI_ShootBallManager : UI_ToysGameUI
 
         if (dragonAnima.transform.localPosition.x < -Global.canvasSize.x / 2f || dragonAnima.transform.localPosition.x > Global.canvasSize.x / 2)
             return;
+        if (heart <= 0 || isDone)
+            return;
         AudioManager.Play(clipShootDragon);
         heart--;
         // The heart count also indexes the icon, so icons go grey from the last one backward.
@@ -478,7 +489,7 @@ public class UI_ShootBallManager : UI_ToysGameUI
         dragonAnima.SetBool("isShoot", false);
         isShootDragon = false;
         // The loss screen opens only after the hit animation, when no hearts are left.
-        if (heart == 0)
+        if (heart == 0 && !isDone)
         {
             UI_ToysGameController.instance.canvas.renderMode = RenderMode.WorldSpace;
             UI_ToysGameController.instance.uiCamera.orthographic = false;

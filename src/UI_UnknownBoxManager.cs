@@ -34,6 +34,7 @@ public class UI_UnknownBoxManager : MonoBehaviour
     UnKnownBoxController unKnownBox;
     List<Word> list_Words;
     Word wordRandom;
+    Coroutine loadingCoroutine;
 
     int index = 1;
 
@@ -64,7 +65,7 @@ public class UI_UnknownBoxManager : MonoBehaviour
         starParent.SetActive(false);
         // Started on the controller rather than on this object, so the first transition still runs
         // while this panel is inactive.
-        unKnownBox.StartCoroutine(LoadingNext());
+        loadingCoroutine = unKnownBox.StartCoroutine(LoadingNext());
     }
 
     public IEnumerator StarShine()
@@ -169,8 +170,10 @@ public class UI_UnknownBoxManager : MonoBehaviour
         ui_First.Close();
         ui_Two.Close();
         ui_Three.Close();
-        // Passing a new LoadingNext enumerator does not match the one already running, so a
-        // transition in progress is not stopped here.
+        // The transition started on the controller is stopped through its handle; ones started on
+        // this object end when it is deactivated below.
+        if (loadingCoroutine != null)
+            unKnownBox.StopCoroutine(loadingCoroutine);
         StopCoroutine(LoadingNext());
         AudioManager.PlayBGM(string.Empty, string.Empty, false, true);
         UI_TreasureManager.instance.camMain.enabled = true;

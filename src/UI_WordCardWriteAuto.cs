@@ -58,6 +58,7 @@ public class UI_WordCardWriteAuto : MonoBehaviour
         this.wordWrite = wordWrite;
         this.wordBihua = wordBihua;
         isStart = true;
+        enabled = true;
     }
 
     void Update () {
@@ -71,7 +72,7 @@ public class UI_WordCardWriteAuto : MonoBehaviour
             _time = 0;
             // Ends once index passes wordWrite.auto, so an auto of 0 skips straight to the
             // hand-traced strokes.
-            if (index + 1 > wordWrite.auto)
+            if (index > wordWrite.auto)
             {
                 isStart = false;
                 enabled = false;

@@ -65,9 +65,8 @@ public class WordDabao : MonoBehaviour
 
 			WordWrite ww = ServiceWordWrite.GetWordWriteByWordID (i);
 
-			// The loop starts at 1 and stops before ww.write, so write = 4 copies 1W1..1W3; the
-			// value is treated as one past the last frame.
-			for (int j = 1; j <ww.write; j++) {
+			// Frames are numbered from 1, so write = 4 copies 1W1..1W4.
+			for (int j = 1; j <=ww.write; j++) {
 				folder = "\\Image\\WordWrite\\";
 				name = i + "W" + j + ".png";
 				file = new FileInfo (oldPath+folder+name);
@@ -76,7 +75,7 @@ public class WordDabao : MonoBehaviour
 				}
 				file.CopyTo (temp + folder + name);
 			}
-			for (int j = 1; j < ww.auto; j++) {
+			for (int j = 1; j <= ww.auto; j++) {
 				folder = "\\Image\\WordWriteAuto\\";
 				name = i + "A" + j + ".png";
 				file = new FileInfo (oldPath+folder+name);

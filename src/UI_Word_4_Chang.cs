@@ -316,7 +316,7 @@ public class UI_Word_4_Chang : MonoBehaviour {
 
             {
 
-                for (int i = 0; i < wordSong.content.Length; i++)
+                for (int i = 0; i < wordSong.content.Length && i < songTextArray.Length; i++)
 
                 {
 

@@ -190,6 +190,7 @@ public class UnKnownBoxController : MonoBehaviour
         path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/word" + wordRandom.id;
         isAllDone = true;
         isFail = false;
+        TreasureManager.instance.currentWaitBox = this;
         singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2));
         //第一步,先判断路径下是否有该文件
         if (!System.IO.Directory.Exists(path) || (GetServerVersion.GetResourseVersion(wordRandom.id, 2) != SystemUtil.GetWordResourseVersion(wordRandom.id) && GetServerVersion.GetResourseVersion(wordRandom.id, 2).Length > 0))

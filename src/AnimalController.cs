@@ -213,7 +213,7 @@ public abstract class AnimalController : MonoBehaviour
         {
             agent.isStopped = false;
             agent.SetDestination(target.position);
-            if (agent.remainingDistance <= agent.stoppingDistance)
+            if (!agent.pathPending && agent.remainingDistance <= agent.stoppingDistance)
             {
                 agent.isStopped = true;
             }

@@ -1224,7 +1224,7 @@ public class XiaolongMainController : MonoBehaviour
 
                 // Random animations wait until the agent is within 0.3 of the target. The walk
                 // speed of 4 drops back to 2 on arrival.
-                if (agent.remainingDistance <= 0.3f)
+                if (!agent.pathPending && agent.remainingDistance <= 0.3f)
                 {
                     audioWalk.Stop();
                     agent.isStopped = true;

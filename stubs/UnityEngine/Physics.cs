@@ -80,6 +80,7 @@ namespace UnityEngine.AI
         public float speed { get; set; } = 3.5f;
         public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
+        public bool pathPending { get { return false; } }
         public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
         public bool SetDestination(Vector3 p) { target = p; hasTarget = true; isStopped = false; return true; }
         void Update()

@@ -57,9 +57,8 @@ public class DataGameProgress
             strSQL = "update sz_gameprogress set ishunduncome=0 ";
         }
         SqliteDataReader sqlReader = SQLiteManager.Instance.ToDatabase(strSQL);
-        // The result depends on whether the reader returns a row after the UPDATE, not on how many
-        // rows changed.
-        if (sqlReader == null || !sqlReader.Read())
+        // The result depends on how many rows the UPDATE changed.
+        if (sqlReader == null || sqlReader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;
@@ -72,7 +71,7 @@ public class DataGameProgress
     {
         string strSQL = "update sz_gameprogress set isneedreview=0 ";
         SqliteDataReader sqlReader = SQLiteManager.Instance.ToDatabase(strSQL);
-        if (sqlReader == null || !sqlReader.Read())
+        if (sqlReader == null || sqlReader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;
@@ -87,7 +86,7 @@ public class DataGameProgress
         // with a stored 3 gives 5.
         string strSQL = "update sz_gameprogress set nowunknownboxcount=nowunknownboxcount+" + count.ToString();
         SqliteDataReader sqlReader = SQLiteManager.Instance.ToDatabase(strSQL);
-        if (sqlReader == null || !sqlReader.Read())
+        if (sqlReader == null || sqlReader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;
@@ -101,7 +100,7 @@ public class DataGameProgress
         // Unlike the reads, these updates have no user_id filter.
         string strSQL = "update sz_gameprogress set plotpace=" + plotpace.ToString();
         SqliteDataReader sqlReader = SQLiteManager.Instance.ToDatabase(strSQL);
-        if (sqlReader == null || !sqlReader.Read())
+        if (sqlReader == null || sqlReader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;
@@ -114,7 +113,7 @@ public class DataGameProgress
     {
         string strSQL = "update sz_gameprogress set currentBGM=" + currentBGM.ToString();
         SqliteDataReader sqlReader = SQLiteManager.Instance.ToDatabase(strSQL);
-        if (sqlReader == null || !sqlReader.Read())
+        if (sqlReader == null || sqlReader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;

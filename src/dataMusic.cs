@@ -36,8 +36,8 @@ public class DataMusic
 
         SqliteDataReader returnreader = SQLiteManager.Instance.ToDatabase(strSql);
 
-        // An UPDATE gives no rows, so this may return false even after a successful write.
-        if (returnreader == null || !returnreader.Read())
+        // The result depends on how many rows the UPDATE changed.
+        if (returnreader == null || returnreader.RecordsAffected <= 0)
         {
             SQLiteManager.Instance.Close();
             return false;

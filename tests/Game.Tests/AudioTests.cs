@@ -73,6 +73,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AVoiceQueuedToClearAfterTheCurrentOnePlaysNext()
+        {
+            AudioManager.PlayWaitOrder(Global.GlobalFolder, "one");
+            AudioManager.PlayWaitOrder(Global.GlobalFolder, "two");
+            Frames(1);
+            AudioManager.PlayWaitOrder(Global.GlobalFolder, "three", true, false);
+            Frames(1);
+            Assert.Equal(new[] { "one" }, Playing());
+            Frames(10);
+            Assert.Equal(new[] { "three" }, Playing());
+        }
+
+        [Fact]
         public void TheBackgroundMusicFadesInAndOut()
         {
             AudioManager.PlayBGM(Global.GlobalFolder, "bgm");
@@ -87,6 +100,21 @@ namespace Game.Tests
             Assert.True(bgm.isPlaying);
             Frames(5);
             Assert.False(bgm.isPlaying);
+        }
+
+        [Fact]
+        public void MusicStartedDuringAFadeOutKeepsPlaying()
+        {
+            AudioManager.PlayBGM(Global.GlobalFolder, "bgm");
+            var bgm = Object.FindObjectsOfType<AudioSource>().Single(a => a.name == "AudioBGM");
+            Frames(5);
+            AudioManager.PlayBGM(string.Empty, string.Empty, false);
+            Frames(1);
+            AudioManager.PlayBGM(Global.GlobalFolder, "next");
+            Frames(10);
+            Assert.True(bgm.isPlaying);
+            Assert.Equal("next", bgm.clip.name);
+            Assert.InRange(bgm.volume, 0.3f, 0.4f);
         }
     }
 }

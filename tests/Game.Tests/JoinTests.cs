@@ -61,6 +61,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SameNamedPrefabsInTwoFoldersLoadAsTheirOwn()
+        {
+            var gold = new GameObject("Gold");
+            var silver = new GameObject("Silver");
+            Resources.Register("a/Icons/Star", gold);
+            Resources.Register("b/Icons/Star", silver);
+            Assert.Same(gold, ResourcesManager.LoadObject("a/Icons", "Star"));
+            Assert.Same(silver, ResourcesManager.LoadObject("b/Icons", "Star"));
+        }
+
+        [Fact]
         public void J19_TheTreasureBubbleOpensTheIslandPicker()
         {
             XiaolongMainController.instance = Make<XiaolongMainController>(active: false);

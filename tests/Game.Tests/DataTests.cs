@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace Game.Tests
@@ -84,6 +86,21 @@ namespace Game.Tests
                 models.Select(m => GlobalEnums.GetModelTypeFunctionExtendByString(m.modelTypeExtend)).ToArray());
             Assert.Equal(new[] { ItemType.Food, ItemType.Use, ItemType.Head, ItemType.Shoes, ItemType.Toy, ItemType.HollowToys },
                 new[] { 10, 40, 500, 502, 29, -1 }.Select(id => DataItem.GetItemByID(id).itemtype).ToArray());
+        }
+
+        [Fact]
+        public void ACompanionActionWithNoStepIsLeftOutAndTheOthersLoad()
+        {
+            using (var db = new SqliteConnection("Data Source=" + Path.Combine(dataDir, "Braravo.db")))
+            {
+                db.Open();
+                var add = db.CreateCommand();
+                add.CommandText = "insert into taltanorrandoms values(3,'发呆',0)";
+                add.ExecuteNonQuery();
+            }
+            var randoms = ServiceTaltanorRandom.GetAllRandoms();
+            Assert.Equal(new[] { 1, 2 }, randoms.Select(r => r.id).OrderBy(i => i));
+            Assert.Equal(new[] { "isIdle", "isTalk" }, randoms.OrderBy(r => r.id).Select(r => r.listExtends.Single().animaName));
         }
     }
 }

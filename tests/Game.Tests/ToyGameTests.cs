@@ -70,6 +70,31 @@ namespace Game.Tests
             Assert.Equal(items, Global.listItems.Count);
         }
 
+        /// <summary>J26: darts that hit the dragon again as its last heart goes still end the shooting game as a loss.</summary>
+        [Fact]
+        public void ShootBallDragonHitPastTheLastHeartIsLost()
+        {
+            var game = (UI_ShootBallManager)Open(ToysType.ShootBall);
+            Assert.True(Until(() => !UI_ToysGameController.instance.isBegin));
+            game.dragonAnima.transform.localPosition = Vector3.zero;
+            Assert.Null(Record.Exception(() => { for (int hit = 0; hit < 4; hit++) game.HitCheck(false); }));
+            Assert.True(Until(() => UI_ToysGameLose.instance.gameObject.activeSelf));
+            Click(UI_ToysGameLose.instance.buttonClose);
+            Assert.False(game.gameObject.activeSelf);
+        }
+
+        /// <summary>J26: the dot game played again after a loss shows only the new round's dot picture.</summary>
+        [Fact]
+        public void DrawLineReopenedAfterALossShowsOneDotPicture()
+        {
+            var game = Open(ToysType.DrawLine);
+            Assert.True(Engine.StepUntil(() => UI_ToysGameLose.instance.gameObject.activeSelf, 2000));
+            Click(UI_ToysGameLose.instance.buttonClose);
+            Assert.Same(game, Open(ToysType.DrawLine));
+            Assert.True(Until(() => !UI_ToysGameController.instance.isBegin));
+            Assert.Single(game.transform.Cast<Transform>(), t => t.name == "prefab(Clone)");
+        }
+
         /// <summary>J26: each toy opens its own game behind the fog and counts it in.</summary>
         [Theory]
         [InlineData(ToysType.DrawLine)]

@@ -51,6 +51,25 @@ namespace Game.Tests
             Assert.Contains(animal.transform, tm.listFollowTargets);
         }
 
+        /// <summary>J23: in the fire game a wrong answer then the right one, with the water poured on, puts the fire out.</summary>
+        [Fact]
+        public void ChenghuangFireOutAfterOneWrongAnswer()
+        {
+            Hurt(5);
+            var game = Object.FindObjectOfType<UI_AnimalChenghuangManager>();
+            var wound = game.HurtMesh.gameObject.AddComponent<BoxCollider>();
+            wound.size = new Vector3(10, 10, 1);
+            wound.tag = "Check";
+            wound.transform.localPosition = new Vector3(0, 0, 5);
+            Assert.True(Until(() => Answer(game.transform, false) != null));
+            Click(Answer(game.transform, false));
+            Assert.True(Until(() => Answer(game.transform, true) != null));
+            Click(Answer(game.transform, true));
+            Rub(game.ui_Water);
+            Assert.Equal(2, game.index);
+            Assert.False(game.objFire.activeSelf);
+        }
+
         /// <summary>A level holding an animal of the type, hurt by Hundun, its bubble tapped.</summary>
         AnimalController Hurt(int type)
         {

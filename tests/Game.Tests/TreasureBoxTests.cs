@@ -80,6 +80,35 @@ namespace Game.Tests
             Assert.True(box.gameObject.activeSelf);
         }
 
+        /// <summary>J25: a box whose words are already downloaded and up to date opens its panel without a download.</summary>
+        [Fact]
+        public void BoxWithItsWordAlreadyDownloadedOpens()
+        {
+            for (int id = 1; id <= 10; id++)
+            {
+                Directory.CreateDirectory(dataDir + "/word/word" + id);
+                SystemUtil.WriteWordResourseVersion(id, GetServerVersion.GetResourseVersion(id, 2));
+            }
+            var ui = Open();
+            Assert.Contains(ServiceWord.GetWordsByPackageid(1), w => w.word == ui.ui_First.TextWord.text);
+            Assert.True(Global.isOpenUI);
+        }
+
+        /// <summary>J25: the box closed while its first fog is still coming in does not start round one.</summary>
+        [Fact]
+        public void BoxClosedDuringItsFirstFogLeavesRoundOneUnstarted()
+        {
+            Tap(box);
+            UI_UnknownBoxManager ui = null;
+            Assert.True(WaitFor(() => (ui = Object.FindObjectOfType<UI_UnknownBoxManager>()) != null, 10));
+            Assert.False(ui.ui_First.gameObject.activeSelf);
+            Click(ui.buttonClose);
+            Frames(100);
+            Assert.False(ui.gameObject.activeSelf);
+            Assert.False(ui.ui_First.gameObject.activeSelf);
+            Assert.False(Global.isOpenUI);
+        }
+
         /// <summary>J25: without network the box does not open; the network window shows and the box can be tapped again.</summary>
         [Fact]
         public void BoxWithoutNetworkStaysShut()

@@ -214,6 +214,35 @@ namespace Game.Tests
             Assert.Empty(Debug.errors);
         }
 
+        /// <summary>A word added to stage 1 gets a new button built while the shelf is hidden; it shows its word.</summary>
+        [Fact]
+        public void AShelfButtonBuiltWhileTheShelfIsHiddenShowsItsWord()
+        {
+            SQLiteManager.Instance.ToDatabase("insert into words(id,word,pinyin,bihuaid,rewarditemid,packageid,sort) values(22,'月','yuè',4,-1,1,22)");
+            Assert.False(shelf.gameObject.activeSelf);
+            hub.GotoBookshelf();
+            var words = shelf.list_BookShelfWordsPage;
+            Assert.Equal(22, words.Count);
+            Assert.Equal("月", words[21].GetComponentInChildren<Text>().text);
+            Assert.Empty(Debug.errors);
+        }
+
+        /// <summary>With one word moved to stage 2, switching to it leaves only that word's button on the page.</summary>
+        [Fact]
+        public void SwitchingToAStageWithFewerWordsHidesTheLeftoverButtons()
+        {
+            SQLiteManager.Instance.ToDatabase("update words set sort=81 where id=21");
+            hub.GotoBookshelf();
+            var words = shelf.list_BookShelfWordsPage;
+            Assert.Equal(20, words.Count(w => w.gameObject.activeSelf));
+            shelf.listToggles[1].isOn = true;
+            Assert.True(shelf.parent.gameObject.activeSelf);
+            Assert.True(words[0].gameObject.activeSelf);
+            Assert.Equal("牛", words[0].GetComponentInChildren<Text>().text);
+            Assert.All(words.Skip(1), w => Assert.False(w.gameObject.activeSelf));
+            Assert.Empty(Debug.errors);
+        }
+
         [Fact]
         public void AStrokeStartedElsewhereSkippingAPointOrRunningPastItsEndIsNotAccepted()
         {

@@ -95,6 +95,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J4_TwoOverlappingReadsEachReportTheirOwnFile()
+        {
+            IOManager.Instance.WriteFileToDataPath("notes/a.txt", Encoding.UTF8.GetBytes("山"));
+            IOManager.Instance.WriteFileToDataPath("notes/b.txt", Encoding.UTF8.GetBytes("水"));
+            string a = null, b = null;
+            IOManager.Instance.ReadFileFromDataPath("notes/a.txt", r => a = r.downloadHandler.text);
+            IOManager.Instance.ReadFileFromDataPath("notes/b.txt", r => b = r.downloadHandler.text);
+            Assert.True(WaitFor(() => a != null && b != null));
+            Assert.Equal("山", a);
+            Assert.Equal("水", b);
+        }
+
+        [Fact]
         public void J1_AnUpdateListWithOneChangedFileFetchesThatFileOnly()
         {
             string folder = dataDir + "/update/";

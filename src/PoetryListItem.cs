@@ -79,7 +79,7 @@ public class PoetryListItem : MonoBehaviour {
             {
                 // A downloaded but unpaid video makes only the cover button unclickable; the
                 // shopping button still opens the purchase gate.
-                uiButton.enabled = !isNeedbuy;
+                uiButton.enabled = !(isNeedbuy && !Global.isShield && !Global.dicUserOrder[UserOrderType.Word].isBuy);
             }
         }
     }
@@ -203,6 +203,7 @@ public class PoetryListItem : MonoBehaviour {
         // resets the card.
         if (workType != NetWorkWindow.Instance.CheckNetWorkType())
         {
+            StopAllCoroutines();
             NetWorkWindow.Instance.Show();
             //删除未下载成功的文件
             string[] FileID = url.Split('/');

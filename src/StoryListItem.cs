@@ -108,9 +108,10 @@ public class StoryListItem : MonoBehaviour
             }
             else
             {
-                // For a downloaded story the play button is enabled only when no purchase is
-                // needed.
-                buttonPlay.enabled = !isNeedbuy;
+                // A downloaded story keeps its play button disabled only where OpenStory would send
+                // the tap to the purchase gate.
+                buttonPlay.enabled = !(isNeedbuy && !Global.isShield
+                    && !Global.dicUserOrder[UserOrderType.Word].isBuy);
             }
         }
     }
@@ -257,6 +258,7 @@ public class StoryListItem : MonoBehaviour
         // loss of connection.
         if (workType != NetWorkWindow.Instance.CheckNetWorkType())
         {
+            StopAllCoroutines();
             NetWorkWindow.Instance.Show();
             UI_MainManager.instance.SetViewMainCam(true);
 

@@ -122,7 +122,7 @@ public abstract class AnimalController : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        int itemid = 25;
+        int itemid = (int)PropsType.DIAMOND;
         string prefabPath = GlobalResourcesPath.GetCommonPrefabPath("Item");
         GameObject itemObj = GameObject.Instantiate(ResourcesManager.LoadObject(prefabPath, itemid + "Item"), null);
         itemObj.transform.position = transform.position + Vector3.up * 3;

@@ -112,10 +112,10 @@ public class NPCManager : MonoBehaviour
             }
             else
             {
-                DataUserProps.ModifyUserItem(25, TreasureManager.instance.IsSafe ? 1 : Global.TaskRewardCount);
-                UI_TaskRewardManager.instance.Init(25);
+                DataUserProps.ModifyUserItem((int)PropsType.DIAMOND, TreasureManager.instance.IsSafe ? 1 : Global.TaskRewardCount);
+                UI_TaskRewardManager.instance.Init((int)PropsType.DIAMOND);
                 UI_DiamondsManager.instance.AddDiamonds(Global.TaskRewardCount);
-                mis.id = 25;
+                mis.id = (int)PropsType.DIAMOND;
             }
             Global.listItems.Add(mis);
 

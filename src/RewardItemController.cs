@@ -187,7 +187,7 @@ public class RewardItemController : MonoBehaviour
                 string path = GlobalResourcesPath.GetCommonAudioPath("Item");
                 AudioManager.PlayWaitOrder(path, itemid.ToString());
                 // Item 25 also bumps the diamond counter.
-                if (itemid == 25)
+                if (itemid == (int)PropsType.DIAMOND)
                 {
                     UI_DiamondsManager.instance.AddDiamonds();
                 }

@@ -23,10 +23,10 @@ public class UI_DiamondsManager : MonoBehaviour
     private void Start()
     {
         // Props id 25 holds this counter; with no record the count starts at 0.
-        SzUserProps userProps= DataUserProps.GetUserItemByprops_id(25, DataUserInfo.GetUserId());
+        SzUserProps userProps= DataUserProps.GetUserItemByprops_id((int)PropsType.DIAMOND, DataUserInfo.GetUserId());
         if (userProps != null)
         {
-            num = DataUserProps.GetUserItemByprops_id(25, DataUserInfo.GetUserId()).Num;
+            num = DataUserProps.GetUserItemByprops_id((int)PropsType.DIAMOND, DataUserInfo.GetUserId()).Num;
         }
         else {
             num = 0;

@@ -18,7 +18,7 @@ public class UI_MainClothZuanShi : MonoBehaviour
 
     public void Init()
     {
-        szUserProps = DataUserProps.GetUserItemByprops_id(25,DataUserInfo.GetUserId());
+        szUserProps = DataUserProps.GetUserItemByprops_id((int)PropsType.DIAMOND,DataUserInfo.GetUserId());
         if (szUserProps == null)
         {
             zuanshiNumber = 0;
@@ -46,7 +46,7 @@ public class UI_MainClothZuanShi : MonoBehaviour
             zuanshiNumberText.text = zuanshiNumber.ToString();
             //调用修改接口
             
-            DataUserProps.ModifyUserItem(25,-cutNum);
+            DataUserProps.ModifyUserItem((int)PropsType.DIAMOND,-cutNum);
 
             return true;
         }

@@ -268,7 +268,7 @@ public class DataUserInfo {
 			// throwing on Get*.
 			bool UserIdNull= dataReader.IsDBNull(0);
 			if (!UserIdNull) {
-				userInfo.UserId = (int)dataReader.GetInt32(0);
+				userInfo.UserId = dataReader.GetInt32(0);
 			}
 			bool ServerUserIdNull= dataReader.IsDBNull(1);
 			if (!ServerUserIdNull) {
@@ -288,31 +288,31 @@ public class DataUserInfo {
 			}
 			bool AgeNull= dataReader.IsDBNull(5);
 			if (!AgeNull) {
-				userInfo.Age = (int)dataReader.GetInt32(5);
+				userInfo.Age = dataReader.GetInt32(5);
 			}
 			bool HeadNull= dataReader.IsDBNull(6);
 			if (!HeadNull) {
-				userInfo.Head = (int)dataReader.GetInt32(6);
+				userInfo.Head = dataReader.GetInt32(6);
 			}
 			bool WxIdNull= dataReader.IsDBNull(7);
 			if (!WxIdNull) {
-				userInfo.WxId = (string)dataReader.GetString(7);
+				userInfo.WxId = dataReader.GetString(7);
 			}
 			bool WordLearnIndexNull= dataReader.IsDBNull(8);
 			if (!WordLearnIndexNull) {
-				userInfo.WordLearnIndex = (int)dataReader.GetInt32(8);
+				userInfo.WordLearnIndex = dataReader.GetInt32(8);
 			}
 			bool InviteCodeNull= dataReader.IsDBNull(9);
 			if (!InviteCodeNull) {
-				userInfo.InviteCode = (string)dataReader.GetString(9);
+				userInfo.InviteCode = dataReader.GetString(9);
 			}
 			bool CoinNumNull= dataReader.IsDBNull(10);
 			if (!CoinNumNull) {
-				userInfo.CoinNum = (int)dataReader.GetInt32(10);
+				userInfo.CoinNum = dataReader.GetInt32(10);
 			}
 			bool isInvitedNull= dataReader.IsDBNull(11);
 			if (!isInvitedNull) {
-				userInfo.IsInvited = (int)dataReader.GetInt32(11);
+				userInfo.IsInvited = dataReader.GetInt32(11);
 			}
 
 			Singleton<SQLiteManager>.Instance.Close();

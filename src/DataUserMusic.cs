@@ -21,18 +21,18 @@ public class DataUserMusic {
 			if (dataReader.Read()) {		
 				do {
 					SzUserMusic szUserMusic = new SzUserMusic ();
-					szUserMusic.UserId = (long)dataReader.GetInt64 (5);
-					szUserMusic.Operation = (int)dataReader.GetInt32 (6);
+					szUserMusic.UserId = dataReader.GetInt64 (5);
+					szUserMusic.Operation = dataReader.GetInt32 (6);
 					// is_view is read with GetBoolean, so a NULL in that column throws here and
 					// the whole list becomes null.
-					szUserMusic.IsView = (bool)dataReader.GetBoolean (8);
+					szUserMusic.IsView = dataReader.GetBoolean (8);
 					SzMusic music = new SzMusic ();
-					music.Id = (int)dataReader.GetInt32 (0);
-					music.Name = (string)dataReader.GetString (1);
-					music.Url = (string)dataReader.GetString (2);
-					music.Type = (int)dataReader.GetInt32 (3);
-					music.RunTime = (int)dataReader.GetInt32 (7);
-					music.Sort = (int)dataReader.GetInt32 (4);
+					music.Id = dataReader.GetInt32 (0);
+					music.Name = dataReader.GetString (1);
+					music.Url = dataReader.GetString (2);
+					music.Type = dataReader.GetInt32 (3);
+					music.RunTime = dataReader.GetInt32 (7);
+					music.Sort = dataReader.GetInt32 (4);
 					szUserMusic.Music = music;	
 					items.Add (szUserMusic);
 
@@ -62,16 +62,16 @@ public class DataUserMusic {
 				return null;
 			}
 			SzUserMusic szUserMusic = new SzUserMusic ();
-			szUserMusic.UserId = (long)dataReader.GetInt64 (5);
-			szUserMusic.Operation = (int)dataReader.GetInt32 (6);
-			szUserMusic.IsView = (bool)dataReader.GetBoolean (8);
+			szUserMusic.UserId = dataReader.GetInt64 (5);
+			szUserMusic.Operation = dataReader.GetInt32 (6);
+			szUserMusic.IsView = dataReader.GetBoolean (8);
 			SzMusic music = new SzMusic ();
-			music.Id = (int)dataReader.GetInt32 (0);
-			music.Name = (string)dataReader.GetString (1);
-			music.Url = (string)dataReader.GetString (2);
-			music.Type = (int)dataReader.GetInt32 (3);
-			music.RunTime = (int)dataReader.GetInt32 (7);
-			music.Sort = (int)dataReader.GetInt32 (4);
+			music.Id = dataReader.GetInt32 (0);
+			music.Name = dataReader.GetString (1);
+			music.Url = dataReader.GetString (2);
+			music.Type = dataReader.GetInt32 (3);
+			music.RunTime = dataReader.GetInt32 (7);
+			music.Sort = dataReader.GetInt32 (4);
 			szUserMusic.Music = music;
 			Singleton<SQLiteManager>.Instance.Close();
 			return szUserMusic;
@@ -115,7 +115,7 @@ public class DataUserMusic {
 		{
 			return -1;
 		}
-		int result = (int)dataReader.GetInt32(0);
+		int result = dataReader.GetInt32(0);
 		Debug.Log("随机值result"+result);
 		Singleton<SQLiteManager>.Instance.Close();
 		return result;
@@ -151,7 +151,7 @@ public class DataUserMusic {
 		{
 			return -1;
 		}
-		int result = (int)dataReader.GetInt32(0);
+		int result = dataReader.GetInt32(0);
 		Singleton<SQLiteManager>.Instance.Close();
 		return result;
 	}
@@ -196,7 +196,7 @@ public class DataUserMusic {
 		{
 			return -1;
 		}
-		int result = (int)dataReader.GetInt32(0);
+		int result = dataReader.GetInt32(0);
 		Singleton<SQLiteManager>.Instance.Close() ;
 		return result;
 	}
@@ -217,7 +217,7 @@ public class DataUserMusic {
 			if (dataReader.Read ()) {
 				do {
 					SzUserMusic szUserMusic = new SzUserMusic ();
-					szUserMusic.MusicId = (int)dataReader.GetInt32 (0);
+					szUserMusic.MusicId = dataReader.GetInt32 (0);
 
 					items.Add (szUserMusic);
 

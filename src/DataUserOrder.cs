@@ -19,7 +19,7 @@ public class DataUserOrder {
 				Singleton<SQLiteManager>.Instance.Close();
 				return;
 			}
-			Global.dicUserOrder [UserOrderType.Word].isBuy = (bool)dataReader.GetBoolean (0);
+			Global.dicUserOrder [UserOrderType.Word].isBuy = dataReader.GetBoolean (0);
 			Singleton<SQLiteManager>.Instance.Close();
 		}
 		catch(Exception ex){

@@ -21,13 +21,13 @@ public class DataUserPoetry {
 			List<SzUserPoetry> items = new List<SzUserPoetry> ();
 			do {
 				SzUserPoetry szUserPoetry = new SzUserPoetry ();
-				szUserPoetry.UserId = (long)dataReader.GetInt64 (4);
-				szUserPoetry.Operation = (int)dataReader.GetInt32 (5);
+				szUserPoetry.UserId = dataReader.GetInt64 (4);
+				szUserPoetry.Operation = dataReader.GetInt32 (5);
 				SzPoetry poetry = new SzPoetry ();
-				poetry.Id = (int)dataReader.GetInt32 (0);
-				poetry.Name = (string)dataReader.GetString (1);
-				poetry.Url = (string)dataReader.GetString (2);
-				poetry.Sort = (int)dataReader.GetInt32 (3);
+				poetry.Id = dataReader.GetInt32 (0);
+				poetry.Name = dataReader.GetString (1);
+				poetry.Url = dataReader.GetString (2);
+				poetry.Sort = dataReader.GetInt32 (3);
 				szUserPoetry.Poetry = poetry;	
 				items.Add (szUserPoetry);
 
@@ -53,7 +53,7 @@ public class DataUserPoetry {
 		{
 			return -1;
 		}
-		int result = (int)dataReader.GetInt32(0);
+		int result = dataReader.GetInt32(0);
 		Singleton<SQLiteManager>.Instance.Close() ;
 		return result;
 	}
@@ -89,8 +89,8 @@ public class DataUserPoetry {
 				do {
 					SzUserPoetry szUserPoetry = new SzUserPoetry ();
 					// poetry_id and operation are copied into the result.
-					szUserPoetry.PoetryId = (int)dataReader.GetInt32 (0);
-					szUserPoetry.Operation = (int)dataReader.GetInt32 (1);
+					szUserPoetry.PoetryId = dataReader.GetInt32 (0);
+					szUserPoetry.Operation = dataReader.GetInt32 (1);
 
 					items.Add (szUserPoetry);
 

@@ -38,15 +38,14 @@ public class UI_MainClothZuanShi : MonoBehaviour
     /// </summary>
     public bool ChangeZuanShiNumber(int number)
     {
-        int cutNum = number;
-        if (zuanshiNumber >= cutNum)
+        if (zuanshiNumber >= number)
         {
-            zuanshiNumber = zuanshiNumber - cutNum;
+            zuanshiNumber = zuanshiNumber - number;
 
             zuanshiNumberText.text = zuanshiNumber.ToString();
             //调用修改接口
             
-            DataUserProps.ModifyUserItem((int)PropsType.DIAMOND,-cutNum);
+            DataUserProps.ModifyUserItem((int)PropsType.DIAMOND,-number);
 
             return true;
         }

@@ -28,10 +28,8 @@ public class DataMusic
     public static bool UpdateAudioTime(int audioTime, int id)
     {
 
-        int audioTime1 = audioTime;
-        int id1 = id;
         // The time is stored as run_time for that music id.
-        string strSql = "update sz_music set run_time = " + audioTime1 + " where id = " + id1;
+        string strSql = "update sz_music set run_time = " + audioTime + " where id = " + id;
         Debug.Log("更新了数据库");
 
         SqliteDataReader returnreader = SQLiteManager.Instance.ToDatabase(strSql);

@@ -62,13 +62,12 @@ public class ResourcesManager
     public static Sprite LoadSprite(string rootDir, string spriteName)
     {
         // Keys the cache by the full directory path, so "a/Icons" and "b/Icons" keep separate caches.
-        string name = rootDir;
-        if (!dic_Sprites.ContainsKey(name))
+        if (!dic_Sprites.ContainsKey(rootDir))
         {
-            dic_Sprites.Add(name, new Dictionary<string, Sprite>());
+            dic_Sprites.Add(rootDir, new Dictionary<string, Sprite>());
         }
 
-        if (!dic_Sprites[name].ContainsKey(spriteName))
+        if (!dic_Sprites[rootDir].ContainsKey(spriteName))
         {
             // Asset bundle first, then Resources under the same path.
             Sprite sprite = AssetBundleLoadManager.LoadSpriteFromAssetBundle(rootDir, spriteName, spriteName);
@@ -81,10 +80,10 @@ public class ResourcesManager
                 sprite = Resources.Load<Sprite>(spritePath);
             }
 
-            dic_Sprites[name].Add(spriteName, sprite);
+            dic_Sprites[rootDir].Add(spriteName, sprite);
         }
 
-        return dic_Sprites[name][spriteName];
+        return dic_Sprites[rootDir][spriteName];
     }
 
     public static void ClearSprite()
@@ -124,13 +123,12 @@ public class ResourcesManager
     /// <returns></returns>
     public static Texture LoadTexture(string rootDir, string textureName)
     {
-        string name = rootDir;
-        if (!dic_Textures.ContainsKey(name))
+        if (!dic_Textures.ContainsKey(rootDir))
         {
-            dic_Textures.Add(name, new Dictionary<string, Texture>());
+            dic_Textures.Add(rootDir, new Dictionary<string, Texture>());
         }
 
-        if (!dic_Textures[name].ContainsKey(textureName))
+        if (!dic_Textures[rootDir].ContainsKey(textureName))
         {
             Texture texture = AssetBundleLoadManager.LoadTextureFromAssetBundle(rootDir, textureName, textureName);
 
@@ -139,10 +137,10 @@ public class ResourcesManager
                 string spritePath = rootDir + "/" + textureName;
                 texture = Resources.Load<Texture>(spritePath);
             }
-            dic_Textures[name].Add(textureName, texture);
+            dic_Textures[rootDir].Add(textureName, texture);
         }
 
-        return dic_Textures[name][textureName];
+        return dic_Textures[rootDir][textureName];
     }
 
     public static void ClearTexture()
@@ -184,12 +182,11 @@ public class ResourcesManager
     /// <returns></returns>
     public static AudioClip LoadAudioClip(string rootDir, string audioName)
     {
-        string name = rootDir;
-        if (!dic_Audios.ContainsKey(name))
+        if (!dic_Audios.ContainsKey(rootDir))
         {
-            dic_Audios.Add(name, new Dictionary<string, AudioClip>());
+            dic_Audios.Add(rootDir, new Dictionary<string, AudioClip>());
         }
-        if (!dic_Audios[name].ContainsKey(audioName))
+        if (!dic_Audios[rootDir].ContainsKey(audioName))
         {
             AudioClip audio = AssetBundleLoadManager.LoadAudioFromAssetBundle(rootDir, audioName, audioName);
 
@@ -206,10 +203,10 @@ public class ResourcesManager
                 }
             }
 
-            dic_Audios[name].Add(audioName, audio);
+            dic_Audios[rootDir].Add(audioName, audio);
         }
 
-        return dic_Audios[name][audioName];
+        return dic_Audios[rootDir][audioName];
     }
 
     public static void ClearAudio()
@@ -246,12 +243,11 @@ public class ResourcesManager
     /// <returns></returns>
     public static GameObject LoadObject(string rootDir, string objName)
     {
-        string name = rootDir;
-        if (!dic_Objects.ContainsKey(name))
+        if (!dic_Objects.ContainsKey(rootDir))
         {
-            dic_Objects.Add(name, new Dictionary<string, GameObject>());
+            dic_Objects.Add(rootDir, new Dictionary<string, GameObject>());
         }
-        if (!dic_Objects[name].ContainsKey(objName))
+        if (!dic_Objects[rootDir].ContainsKey(objName))
         {
             GameObject obj = AssetBundleLoadManager.LoadObjectFromAssetBundle(rootDir, objName, objName);
 
@@ -283,10 +279,10 @@ public class ResourcesManager
                 string objectPath = rootDir + "/" + objName;
                 obj = Resources.Load<GameObject>(objectPath);
             }
-            dic_Objects[name].Add(objName, obj);
+            dic_Objects[rootDir].Add(objName, obj);
         }
 
-        return dic_Objects[name][objName];
+        return dic_Objects[rootDir][objName];
     }
 
     public static void ClearObject()
@@ -449,12 +445,11 @@ public class ResourcesManager
     /// <returns></returns>
     public static AnimationClip LoadAnimationClip(string rootDir, string clipName)
     {
-        string name = rootDir;
-        if (!dic_AnimationClip.ContainsKey(name))
+        if (!dic_AnimationClip.ContainsKey(rootDir))
         {
-            dic_AnimationClip.Add(name, new Dictionary<string, AnimationClip>());
+            dic_AnimationClip.Add(rootDir, new Dictionary<string, AnimationClip>());
         }
-        if (!dic_AnimationClip[name].ContainsKey(clipName))
+        if (!dic_AnimationClip[rootDir].ContainsKey(clipName))
         {
             // Bundle lookup uses the lower-cased clip name, but the Resources fallback and the
             // cache key keep the original case.
@@ -466,10 +461,10 @@ public class ResourcesManager
                 anim = Resources.Load<AnimationClip>(animationClipPath);
             }
 
-            dic_AnimationClip[name].Add(clipName, anim);
+            dic_AnimationClip[rootDir].Add(clipName, anim);
         }
 
-        return dic_AnimationClip[name][clipName];
+        return dic_AnimationClip[rootDir][clipName];
     }
 
     public static string LoadJson(string rootDir, string fileName)

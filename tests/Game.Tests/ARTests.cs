@@ -68,7 +68,7 @@ namespace Game.Tests
             Assert.False(Directory.Exists(dataDir + "/word/word1"));
         }
 
-        /// <summary>J14: a card scanned offline drops its loading image; scanned again once the network is back, it opens its lesson.</summary>
+        /// <summary>A card scanned offline drops its loading image; scanned again once the network is back, it opens its lesson.</summary>
         [Fact]
         public void ACardScannedOfflineOpensOnceTheNetworkIsBack()
         {

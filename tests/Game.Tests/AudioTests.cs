@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J5: the audio manager's channels and the main scene's music box.</summary>
+    /// <summary>The audio manager's channels and the main scene's music box.</summary>
     public class AudioTests : World
     {
         public AudioTests()

@@ -5,7 +5,7 @@ using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
-    /// <summary>J10: the dressing room browses the owned clothes and dresses the dragon on the way out.</summary>
+    /// <summary>The dressing room browses the owned clothes and dresses the dragon on the way out.</summary>
     public class ClothRoomTests : MainScene
     {
         readonly UI_ClothRoomNew room;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J6: the rules the jobs rest on in the Data*/Service* readers and writers of Braravo.db.</summary>
+    /// <summary>The rules the jobs rest on in the Data*/Service* readers and writers of Braravo.db.</summary>
     public class DataTests : World
     {
         public DataTests()
@@ -72,7 +72,7 @@ namespace Game.Tests
             Assert.Equal(new object[] { 3, "21:30", "06:45", "12:10" }, new object[] { s.UseInterval, s.Uptime, s.Sleeptime, s.PauseTime });
         }
 
-        /// <summary>Issue 3: stored enum names and numbers parse to the right members as the readers do it.</summary>
+        /// <summary>Stored enum names and numbers parse to the right members as the readers do it.</summary>
         [Fact]
         public void StoredEnumNamesAndNumbersMapToTheirMembers()
         {

@@ -9,7 +9,7 @@ using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
-    /// <summary>J4 and J1: downloads from the server stand-in, unzipping, content packs and the update list.</summary>
+    /// <summary>Downloads from the server stand-in, unzipping, content packs and the update list.</summary>
     public class DownloadTests : World
     {
         class Runner : MonoBehaviour { }
@@ -44,7 +44,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_AWordPackIsDownloadedAndUnpackedWithProgress()
+        public void AWordPackIsDownloadedAndUnpackedWithProgress()
         {
             bool? saved = null;
             Make<Runner>().StartCoroutine(DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(7, "1"),
@@ -60,7 +60,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_AMissingContentPackIsDownloadedUnpackedAndOpened()
+        public void AMissingContentPackIsDownloadedUnpackedAndOpened()
         {
             UI_ShenHuaManager myths;
             var hub = Hub(out myths);
@@ -72,7 +72,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_AFailedPackDownloadShowsTheErrorPopupAndGoesBackToTheRoom()
+        public void AFailedPackDownloadShowsTheErrorPopupAndGoesBackToTheRoom()
         {
             UI_ShenHuaManager myths;
             var hub = Hub(out myths);
@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_AFileOfTheDataFolderIsReadThroughTheLoader()
+        public void AFileOfTheDataFolderIsReadThroughTheLoader()
         {
             IOManager.Instance.WriteFileToDataPath("notes/a.txt", Encoding.UTF8.GetBytes("山水"));
             string text = null;
@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_TwoOverlappingReadsEachReportTheirOwnFile()
+        public void TwoOverlappingReadsEachReportTheirOwnFile()
         {
             IOManager.Instance.WriteFileToDataPath("notes/a.txt", Encoding.UTF8.GetBytes("山"));
             IOManager.Instance.WriteFileToDataPath("notes/b.txt", Encoding.UTF8.GetBytes("水"));
@@ -108,7 +108,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J1_AnUpdateListWithOneChangedFileFetchesThatFileOnly()
+        public void AnUpdateListWithOneChangedFileFetchesThatFileOnly()
         {
             string folder = dataDir + "/update/";
             bool done = false;

@@ -5,7 +5,7 @@ using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
-    /// <summary>J11: the kitchen fridge opens on a swipe, and a food taken out drops for the dragon to eat.</summary>
+    /// <summary>The kitchen fridge opens on a swipe, and a food taken out drops for the dragon to eat.</summary>
     public class FridgeTests : MainScene
     {
         readonly FridgeController fridge;

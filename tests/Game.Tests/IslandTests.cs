@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.Equal("Treasure1", Loaded());
         }
 
-        /// <summary>J19: an island whose scene is on disk, tapped offline, opens on a tap once the network is back.</summary>
+        /// <summary>An island whose scene is on disk, tapped offline, opens on a tap once the network is back.</summary>
         [Fact]
         public void AnIslandTappedOfflineOpensOnceTheNetworkIsBack()
         {

@@ -20,7 +20,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J1_AReturningPlayerIsOfferedTheTapPastTheIntro()
+        public void AReturningPlayerIsOfferedTheTapPastTheIntro()
         {
             Global.isFristOpenAPP = false;
             var intro = Wire(Make<PlayVideoOnUGUI>(active: false));
@@ -33,7 +33,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J15_ANewDailyMythShowsItsNewMarkAndLeavesThePoemsAlone()
+        public void ANewDailyMythShowsItsNewMarkAndLeavesThePoemsAlone()
         {
             ServiceRandomInfo.UpdateRandomInfo(1);
             ServiceRandomInfo.UpdateRandomInfo(3);
@@ -48,7 +48,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J17_ClipsInTheLocalFolderLoadUnderTheirFolderName()
+        public void ClipsInTheLocalFolderLoadUnderTheirFolderName()
         {
             Global.LoadFileByLocal = PathUtil.getDataPath() + "/" + Global.ZiyuanFolder;
             string dir = Directory.CreateDirectory(Global.LoadFileByLocal + "/Audio/Local/more").FullName;
@@ -72,7 +72,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J19_TheTreasureBubbleOpensTheIslandPicker()
+        public void TheTreasureBubbleOpensTheIslandPicker()
         {
             XiaolongMainController.instance = Make<XiaolongMainController>(active: false);
             Make<Camera>("Main Camera").tag = "MainCamera";
@@ -107,7 +107,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(ToParentCenterType.None, false)]
         [InlineData(ToParentCenterType.ToBinding, true)]
-        public void J32_ThePhoneBindingPromptLandsOnTheBindingPopup(ToParentCenterType to, bool popup)
+        public void ThePhoneBindingPromptLandsOnTheBindingPopup(ToParentCenterType to, bool popup)
         {
             Global.pcEnum = to;
             var m = Centre();
@@ -118,7 +118,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(0, false)]
         [InlineData(42, true)]
-        public void J32_FeedbackNamesTheAccountOnlyWhenOneIsBound(int serverUserId, bool bound)
+        public void FeedbackNamesTheAccountOnlyWhenOneIsBound(int serverUserId, bool bound)
         {
             var user = DataUserInfo.Instance.GetUserInfo();
             user.ServerUserId = serverUserId;

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J2: the loading screen between scenes.</summary>
+    /// <summary>The loading screen between scenes.</summary>
     public class LoadingTests : World
     {
         [Fact]

@@ -88,7 +88,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>J7: the hub's buttons open one screen at a time; the parent centre button opens the parent gate.</summary>
+    /// <summary>The hub's buttons open one screen at a time; the parent centre button opens the parent gate.</summary>
     public class MainHubTests : MainScene
     {
         [Fact]

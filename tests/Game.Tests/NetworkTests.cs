@@ -9,7 +9,7 @@ using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
-    /// <summary>J1/J3: the server calls of the first scene and the shared services, against the server stand-in.</summary>
+    /// <summary>The server calls of the first scene and the shared services, against the server stand-in.</summary>
     public class NetworkTests : World
     {
         /// <summary>Server user ids of these tests, apart from the ids the stand-in gives out.</summary>
@@ -42,7 +42,7 @@ namespace Game.Tests
         [Theory]
         [InlineData("想念奶奶", true, "{}")]
         [InlineData("", false, "empty content")]
-        public void J3_ASignedPostGivesTheDataOnSuccessAndTheMessageOnFailure(string content, bool ok, string answer)
+        public void ASignedPostGivesTheDataOnSuccessAndTheMessageOnFailure(string content, bool ok, string answer)
         {
             JsonData data = null;
             bool flag = !ok;
@@ -53,7 +53,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_APostThatReachesNoServerReportsFailure()
+        public void APostThatReachesNoServerReportsFailure()
         {
             var urls = (IDictionary)typeof(Global).GetField("uRLInfo", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             string url = Global.URLInfo(Global.ServerURL_GetServerTime);
@@ -80,7 +80,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J1_AnOldAppIsOfferedTheNewVersionAndClosingGoesOn()
+        public void AnOldAppIsOfferedTheNewVersionAndClosingGoesOn()
         {
             Make<GetServerCheck>();
             var window = Host.SceneBuilder.Add<VersionCheckWindow>("VersionCheckWindow");
@@ -99,7 +99,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J1_TheServerCheckLiftsTheShieldListsTheGoodsAndFindsTheVipUnpaid()
+        public void TheServerCheckLiftsTheShieldListsTheGoodsAndFindsTheVipUnpaid()
         {
             InstallDatabase();
             DataPlatExamine.SetPlatExamine(1);
@@ -123,7 +123,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void J1_ALoginOnAnotherDeviceAsksToLogInAgain(bool otherDevice)
+        public void ALoginOnAnotherDeviceAsksToLogInAgain(bool otherDevice)
         {
             InstallDatabase();
             MakeAudio();
@@ -139,7 +139,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_TheServerTimeBecomesTheGameDate()
+        public void TheServerTimeBecomesTheGameDate()
         {
             var unset = new DateTime(1970, 1, 1, 8, 0, 0);
             GetServerTime.currentDate = unset;
@@ -150,7 +150,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_TheServerListsTheVersionOfEachSceneAndWordPack()
+        public void TheServerListsTheVersionOfEachSceneAndWordPack()
         {
             var list = GetServerVersion.serverAssetBunldesVersionList;
             list.Clear();
@@ -163,14 +163,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_AClickRecordIsAcceptedByTheServer()
+        public void AClickRecordIsAcceptedByTheServer()
         {
             StatisticsManager.GetInstance().CommitClickData("5");
             Assert.True(WaitFor(() => NetworkManager.Instance.IsPostSuccese()));
         }
 
         [Fact]
-        public void J3_SyncingProgressFromAnOldDeviceShowsTheLoginPrompt()
+        public void SyncingProgressFromAnOldDeviceShowsTheLoginPrompt()
         {
             InstallDatabase();
             MakeAudio();

@@ -11,7 +11,7 @@ using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
-    /// <summary>J28-J32: the parent gate and the parent centre's pages, built as the scenes hold them.</summary>
+    /// <summary>The parent gate and the parent centre's pages, built as the scenes hold them.</summary>
     public class ParentCentreTests : World
     {
         public ParentCentreTests()
@@ -139,7 +139,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J28_RightDigitsPassTheGateIntoTheParentCentre()
+        public void RightDigitsPassTheGateIntoTheParentCentre()
         {
             DataUserSetting.SetResting("10:00");
             var v = Gate();
@@ -155,7 +155,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J28_AWrongDigitDrawsNewDigitsAndShakesThePanel()
+        public void AWrongDigitDrawsNewDigitsAndShakesThePanel()
         {
             var v = Gate();
             v.Show(1, true, false);
@@ -174,7 +174,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void J28_TheGateClosesOnlyWhenAllowed(bool canClose)
+        public void TheGateClosesOnlyWhenAllowed(bool canClose)
         {
             var v = Gate();
             v.Show(4, canClose, false);
@@ -184,7 +184,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J28_UnlockToPlayOnStaysInTheScene()
+        public void UnlockToPlayOnStaysInTheScene()
         {
             var v = Gate();
             v.Show((int)VoiceVerificationTarget.DEVICE, true, true);
@@ -195,7 +195,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J29_RestTimesPickedOnTheWheelsAreSaved()
+        public void RestTimesPickedOnTheWheelsAreSaved()
         {
             var m = Centre();
             var a = m.ui_Antiaddiction;
@@ -219,7 +219,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J31_ClearDeletesTheTickedPackagesAndTheZips()
+        public void ClearDeletesTheTickedPackagesAndTheZips()
         {
             var m = Centre();
             var s = m.ui_Setting;
@@ -238,7 +238,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J31_SelectAllFollowsThePackageTicks()
+        public void SelectAllFollowsThePackageTicks()
         {
             var s = Centre().ui_Setting;
             s.Show();
@@ -271,7 +271,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void J30_AVipOrderCountsAsBoughtOnlyWhenTheServerSaysPaid(bool paid)
+        public void AVipOrderCountsAsBoughtOnlyWhenTheServerSaysPaid(bool paid)
         {
             var server = Online();
             var m = Centre();
@@ -289,7 +289,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J30_AWeChatPaymentIsCheckedWhenTheGameComesBack()
+        public void AWeChatPaymentIsCheckedWhenTheGameComesBack()
         {
             Online();
             var m = Centre();
@@ -317,7 +317,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J32_BindingAPhoneStoresTheAccountAndShowsTheNumber()
+        public void BindingAPhoneStoresTheAccountAndShowsTheNumber()
         {
             Online();
             var m = Centre();
@@ -332,7 +332,7 @@ namespace Game.Tests
         [Theory]
         [InlineData("", "", "请输入手机号和验证码")]
         [InlineData("13755599999", "0000", "绑定失败")]
-        public void J32_BindingNeedsBothFieldsAndTheSentCode(string phone, string code, string hint)
+        public void BindingNeedsBothFieldsAndTheSentCode(string phone, string code, string hint)
         {
             Online();
             var m = Centre();
@@ -348,7 +348,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J32_ProfileChoicesAreSavedWhenThePopupCloses()
+        public void ProfileChoicesAreSavedWhenThePopupCloses()
         {
             Online();
             var m = Centre();
@@ -392,7 +392,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J32_FeedbackIsSentAndAnsweredButEmptyTextIsNot()
+        public void FeedbackIsSentAndAnsweredButEmptyTextIsNot()
         {
             Online();
             var m = Centre();
@@ -412,7 +412,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void J32_AnInviteCodeOfAnotherAccountIsRedeemed(bool other)
+        public void AnInviteCodeOfAnotherAccountIsRedeemed(bool other)
         {
             Online();
             var m = Centre();
@@ -431,7 +431,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J32_ThePhonePromptLeadsThroughTheGateToTheBindingPopup()
+        public void ThePhonePromptLeadsThroughTheGateToTheBindingPopup()
         {
             var v = Gate();
             var p = Wire(Make<UI_PhoneBind>(active: false));
@@ -449,7 +449,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(19, 0)]
         [InlineData(30, 5)]
-        public void J32_ThePhonePromptWaitsFor20WordsAndAnUnboundAccount(int words, long serverUser)
+        public void ThePhonePromptWaitsFor20WordsAndAnUnboundAccount(int words, long serverUser)
         {
             DataUserInfo.SetUserInfo(new UserInfo { ServerUserId = serverUser });
             var p = Wire(Make<UI_PhoneBind>(active: false));

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The rules the mended slips (SLIPS.md) broke.</summary>
+    /// <summary>Rules that downloads, trades, islands and task items once broke.</summary>
     public class SlipTests : World
     {
         class Runner : MonoBehaviour { }

@@ -7,7 +7,7 @@ using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
-    /// <summary>J33: the stroke authoring tools write the stroke files the writing lesson reads (JsonUtil).</summary>
+    /// <summary>The stroke authoring tools write the stroke files the writing lesson reads (JsonUtil).</summary>
     public class StrokeAuthoringTests : World, System.IDisposable
     {
         readonly string shipped = Application.streamingAssetsPath;
@@ -46,7 +46,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J33_MakeRecordsStrokesAndSavesTheWordsStrokeFile()
+        public void MakeRecordsStrokesAndSavesTheWordsStrokeFile()
         {
             var m = Maker();
             Assert.Equal(8, m.dropdownBihua.options.Count);
@@ -76,7 +76,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J33_StrokesNeedAStrokeTypeBeforeNextOrSave()
+        public void StrokesNeedAStrokeTypeBeforeNextOrSave()
         {
             var m = Maker();
             m.textWordID.text = "3";
@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J33_RemakeTurnsAStrokeFileIntoLocalPoints()
+        public void RemakeTurnsAStrokeFileIntoLocalPoints()
         {
             File.Copy(shipped + "/1.json", Application.streamingAssetsPath + "/1.json");
             var r = Wire(Make<RemakeManager>(active: false));

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J12: the toy box spends a diamond and opens the toy's game.</summary>
+    /// <summary>The toy box spends a diamond and opens the toy's game.</summary>
     public class ToyBoxTests : MainScene
     {
         readonly UI_MainToyBoxManager box;

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    /// <summary>J26: a toy in the treasure level opens its game; the game ends on the win or lose panel.</summary>
+    /// <summary>A toy in the treasure level opens its game; the game ends on the win or lose panel.</summary>
     public class ToyGameTests : TreasureScene
     {
         public ToyGameTests()
@@ -28,7 +28,7 @@ namespace Game.Tests
             Loaded();
         }
 
-        /// <summary>J26: the mole game: three hits on Hundun win; the panel shows the three foods given.</summary>
+        /// <summary>The mole game: three hits on Hundun win; the panel shows the three foods given.</summary>
         [Fact]
         public void WhacAMoleWonByThreeHitsGivesFood()
         {
@@ -54,7 +54,7 @@ namespace Game.Tests
             Assert.True(cam.enabled);
         }
 
-        /// <summary>J26: a game left alone runs out (moles missed, the dial run down) and is lost.</summary>
+        /// <summary>A game left alone runs out (moles missed, the dial run down) and is lost.</summary>
         [Theory]
         [InlineData(ToysType.WhacAMole)]
         [InlineData(ToysType.DrawLine)]
@@ -70,7 +70,7 @@ namespace Game.Tests
             Assert.Equal(items, Global.listItems.Count);
         }
 
-        /// <summary>J26: darts that hit the dragon again as its last heart goes still end the shooting game as a loss.</summary>
+        /// <summary>Darts that hit the dragon again as its last heart goes still end the shooting game as a loss.</summary>
         [Fact]
         public void ShootBallDragonHitPastTheLastHeartIsLost()
         {
@@ -83,7 +83,7 @@ namespace Game.Tests
             Assert.False(game.gameObject.activeSelf);
         }
 
-        /// <summary>J26: the dot game played again after a loss shows only the new round's dot picture.</summary>
+        /// <summary>The dot game played again after a loss shows only the new round's dot picture.</summary>
         [Fact]
         public void DrawLineReopenedAfterALossShowsOneDotPicture()
         {
@@ -95,7 +95,7 @@ namespace Game.Tests
             Assert.Single(game.transform.Cast<Transform>(), t => t.name == "prefab(Clone)");
         }
 
-        /// <summary>J26: each toy opens its own game behind the fog and counts it in.</summary>
+        /// <summary>Each toy opens its own game behind the fog and counts it in.</summary>
         [Theory]
         [InlineData(ToysType.DrawLine)]
         [InlineData(ToysType.Football)]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J25: the unknown box, shown after ten words, downloads a learned word and opens its three rounds.</summary>
+    /// <summary>The unknown box, shown after ten words, downloads a learned word and opens its three rounds.</summary>
     public class TreasureBoxTests : TreasureScene
     {
         readonly NetWorkWindow net;
@@ -24,7 +24,7 @@ namespace Game.Tests
             box = Object.FindObjectOfType<UnKnownBoxController>();
         }
 
-        /// <summary>J25: the tapped box downloads its word; the jigsaw, the ice door and rings, and three right spells win it; it frees three animals.</summary>
+        /// <summary>The tapped box downloads its word; the jigsaw, the ice door and rings, and three right spells win it; it frees three animals.</summary>
         [Fact]
         public void BoxWonInThreeRoundsFreesThreeAnimals()
         {
@@ -68,7 +68,7 @@ namespace Game.Tests
             Assert.False(Global.isOpenUI);
         }
 
-        /// <summary>J25: the box closed before its rounds are done roams again.</summary>
+        /// <summary>The box closed before its rounds are done roams again.</summary>
         [Fact]
         public void BoxClosedEarlyRoamsAgain()
         {
@@ -80,7 +80,7 @@ namespace Game.Tests
             Assert.True(box.gameObject.activeSelf);
         }
 
-        /// <summary>J25: a box whose words are already downloaded and up to date opens its panel without a download.</summary>
+        /// <summary>A box whose words are already downloaded and up to date opens its panel without a download.</summary>
         [Fact]
         public void BoxWithItsWordAlreadyDownloadedOpens()
         {
@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.True(Global.isOpenUI);
         }
 
-        /// <summary>J25: the box closed while its first fog is still coming in does not start round one.</summary>
+        /// <summary>The box closed while its first fog is still coming in does not start round one.</summary>
         [Fact]
         public void BoxClosedDuringItsFirstFogLeavesRoundOneUnstarted()
         {
@@ -109,7 +109,7 @@ namespace Game.Tests
             Assert.False(Global.isOpenUI);
         }
 
-        /// <summary>J25: without network the box does not open; the network window shows and the box can be tapped again.</summary>
+        /// <summary>Without network the box does not open; the network window shows and the box can be tapped again.</summary>
         [Fact]
         public void BoxWithoutNetworkStaysShut()
         {

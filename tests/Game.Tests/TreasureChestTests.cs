@@ -7,7 +7,7 @@ using static Host.SceneBuilder;
 
 namespace Game.Tests
 {
-    /// <summary>J21: a chest tapped in the level downloads its word, runs the lesson, then opens on a reward.</summary>
+    /// <summary>A chest tapped in the level downloads its word, runs the lesson, then opens on a reward.</summary>
     public class TreasureChestTests : TreasureScene
     {
         readonly NetWorkWindow net;
@@ -20,7 +20,7 @@ namespace Game.Tests
             Lesson();
         }
 
-        /// <summary>J21: the chest downloads the next word, the child takes its lesson (cards, one stroke, the song), the chest opens on an item.</summary>
+        /// <summary>The chest downloads the next word, the child takes its lesson (cards, one stroke, the song), the chest opens on an item.</summary>
         [Fact]
         public void ChestLessonLearnsTheWordThenGrantsAnItem()
         {
@@ -45,7 +45,7 @@ namespace Game.Tests
             Assert.Equal(1, tm.LearnCount);
         }
 
-        /// <summary>J20, J21: after the first chest's reward the player walks on to a second chest, which opens on its tap.</summary>
+        /// <summary>After the first chest's reward the player walks on to a second chest, which opens on its tap.</summary>
         [Fact]
         public void AfterAChestsRewardThePlayerWalksToTheNextChestAndOpensIt()
         {
@@ -74,7 +74,7 @@ namespace Game.Tests
             Assert.Equal(2, UI_WordManager.instance.word.id);
         }
 
-        /// <summary>J21: without network a chest whose word is not on disk does not open; the network window shows.</summary>
+        /// <summary>Without network a chest whose word is not on disk does not open; the network window shows.</summary>
         [Fact]
         public void ChestWithoutNetworkStaysShutAndShowsTheNetworkWindow()
         {
@@ -90,7 +90,7 @@ namespace Game.Tests
             Assert.True(chest.GetComponent<BoxCollider>().enabled);
         }
 
-        /// <summary>J20: the NPC's task (talk, the item found in a chest, the closing talk) earns its reward once.</summary>
+        /// <summary>The NPC's task (talk, the item found in a chest, the closing talk) earns its reward once.</summary>
         [Fact]
         public void NpcTaskItemFoundInAChestEarnsTheReward()
         {

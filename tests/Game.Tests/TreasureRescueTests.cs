@@ -5,10 +5,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J23: the four rescue games a hurt animal's bubble opens.</summary>
+    /// <summary>The four rescue games a hurt animal's bubble opens.</summary>
     public class TreasureRescueTests : TreasureScene
     {
-        /// <summary>J23: two wrong answers lose the rescue; the animal is saved as gone and leaves.</summary>
+        /// <summary>Two wrong answers lose the rescue; the animal is saved as gone and leaves.</summary>
         [Theory]
         [InlineData(1)]
         [InlineData(2)]
@@ -31,7 +31,7 @@ namespace Game.Tests
             Assert.False(Global.isOpenUI);
         }
 
-        /// <summary>J23: two right answers, each followed by its tool on the wound, heal the animal; it follows and gives a diamond.</summary>
+        /// <summary>Two right answers, each followed by its tool on the wound, heal the animal; it follows and gives a diamond.</summary>
         [Fact]
         public void QiongqiHealedFollowsAndGivesADiamond()
         {
@@ -51,7 +51,7 @@ namespace Game.Tests
             Assert.Contains(animal.transform, tm.listFollowTargets);
         }
 
-        /// <summary>J23: in the fire game a wrong answer then the right one, with the water poured on, puts the fire out.</summary>
+        /// <summary>In the fire game a wrong answer then the right one, with the water poured on, puts the fire out.</summary>
         [Fact]
         public void ChenghuangFireOutAfterOneWrongAnswer()
         {

@@ -5,10 +5,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J20, J22, J24, J27: the treasure level and what its chests, stones, bridges and story do.</summary>
+    /// <summary>The treasure level and what its chests, stones, bridges and story do.</summary>
     public class TreasureTests : TreasureScene
     {
-        /// <summary>J20: the level spawns its bridges, chest, animals and boxes from the saved progress.</summary>
+        /// <summary>The level spawns its bridges, chest, animals and boxes from the saved progress.</summary>
         [Fact]
         public void LevelSpawnsBridgesChestsAnimalsAndBoxes()
         {
@@ -28,7 +28,7 @@ namespace Game.Tests
             Assert.Equal(new Vector2(3, 10), new Vector2(ld.transform.position.x, ld.transform.position.z));
         }
 
-        /// <summary>J20: each fifth word a chest gives adds an animal to the island, each tenth an unknown box.</summary>
+        /// <summary>Each fifth word a chest gives adds an animal to the island, each tenth an unknown box.</summary>
         [Fact]
         public void EveryFifthWordBringsAnAnimalAndEveryTenthABox()
         {
@@ -43,7 +43,7 @@ namespace Game.Tests
             Assert.Equal(10, tm.LearnCount);
         }
 
-        /// <summary>J20, J22: a chest tapped when a review falls due (every fourth word) calls Hundun, who turns the chests to stone.</summary>
+        /// <summary>A chest tapped when a review falls due (every fourth word) calls Hundun, who turns the chests to stone.</summary>
         [Fact]
         public void ChestTappedWhenAReviewIsDueTurnsToStone()
         {
@@ -61,7 +61,7 @@ namespace Game.Tests
             Assert.True(Until(() => Object.FindObjectOfType<UI_PlotManager>() != null));
         }
 
-        /// <summary>J32: with twenty seeded words learned a tapped chest shows the phone-binding prompt and stays shut.</summary>
+        /// <summary>With twenty seeded words learned a tapped chest shows the phone-binding prompt and stays shut.</summary>
         [Fact]
         public void ChestTappedAfterTwentyWordsShowsThePhonePrompt()
         {
@@ -74,7 +74,7 @@ namespace Game.Tests
             Assert.Null(Object.FindObjectOfType<UI_OpenWordUIController>());
         }
 
-        /// <summary>J21: with no power left a tapped chest only shows the tired hint and stays shut.</summary>
+        /// <summary>With no power left a tapped chest only shows the tired hint and stays shut.</summary>
         [Fact]
         public void WithoutPowerATappedChestOnlyShowsTheTiredHint()
         {
@@ -89,7 +89,7 @@ namespace Game.Tests
             Assert.Null(Object.FindObjectOfType<UI_OpenWordUIController>());
         }
 
-        /// <summary>J27: the first visit plays the island's story line by line; Back ends it and the first-move hint follows.</summary>
+        /// <summary>The first visit plays the island's story line by line; Back ends it and the first-move hint follows.</summary>
         [Fact]
         public void FirstVisitPlaysTheStoryUntilBack()
         {
@@ -111,7 +111,7 @@ namespace Game.Tests
             Assert.False(ld.isPloting);
         }
 
-        /// <summary>J27: back on the main screen the settlement shows what the island gave, once.</summary>
+        /// <summary>Back on the main screen the settlement shows what the island gave, once.</summary>
         [Fact]
         public void SettlementShowsTheIslandsGainsOnce()
         {
@@ -134,7 +134,7 @@ namespace Game.Tests
             Assert.False(Global.isOpenUI);
         }
 
-        /// <summary>J24: a bridge left broken on an earlier visit: its bubble opens the peg game; the right peg and three hammer blows mend it.</summary>
+        /// <summary>A bridge left broken on an earlier visit: its bubble opens the peg game; the right peg and three hammer blows mend it.</summary>
         [Fact]
         public void BrokenBridgeIsMendedByThePegGame()
         {
@@ -167,7 +167,7 @@ namespace Game.Tests
             Assert.False(Global.isOpenUI);
         }
 
-        /// <summary>J24 rule: a bridge mended in the session that laid the obstacles stays mended when the level loads again.</summary>
+        /// <summary>A bridge mended in the session that laid the obstacles stays mended when the level loads again.</summary>
         [Fact]
         public void BridgeMendedOnFirstOpenStaysMendedOnReload()
         {
@@ -187,7 +187,7 @@ namespace Game.Tests
             Assert.True(again.Single(q => q.transform.position == at).qiaoWell.activeSelf);
         }
 
-        /// <summary>J22: the stone on a chest opens the review; two right picks win and the chest comes back.</summary>
+        /// <summary>The stone on a chest opens the review; two right picks win and the chest comes back.</summary>
         [Fact]
         public void StoneReviewWonBringsTheChestBack()
         {
@@ -201,7 +201,7 @@ namespace Game.Tests
             Assert.False(Global.isOpenUI);
         }
 
-        /// <summary>J22: two wrong picks lose; the stone greys and breaks, the chest goes, review stays due.</summary>
+        /// <summary>Two wrong picks lose; the stone greys and breaks, the chest goes, review stays due.</summary>
         [Fact]
         public void StoneReviewLostBreaksTheStone()
         {
@@ -213,7 +213,7 @@ namespace Game.Tests
             Assert.True(DataGameProgress.GetGameProgress().isneedreview);
         }
 
-        /// <summary>J22: Hundun cages a chest; the right leaf wins and Hundun lets the chest go.</summary>
+        /// <summary>Hundun cages a chest; the right leaf wins and Hundun lets the chest go.</summary>
         [Fact]
         public void ChestCageWonFreesTheChest()
         {
@@ -226,7 +226,7 @@ namespace Game.Tests
             Assert.False(chest.animationZhua.gameObject.activeSelf);
         }
 
-        /// <summary>J22: a wrong leaf loses; Hundun carries the chest off.</summary>
+        /// <summary>A wrong leaf loses; Hundun carries the chest off.</summary>
         [Fact]
         public void ChestCageLostLosesTheChest()
         {

@@ -9,7 +9,7 @@ using static Host.SceneBuilder;
 namespace Game.Tests
 {
     /// <summary>
-    /// J8 and J9: a word opened from the map or the bookshelf downloads its pack, then runs its
+    /// A word opened from the map or the bookshelf downloads its pack, then runs its
     /// lesson (cards, writing, song) through UI_WordManager.
     /// </summary>
     public class WordLessonTests : MainScene
@@ -176,7 +176,7 @@ namespace Game.Tests
             Assert.Empty(Debug.errors);
         }
 
-        /// <summary>J9: a review taken from the shelf (its pack on disk) saves the review time, clears the badge and gives the reward.</summary>
+        /// <summary>A review taken from the shelf (its pack on disk) saves the review time, clears the badge and gives the reward.</summary>
         [Fact]
         public void AReviewFromTheShelfIsSavedClearsItsBadgeAndGivesTheReward()
         {
@@ -195,7 +195,7 @@ namespace Game.Tests
             Assert.Empty(Debug.errors);
         }
 
-        /// <summary>J8, J9: a shelf review after a map lesson in the same session leaves the word's learn time as the map saved it.</summary>
+        /// <summary>A shelf review after a map lesson in the same session leaves the word's learn time as the map saved it.</summary>
         [Fact]
         public void AShelfReviewAfterAMapLessonKeepsTheLearnTime()
         {

@@ -74,9 +74,9 @@ public class ARAnimaManager : MonoBehaviour
             isAllDone = false;
             // All three names use the same server resource version, so the saved zip, the path
             // that is unzipped and deleted, and the URL match.
-            singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameModuleType.zipper));
-            singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameModuleType.zipper));
-            singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameModuleType.zipper));
+            singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
+            singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
+            singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
 
             string dataPath = GlobalDownLoadZipPath.ZipFliePath();
             
@@ -205,7 +205,7 @@ public class ARAnimaManager : MonoBehaviour
             isDownloading = false;
 
             // The version is recorded only after unzipping succeeds.
-            SystemUtil.WriteWordResourseVersion(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameModuleType.zipper));
+            SystemUtil.WriteWordResourseVersion(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
 
             if (System.IO.File.Exists(singleWordZipPath))
             {

@@ -282,7 +282,7 @@ public class MapManager : MonoBehaviour
                 
                 if (isdown&&GetServerVersion.serverAssetBunldesVersionList.Count>0)
                 {
-                    isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, 2) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
+                    isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, GameLevelType.LevelType.AncientChinese) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
                 }
                 
                 bool isLockLook = false;
@@ -335,7 +335,7 @@ public class MapManager : MonoBehaviour
                 bool isdown = GlobalDownLoadZipPath.CheckWordIsDown(list_Words[i].id);
                 if (isdown&&GetServerVersion.serverAssetBunldesVersionList.Count>0)
                 {
-                    isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, 2) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
+                    isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, GameLevelType.LevelType.AncientChinese) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
                 }
                 bool isLockLook = false;
                 if (i == 0)
@@ -383,7 +383,7 @@ public class MapManager : MonoBehaviour
                 bool isdown = GlobalDownLoadZipPath.CheckWordIsDown(list_Words[i].id);
                 if (isdown&&GetServerVersion.serverAssetBunldesVersionList.Count>0)
                 {
-                    isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, 2) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
+                    isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, GameLevelType.LevelType.AncientChinese) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
                 }
                 bool isLockLook = false;
                 if (i == 0)

@@ -187,7 +187,7 @@ public class UI_BookShelfController : MonoBehaviour
             // A downloaded package counts only when its stored version matches the server's; with
             // no server version list, presence alone is enough.
             if (isdownload && GetServerVersion.serverAssetBunldesVersionList.Count > 0)
-                isdownload = GetServerVersion.GetResourseVersion(list_Words[i].id, 2)
+                isdownload = GetServerVersion.GetResourseVersion(list_Words[i].id, GameLevelType.LevelType.AncientChinese)
                              == SystemUtil.GetWordResourseVersion(list_Words[i].id);
 
             bool isUnLock = list_Words[i].learntime.Length > 0;

@@ -113,9 +113,9 @@ public class UI_BookShelfWord : MonoBehaviour
         isAllDone = false;
 
         //获取当前的版本  单个词语
-        singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id,GetServerVersion.GetResourseVersion(word.id, 2));
-        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, 2));
-        singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id,2));
+        singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id,GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
+        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
+        singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
         string zipPath = GlobalDownLoadZipPath.ZipFliePath();
 
         if (!System.IO.Directory.Exists(zipPath))
@@ -222,7 +222,7 @@ public class UI_BookShelfWord : MonoBehaviour
         imageDownload.gameObject.SetActive(false);
         bool isdownload = GlobalDownLoadZipPath.CheckWordIsDown(word.id);
         if (isdownload && GetServerVersion.serverAssetBunldesVersionList.Count > 0)
-            isdownload = GetServerVersion.GetResourseVersion(word.id, 2)
+            isdownload = GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese)
                          == SystemUtil.GetWordResourseVersion(word.id);
 
 
@@ -272,7 +272,7 @@ public class UI_BookShelfWord : MonoBehaviour
             isDownloading = false;
             // The version is written only after unzip completes, so a half-unpacked package is not
             // reported as downloaded.
-            SystemUtil.WriteWordResourseVersion(word.id,GetServerVersion.GetResourseVersion(word.id, 2));
+            SystemUtil.WriteWordResourseVersion(word.id,GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
             if (System.IO.File.Exists(singleWordZipPath))
             {
                 System.IO.File.Delete(singleWordZipPath);

@@ -56,11 +56,11 @@ public class UI_OpenWordUIController : MonoBehaviour {
         string path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/word" + word.id;
         isAllDone = true;
         isFail = false;
-        wordzipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id,GetServerVersion.GetResourseVersion(word.id,(int)GameLevelType.LevelType.AncientChinese));
+        wordzipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id,GetServerVersion.GetResourseVersion(word.id,GameLevelType.LevelType.AncientChinese));
         LogManager.Clear();
         // A download is needed when the word folder is missing, or when the server version differs
         // from the stored one and the server version is not empty.
-        if (!System.IO.Directory.Exists(path) || GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese) != SystemUtil.GetWordResourseVersion(word.id) && GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese).Length>0)
+        if (!System.IO.Directory.Exists(path) || GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese) != SystemUtil.GetWordResourseVersion(word.id) && GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese).Length>0)
         {
             //WWW 从服务器下载
             isAllDone = false;
@@ -74,7 +74,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
             {
                 // Removes any leftover zip with the same name so the new download does not collide
                 // with it.
-                path = savePath + "/" + GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese));
+                path = savePath + "/" + GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
                 if (System.IO.File.Exists(path))
                 {
                     System.IO.File.Delete(path);
@@ -100,7 +100,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
                 // Registered here so the treasure manager can reach this controller while the
                 // download runs; it is cleared again after the wait loop.
                 UI_TreasureManager.instance.ui_OpenWord = this;
-                StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), savePath, GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese)), IsFinished));
+                StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese)), savePath, GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese)), IsFinished));
             }
         }
 
@@ -201,7 +201,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
         if (isFinish)
         {
             isAllDone = true;
-            SystemUtil.WriteWordResourseVersion(word.id, GetServerVersion.GetResourseVersion(word.id, (int)GameLevelType.LevelType.AncientChinese));
+            SystemUtil.WriteWordResourseVersion(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
             if (System.IO.File.Exists(wordzipPath))
             {
                 System.IO.File.Delete(wordzipPath);

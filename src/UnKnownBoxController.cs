@@ -191,9 +191,9 @@ public class UnKnownBoxController : MonoBehaviour
         isAllDone = true;
         isFail = false;
         TreasureManager.instance.currentWaitBox = this;
-        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2));
+        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese));
         //第一步,先判断路径下是否有该文件
-        if (!System.IO.Directory.Exists(path) || (GetServerVersion.GetResourseVersion(wordRandom.id, 2) != SystemUtil.GetWordResourseVersion(wordRandom.id) && GetServerVersion.GetResourseVersion(wordRandom.id, 2).Length > 0))
+        if (!System.IO.Directory.Exists(path) || (GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese) != SystemUtil.GetWordResourseVersion(wordRandom.id) && GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese).Length > 0))
         {
             isDownloading = true;
             isAllDone = false;
@@ -208,7 +208,7 @@ public class UnKnownBoxController : MonoBehaviour
             {
                 // A leftover zip with the same name is deleted before downloading. From here on,
                 // path holds the zip file.
-                path =unzip+"/"+ GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2));
+                path =unzip+"/"+ GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese));
                 if (System.IO.File.Exists(path))
                 {
                     System.IO.File.Delete(path);
@@ -238,8 +238,8 @@ public class UnKnownBoxController : MonoBehaviour
                 // Records which box the player is waiting on. A later download from another box
                 // replaces it, so only that box opens its UI.
                 TreasureManager.instance.currentWaitBox = this;
-                StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)),
-                  unzip,GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2)), IsFinished));
+                StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese)),
+                  unzip,GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese)), IsFinished));
             }
         }
 
@@ -307,7 +307,7 @@ public class UnKnownBoxController : MonoBehaviour
         {
             isAllDone = true;
             // Stores the server version so a later pick of this word skips the download.
-            SystemUtil.WriteWordResourseVersion(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, 2));
+            SystemUtil.WriteWordResourseVersion(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese));
             if (System.IO.File.Exists(singleWordZipPath))
             {
                 System.IO.File.Delete(singleWordZipPath);

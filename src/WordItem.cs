@@ -256,9 +256,9 @@ public class WordItem : MonoBehaviour
         imageDownload.SetActive(false);
         isDownloading = true;
         isAllDone = false;
-        singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, 2));
-        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, 2));
-        singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, 2));
+        singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
+        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
+        singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
         string zipfliepath = GlobalDownLoadZipPath.ZipFliePath();
         if (!System.IO.Directory.Exists(zipfliepath))
         {
@@ -362,7 +362,7 @@ public class WordItem : MonoBehaviour
         {
             if (GetServerVersion.serverAssetBunldesVersionList.Count > 0)
             {
-                isdownload = GetServerVersion.GetResourseVersion(word.id, 2) == SystemUtil.GetWordResourseVersion(word.id) ? true : false;
+                isdownload = GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese) == SystemUtil.GetWordResourseVersion(word.id) ? true : false;
             }
         }
         Init(currentIndex, isUnLock, word, mapManager, isdownload);
@@ -422,7 +422,7 @@ public class WordItem : MonoBehaviour
         {
             isAllDone = true;
             isDownloading = false;
-            SystemUtil.WriteWordResourseVersion(word.id, GetServerVersion.GetResourseVersion(word.id, 2));
+            SystemUtil.WriteWordResourseVersion(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
             if (System.IO.File.Exists(singleWordZipPath))
             {
                 System.IO.File.Delete(singleWordZipPath);

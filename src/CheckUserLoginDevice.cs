@@ -144,9 +144,9 @@ public class CheckUserLoginDevice : MonoBehaviour
 
         DataGameProgress.updateGameProgressList();
         DataUserInfo.InitUserData();
-        DataUserDragon.UpdateListDragon(500, 2,1);
-        DataUserDragon.UpdateListDragon(501, 3,2);
-        DataUserDragon.UpdateListDragon(502, 5,3);
+        DataUserDragon.UpdateListDragon(500, (int)ItemType.Head,1);
+        DataUserDragon.UpdateListDragon(501, (int)ItemType.Body,2);
+        DataUserDragon.UpdateListDragon(502, (int)ItemType.Shoes,3);
         DataUserOrder.UpdateSzUserOrder();
     }
 

@@ -100,7 +100,7 @@ public class DataUserDragon
     public static SzUserDragon GetDragonHat()
     {
         // Props type 2 is the hat, 3 the clothes and 5 the shoes, matching the summaries.
-        return GetDragonProp(2);
+        return GetDragonProp((int)ItemType.Head);
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ public class DataUserDragon
     /// <returns></returns>
     public static bool ChangeDragonHat(int itemId)
     {
-        return ChangeProps(itemId, 2);
+        return ChangeProps(itemId, (int)ItemType.Head);
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ public class DataUserDragon
     /// <returns></returns>
     public static SzUserDragon GetDragonSkin()
     {
-        return GetDragonProp(3);
+        return GetDragonProp((int)ItemType.Body);
     }
 
     /// <summary>
@@ -129,7 +129,7 @@ public class DataUserDragon
     /// <returns></returns>
     public static bool ChangeDragonSkin(int itemId)
     {
-        return ChangeProps(itemId, 3);
+        return ChangeProps(itemId, (int)ItemType.Body);
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class DataUserDragon
     /// <returns></returns>
     public static SzUserDragon GetDragonShoe()
     {
-        return GetDragonProp(5);
+        return GetDragonProp((int)ItemType.Shoes);
     }
 
     /// <summary>
@@ -148,7 +148,7 @@ public class DataUserDragon
     /// <returns></returns>
     public static bool ChangeDragonShoe(int itemId)
     {
-        return ChangeProps(itemId, 5);
+        return ChangeProps(itemId, (int)ItemType.Shoes);
     }
 
     /// <summary>

@@ -49,7 +49,7 @@ public class LoadSceneManager : MonoBehaviour {
 
         nextSceneName = sceneName;
         // Exact match only; any other name sets the flag to false.
-        Global.isInParentCentre = sceneName.Equals("ParentCentre");
+        Global.isInParentCentre = sceneName.Equals(Global.Scene_ParentCentre);
 
         // Goes through the loading scene, which then loads nextSceneName itself.
         SceneManager.LoadSceneAsync(Global.Scene_Load);

@@ -453,7 +453,7 @@ public class MusicList : MonoBehaviour
             SzUserMusic randomUserMusic = DataUserMusic.GetUserLastMusic();
             // The date saved is the one used for the comparison, so the next interval is counted
             // from now.
-            ServiceRandomInfo.UpdateRandomInfo(4, randomID, currentDate);
+            ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Music, randomID, currentDate);
             Debug.Log("写入数据库随机值");
 
             GameObject obj = null;

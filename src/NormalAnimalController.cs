@@ -34,7 +34,7 @@ public class NormalAnimalController : MonoBehaviour {
         if (animaTypeID!=-1)
         {
             SzUserAnimal animal = new SzUserAnimal();
-            animal.AnimalType = 3;
+            animal.AnimalType = (int)AnimalType.Ta;
             Init(animal);
         }
     }

@@ -39,7 +39,7 @@ public class PhoneBind : MonoBehaviour {
     void PhoneBindBT()
     {
         Global.pcEnum = ToParentCenterType.ToBinding;
-        UI_ParentCentre_Verification.instance.Show(4, false, false);
+        UI_ParentCentre_Verification.instance.Show(Solretor.XingLin.Hatch.GlobalResourcesPath.parentVerficationType.stop, false, false);
         gameObject.SetActive(false);
         
     }

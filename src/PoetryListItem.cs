@@ -167,7 +167,7 @@ public class PoetryListItem : MonoBehaviour {
             // already been viewed.
             if (dayUpdateUI.activeSelf && !ui_manager.isView)
             {
-                ServiceRandomInfo.UpdateRandomInfo(1);
+                ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Poetry);
             }
         }
     }

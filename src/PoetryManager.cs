@@ -92,8 +92,8 @@ public class PoetryManager : MonoBehaviour
             int index = UnityEngine.Random.Range(6, poetrylist.Count);
             int id = poetrylist[index].id;
             //修改每日故事数据库
-            ServiceRandomInfo.UpdateRandomInfo(1, id, time);
-            ServiceRandomInfo.UpdateRandomInfoIsView(1);
+            ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Poetry, id, time);
+            ServiceRandomInfo.UpdateRandomInfoIsView((int)VideoType.Poetry);
             szRandomInfo.currentID = id;
 
             vedioInfo.id = id;

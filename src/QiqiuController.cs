@@ -59,7 +59,7 @@ public class QiqiuController : MonoBehaviour
                 listQiqius[i].transform.localPosition = Vector3.zero;
                 listQiqius[i].gameObject.SetActive(true);
                 listQiqius[i].transform.SetParent(null);
-                PlayerXLController.instance.DragonTypeChange(0, 0);
+                PlayerXLController.instance.DragonTypeChange(0, (int)DragonType.Default);
                 // Only one balloon is reused per tap.
                 return;
             }
@@ -68,6 +68,6 @@ public class QiqiuController : MonoBehaviour
         GameObject temp = Instantiate(qiqiuObj, transform);
         temp.transform.SetParent(null);
         listQiqius.Add(temp);
-        PlayerXLController.instance.DragonTypeChange(0, 0);
+        PlayerXLController.instance.DragonTypeChange(0, (int)DragonType.Default);
     }
 }

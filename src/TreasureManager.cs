@@ -164,14 +164,14 @@ public class TreasureManager : MonoBehaviour {
 				// obstacle chance per bridge.
 				int random = Random.Range (0, 10);
 				if (learnCount <= 4) {//学了一个戒指
-					szObstacle.ObstacleState = 0;
+					szObstacle.ObstacleState = (int)QiaoType.Normal;
 				} else if (IsSafe) {//是安全场景
-					szObstacle.ObstacleState = 0;
+					szObstacle.ObstacleState = (int)QiaoType.Normal;
 				} else {
 					if (random == 6 || random == 8) {
-						szObstacle.ObstacleState = 1;
+						szObstacle.ObstacleState = (int)QiaoType.Bad;
 					} else {
-						szObstacle.ObstacleState = 0;
+						szObstacle.ObstacleState = (int)QiaoType.Normal;
 					}	
 				} 
 				szObstacle.ObstacleType = sceneIndex;

@@ -320,13 +320,13 @@ public class UI_JumpCircleManager : UI_ToysGameUI {
 			// The same circle object can be picked again; its children are re-toggled every time.
 			currentCircle = listCircles [Random.Range (0, listCircles.Count)].transform;
 			int getCircleType = Random.Range (0, 3);
-			if (getCircleType == 1)
+			if (getCircleType == (int)CircleType.Hundun)
 			{
 				currentCircle.GetChild (0).gameObject.SetActive (true);
 				currentCircle.GetChild (1).gameObject.SetActive (false);
 				currentCircleType = CircleType.Hundun;
 			}
-			else if (getCircleType == 2)
+			else if (getCircleType == (int)CircleType.Item)
 			{
 				currentCircle.GetChild (0).gameObject.SetActive (false);
 				currentCircle.GetChild (1).gameObject.SetActive (true);

@@ -98,7 +98,7 @@ public class UI_ShenHuaManager : MonoBehaviour {
             if (dayUpdateObj.activeSelf)
             {
                 // Watching the daily pick records it as viewed.
-                ServiceRandomInfo.UpdateRandomInfo(3);
+                ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Shenhua);
             }
             dayUpdateObj.SetActive(false);
         }
@@ -191,8 +191,8 @@ public class UI_ShenHuaManager : MonoBehaviour {
         {
             nowIndex = UnityEngine.Random.Range(1, 12);
             szRandomInfo.currentID = nowIndex;
-            ServiceRandomInfo.UpdateRandomInfo(3, nowIndex, currentDate);
-            ServiceRandomInfo.UpdateRandomInfoIsView(3);
+            ServiceRandomInfo.UpdateRandomInfo((int)VideoType.Shenhua, nowIndex, currentDate);
+            ServiceRandomInfo.UpdateRandomInfoIsView((int)VideoType.Shenhua);
         }
         else
         {

@@ -71,7 +71,7 @@ public class UI_UseItemController : MonoBehaviour
                 imageMask.fillAmount = 1;
                 break;
             case 41: //道具：龙葫芦
-                PlayerXLController.instance.DragonTypeChange(item.Props.id, 1, true);
+                PlayerXLController.instance.DragonTypeChange(item.Props.id, (int)DragonType.Big, true);
                 isUsing = true;
                 imageMask.fillAmount = 1;
                 break;
@@ -101,7 +101,7 @@ public class UI_UseItemController : MonoBehaviour
                 break;
             case 43: //道具:电池
                 AudioManager.Play(GlobalResourcesPath.GetCommonAudioPath("Item"), item.Props.id + "Bag");
-                PlayerXLController.instance.DragonTypeChange(item.Props.id, 3, true);
+                PlayerXLController.instance.DragonTypeChange(item.Props.id, (int)DragonType.Fly, true);
                 break;
         }
         // Reached only when an effect was applied. Every failing branch above returns before the
@@ -145,7 +145,7 @@ public class UI_UseItemController : MonoBehaviour
                         PlayerLDController.instance.MoveType(false, true);
                         break;
                     case 41: //道具：龙葫芦
-                        PlayerXLController.instance.DragonTypeChange(0, 1);
+                        PlayerXLController.instance.DragonTypeChange(0, (int)DragonType.Big);
                         break;
                 }
 

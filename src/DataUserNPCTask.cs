@@ -25,7 +25,7 @@ public class DataUserNPCTask  {
 
 		// id is inserted unquoted, so it must be a numeric string. Because of limit 0,1, this
 		// returns at most one record: the highest task_id.
-		string sqlInstructions = "select * from sz_user_npctask where npc_id=" + ((object)id).ToString() + " and user_id=" + userId.ToString()+ " order by task_id desc,complete_count limit 0,1";
+		string sqlInstructions = "select * from sz_user_npctask where npc_id=" + id + " and user_id=" + userId.ToString()+ " order by task_id desc,complete_count limit 0,1";
 		SqliteDataReader dataReader = Singleton<SQLiteManager>.Instance.ToDatabase (sqlInstructions);
 		if (dataReader == null || !dataReader.Read()) {
 			Singleton<SQLiteManager>.Instance.Close ();

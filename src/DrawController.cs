@@ -112,7 +112,7 @@ public class DrawController : MonoBehaviour
 
                 rect.localPosition = listAllPointsInfo[i][j];
 
-                listAllPointsInfoRect[i].Add(rect.GetComponent<RectTransform>());
+                listAllPointsInfoRect[i].Add(rect);
             }
         }
 

@@ -103,16 +103,14 @@ public class GetServerCheck : MonoBehaviour
 
             {
 
-                JsonData strJson = data;
-
-                for (int i = 0; i < strJson.Count; i++)
+                for (int i = 0; i < data.Count; i++)
 
                 {
-                    Global.dicUserOrder[UserOrderType.Word].isBuy = strJson[i]["is_buy"].ToString().Equals("1");
+                    Global.dicUserOrder[UserOrderType.Word].isBuy = data[i]["is_buy"].ToString().Equals("1");
 
-                    Global.dicUserOrder[UserOrderType.Word].cur_Price = strJson[i]["cur_price"].ToString();
+                    Global.dicUserOrder[UserOrderType.Word].cur_Price = data[i]["cur_price"].ToString();
 
-                    Global.dicUserOrder[UserOrderType.Word].old_Price = strJson[i]["old_price"].ToString();
+                    Global.dicUserOrder[UserOrderType.Word].old_Price = data[i]["old_price"].ToString();
 
 
 

@@ -645,7 +645,6 @@ public class HundunController : MonoBehaviour
             StartCoroutine(PlayerXLController.instance.DragonRoar());
             yield return new WaitForSeconds(1f);
             anima.SetBool("isDrop", true);
-            currentPostion = new Vector3(currentPostion.x, currentPostion.y, currentPostion.z);
             while (Vector2.Distance(transform.position, currentPostion) > 0.1f)
             {
                 // The creature moves at a constant 20 units per second.

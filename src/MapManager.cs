@@ -196,11 +196,11 @@ public class MapManager : MonoBehaviour
                 // Item learnCount is the first unlearned word, e.g. 10 learned shifts the map to
                 // item 10, less 5; the mascot stands on item learnCount - 1, the last learned
                 // word.
-                mapArray[0].transform.position = new Vector3(-(Mathf.Abs(wordItems_list1[learnCount].gameObject.GetComponent<Transform>().localPosition.x) - 5), 0, 0);
+                mapArray[0].transform.position = new Vector3(-(Mathf.Abs(wordItems_list1[learnCount].transform.localPosition.x) - 5), 0, 0);
             }
             if (learnCount != 0)
             {
-                XiaoLongMove(learnCount + 2, wordItems_list1[learnCount - 1].gameObject.GetComponent<Transform>());
+                XiaoLongMove(learnCount + 2, wordItems_list1[learnCount - 1].transform);
             }
         }
         else if (learnCount >= 80 && learnCount < 160)
@@ -214,11 +214,11 @@ public class MapManager : MonoBehaviour
             {
                 // Stage 2 indexes from 80, e.g. 100 learned shows item 20; at exactly 80 nothing
                 // in this stage is learned, so the mascot is not placed.
-                mapArray[1].transform.position = new Vector3(-(Mathf.Abs(wordItems_list2[learnCount - 80].gameObject.GetComponent<Transform>().localPosition.x) - 8), 0, 0);
+                mapArray[1].transform.position = new Vector3(-(Mathf.Abs(wordItems_list2[learnCount - 80].transform.localPosition.x) - 8), 0, 0);
             }
             if (learnCount != 80)
             {
-                XiaoLongMove(learnCount + 2, wordItems_list2[learnCount - 81].gameObject.GetComponent<Transform>());
+                XiaoLongMove(learnCount + 2, wordItems_list2[learnCount - 81].transform);
             }
         }
         else if (learnCount >= 160 && learnCount <= 240)
@@ -232,11 +232,11 @@ public class MapManager : MonoBehaviour
             // shift.
             if (learnCount > 164 && learnCount - 160 < wordItems_list3.Count)
             {
-                mapArray[2].transform.position = new Vector3(-(wordItems_list3[learnCount - 160].gameObject.GetComponent<Transform>().localPosition.x), 0, 0);
+                mapArray[2].transform.position = new Vector3(-(wordItems_list3[learnCount - 160].transform.localPosition.x), 0, 0);
             }
             if (learnCount != 160)
             {
-                XiaoLongMove(learnCount + 2, wordItems_list3[learnCount - 161].gameObject.GetComponent<Transform>());
+                XiaoLongMove(learnCount + 2, wordItems_list3[learnCount - 161].transform);
             }
         }
         #endregion

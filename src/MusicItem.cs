@@ -217,7 +217,7 @@ public class MusicItem : MonoBehaviour
 
 
             string[] urlSplit = url.Split('/');
-            string path = PathUtil.getDataPath() + "/music/" + urlSplit[urlSplit.Length - 1].ToString();
+            string path = PathUtil.getDataPath() + "/music/" + urlSplit[urlSplit.Length - 1];
             if (System.IO.File.Exists(path))
             {
                 System.IO.FileInfo fileInfo = new System.IO.FileInfo(path);

@@ -150,7 +150,7 @@ public class StoryManager : MonoBehaviour
         {
             for (int i = 0; i < storylist.Count; i++)
             {
-                GameObject item = Instantiate(itemStory, itemStoryParent) as GameObject;
+                GameObject item = Instantiate(itemStory, itemStoryParent);
                 StorylistObj.Add(item);
             }
         }

@@ -325,7 +325,7 @@ public class TreasureManager : MonoBehaviour {
 		Global.nowLearnCount = (int)learnCount / 4-1;//已学单词数
 		//获得等最大可开宝箱数（即单词数）
 
-		float animalNeedChestCount = (float)learnCount / 5;
+		float animalNeedChestCount = learnCount / 5;
 		int needChestCount = (int)learnCount / 5;
 		// The float and truncated int are equal only on exact multiples of 5; 10 words gives 2.0
 		// == 2 and adds a random animal.
@@ -333,7 +333,7 @@ public class TreasureManager : MonoBehaviour {
 			needChestCount = AnimalLimitRandom();
 			DataUserAnimal.AddUserAnimal (new SzUserAnimal(){ AnimalType =needChestCount,AnimalState=0,SceneType=sceneIndex });
 		}
-		animalNeedChestCount=(float)learnCount / 10;
+		animalNeedChestCount=learnCount / 10;
 		needChestCount = (int)learnCount / 10;
 		// On every multiple of 10 words, one more mystery box is unlocked.
 		if (animalNeedChestCount == needChestCount) {//两个宝箱增加一个神秘宝箱

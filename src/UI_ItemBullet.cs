@@ -162,16 +162,16 @@ public class UI_ItemBullet : MonoBehaviour
 				switch (text)
 				{
 				case "QiongqiController":
-                        UI_TreasureManager.instance.ShowAnimal((QiongqiController)(object)this.animal);
+                        UI_TreasureManager.instance.ShowAnimal((QiongqiController)this.animal);
 					break;
 				case "JiController":
-                        UI_TreasureManager.instance.ShowJiAnimal((JiController)(object)this.animal);
+                        UI_TreasureManager.instance.ShowJiAnimal((JiController)this.animal);
 					break;
 				case "HuanController":
-                        UI_TreasureManager.instance.ShowHuanAnimal((HuanController)(object)this.animal);
+                        UI_TreasureManager.instance.ShowHuanAnimal((HuanController)this.animal);
 					break;
 				case "ChenghuangController":
-                        UI_TreasureManager.instance.ShowChenghuangAnimal((ChenghuangController)(object)this.animal);
+                        UI_TreasureManager.instance.ShowChenghuangAnimal((ChenghuangController)this.animal);
 					break;
 				}
 			}

@@ -244,7 +244,7 @@ public class UI_ParentCentre_Verification : MonoBehaviour
     public Sprite LoadPicture(int index)
     {
         string path = GlobalResourcesPath.GetPersonalCenterImagePath();
-        Sprite sprite = ResourcesManager.LoadSprite(path, "yanzheng" + index.ToString()) as Sprite;
+        Sprite sprite = ResourcesManager.LoadSprite(path, "yanzheng" + index.ToString());
         return sprite;
     }
 }

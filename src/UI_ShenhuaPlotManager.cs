@@ -54,7 +54,7 @@ public class UI_ShenhuaPlotManager : MonoBehaviour
         // The prefab name is the myth Id, then "T", then the segment index.
         string animaName = shenhua.ShenHua.Id + "T" + index;
         GameObject animaObject = ResourcesManager.LoadObject(animaDir, animaName);
-        animaObj = (GameObject)Instantiate(animaObject, Camera.main.transform);
+        animaObj = Instantiate(animaObject, Camera.main.transform);
         animaObj.transform.localPosition = new Vector3(0, 0, 10);
         animaObj.transform.localRotation = Quaternion.identity;
 

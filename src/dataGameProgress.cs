@@ -167,11 +167,9 @@ public class DataGameProgress
             // holds.
             long userID = DataUserInfo.GetUserId();//获取本地数据库该用户的ID
 
-            SzGameProgress SZGP = SZGameProgress;
-
-            //把服务器端获取到的游戏进度SZGP更新到本地数据库中
-            string sqlstr = "update sz_gameprogress set isneedreview =" + (SZGP.isneedreview ? 1 : 0) +
-                ",ishunduncome=" + (SZGP.ishunduncome ? 1 : 0) + ",nowunknownboxcount=" + SZGP.nowunknownboxcount +
+            //把服务器端获取到的游戏进度SZGameProgress更新到本地数据库中
+            string sqlstr = "update sz_gameprogress set isneedreview =" + (SZGameProgress.isneedreview ? 1 : 0) +
+                ",ishunduncome=" + (SZGameProgress.ishunduncome ? 1 : 0) + ",nowunknownboxcount=" + SZGameProgress.nowunknownboxcount +
                 "  where user_id =" + userID + ";";
 
             SQLiteManager.Instance.ToDatabase(sqlstr);

@@ -158,7 +158,7 @@ public class ARAnimaManager : MonoBehaviour
             WordBihua wordBihua = ServiceWordBihua.GetWordBihuaByID(word.bihuaid);
             WordCard[] cards = ServiceWordCard.GetWordCardsByWordID(word.id);
             WordWrite write = ServiceWordWrite.GetWordWriteByWordID(word.id);
-            WordSong song = ServiceWordSong.GetWordBihuaByID(word.id);
+            WordSong song = ServiceWordSong.GetWordSongByWordID(word.id);
 
 
             UI_WordManager.instance.gameObject.SetActive(true);

@@ -135,7 +135,7 @@ public class CheckUserLoginDevice : MonoBehaviour
     /// </summary>
     public void ClaerData()
     {
-        DataUserProps.deleteUserUnSynPropsList();
+        DataUserProps.deleteUserPropsList();
 
         DataUserAnimal.deleteUserAnimalList();
 

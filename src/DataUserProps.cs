@@ -354,7 +354,7 @@ public class DataUserProps
         /// 删除用户所有道具数据
         /// </summary>
         /// <returns></returns>
-        public static bool deleteUserUnSynPropsList()
+        public static bool deleteUserPropsList()
         {
             try
             {

@@ -98,11 +98,10 @@ public class ServiceWord
     }
 
     //根据当前可学习的词语的sort 随机获取已学会的词语
-    public static Word GetRandomWordByPackageID(int id1, int id2)
+    public static Word GetRandomWordBySortRange(int minSort, int maxSort)
     {
-        // Both bounds are inclusive, so id1=5 and id2=8 picks one row from sort 5, 6, 7 or 8.
-        // Despite the name, the parameters are sort values, not package ids.
-        SqliteDataReader sr = SQLiteManager.Instance.ToDatabase("select * from words where sort>=" + id1 + " and sort <=" + id2 + " ORDER BY RANDOM() limit 1");
+        // Both bounds are inclusive, so minSort=5 and maxSort=8 picks one row from sort 5, 6, 7 or 8.
+        SqliteDataReader sr = SQLiteManager.Instance.ToDatabase("select * from words where sort>=" + minSort + " and sort <=" + maxSort + " ORDER BY RANDOM() limit 1");
         if (sr != null && sr.Read())
         {
             Word words = new Word();
@@ -146,10 +145,10 @@ public class ServiceWord
     }
 
     //获取指定任务学习的字词数量
-    public static int GetStageLearnWordCount(int id1, int id2)
+    public static int GetStageLearnWordCount(int minSort, int maxSort)
     {
-        // Same count limited to sort id1 through id2, both inclusive.
-        SqliteDataReader sr = SQLiteManager.Instance.ToDatabase("select count(id)as learncount from words where learntime!='' and sort>=" + id1 + " and sort<=" + id2 + "");
+        // Same count limited to sort minSort through maxSort, both inclusive.
+        SqliteDataReader sr = SQLiteManager.Instance.ToDatabase("select count(id)as learncount from words where learntime!='' and sort>=" + minSort + " and sort<=" + maxSort + "");
         if (sr != null && sr.Read())
         {
             int learncount = sr.GetInt32(0);

@@ -7,9 +7,9 @@ public class ServiceWordSong
     {
     }
     /// <summary>
-    /// Despite the name, this looks up a song by word id and returns only the first matching row.
+    /// Looks up a song by word id and returns only the first matching row.
     /// </summary>
-    public static WordSong GetWordBihuaByID(int id)
+    public static WordSong GetWordSongByWordID(int id)
     {
         SqliteDataReader sr = SQLiteManager.Instance.ToDatabase("select * from wordsongs where wordid=" + id);
         if (sr != null && sr.Read())

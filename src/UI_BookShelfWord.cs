@@ -97,7 +97,7 @@ public class UI_BookShelfWord : MonoBehaviour
         WordBihua wordBihua = ServiceWordBihua.GetWordBihuaByID(word.bihuaid);
         WordCard[] wordCards = ServiceWordCard.GetWordCardsByWordID(word.id);
         WordWrite wordWrite = ServiceWordWrite.GetWordWriteByWordID(word.id);
-        WordSong wordSong = ServiceWordSong.GetWordBihuaByID(word.id);
+        WordSong wordSong = ServiceWordSong.GetWordSongByWordID(word.id);
 
         UI_WordManager.instance.Init(word, wordCards,wordSong,this, false);
 

@@ -44,7 +44,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
         // word is used.
         if (TreasureManager.instance.IsSafe)
         {
-            word = ServiceWord.GetRandomWordByPackageID((TreasureManager.instance.sceneIndex - 1) * Global.StageWord + 1, TreasureManager.instance.sceneIndex * Global.StageWord);
+            word = ServiceWord.GetRandomWordBySortRange((TreasureManager.instance.sceneIndex - 1) * Global.StageWord + 1, TreasureManager.instance.sceneIndex * Global.StageWord);
         }
         else
         {
@@ -140,7 +140,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
             WordBihua bihua = ServiceWordBihua.GetWordBihuaByID(word.bihuaid);
             WordCard[] cards = ServiceWordCard.GetWordCardsByWordID(word.id);
             WordWrite write = ServiceWordWrite.GetWordWriteByWordID(word.id);
-            WordSong song = ServiceWordSong.GetWordBihuaByID(word.id);
+            WordSong song = ServiceWordSong.GetWordSongByWordID(word.id);
             UI_WordManager.instance.gameObject.SetActive(true);
             UI_WordManager.instance.Init(word, cards, song, null, false);
             PlayerLDController.instance.LeaveBorad();

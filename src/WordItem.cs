@@ -224,7 +224,7 @@ public class WordItem : MonoBehaviour
                 WordBihua wordBihua = ServiceWordBihua.GetWordBihuaByID(word.bihuaid);
                 WordCard[] wordCards = ServiceWordCard.GetWordCardsByWordID(word.id);
                 WordWrite wordWrite = ServiceWordWrite.GetWordWriteByWordID(word.id);
-                WordSong wordSong = ServiceWordSong.GetWordBihuaByID(word.id);
+                WordSong wordSong = ServiceWordSong.GetWordSongByWordID(word.id);
                 UI_WordManager.instance.InitMap(word, wordCards, wordSong, this, false);
             }
             else
@@ -243,7 +243,7 @@ public class WordItem : MonoBehaviour
         WordBihua wordBihua = ServiceWordBihua.GetWordBihuaByID(word.bihuaid);
         WordCard[] wordCards = ServiceWordCard.GetWordCardsByWordID(word.id);
         WordWrite wordWrite = ServiceWordWrite.GetWordWriteByWordID(word.id);
-        WordSong wordSong = ServiceWordSong.GetWordBihuaByID(word.id);
+        WordSong wordSong = ServiceWordSong.GetWordSongByWordID(word.id);
         UI_WordManager.instance.InitMap(word, wordCards, wordSong, this, false);
     }
 

@@ -283,13 +283,13 @@ public class DrawController : MonoBehaviour
                 return;
 
 
-            bool isWrite = true;
+            bool isRejected = true;
 
-            // isWrite true means rejected: the dots of this drag are hidden and rewound to
+            // A rejected drag has its dots hidden and rewound to
             // startIndex.
             if (listAllPointsInfo[index].Count != checkIndex)
             {
-                isWrite = true;
+                isRejected = true;
             }
             else
             {
@@ -299,16 +299,16 @@ public class DrawController : MonoBehaviour
                 {
                     for (int i = 0; i < listDrawPoints.Count; i++)
                     {
-                        isWrite = true;
+                        isRejected = true;
                         for (int j = 0; j < listAllPointsInfoRect[index].Count; j++)
                         {
                             if (Vector2.Distance(listDrawPoints[i], listAllPointsInfoRect[index][j].position) < maxCheckDis)
                             {
-                                isWrite = false;
+                                isRejected = false;
                                 break;
                             }
                         }
-                        if (isWrite)
+                        if (isRejected)
                         {
                             break;
                         }
@@ -316,7 +316,7 @@ public class DrawController : MonoBehaviour
                 }
             }
 
-            if (isWrite)
+            if (isRejected)
             {
                 for (int i = startIndex; i < indextemp; i++)
                 {

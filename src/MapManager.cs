@@ -285,7 +285,7 @@ public class MapManager : MonoBehaviour
                     isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, GameLevelType.LevelType.AncientChinese) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
                 }
                 
-                bool isLockLook = false;
+                bool isUnLock = false;
                 // The first word of a stage unlocks once all words before it are learned (sort - 1
                 // <= learnCount, e.g. sort 81 at 80 learned); every other word unlocks once the
                 // previous word has a learntime.
@@ -293,19 +293,19 @@ public class MapManager : MonoBehaviour
                 {
                     if (list_Words[0].sort - 1 <= learnCount)
                     {
-                        isLockLook = true;
+                        isUnLock = true;
                     }
                 }
                 else
                 {
                     if (list_Words[i - 1].learntime.Length > 0)
                     {
-                        isLockLook = true;
+                        isUnLock = true;
                     }
                 }
                 // Word i goes to child item i, so the package must not return more words than the
                 // stage has items.
-                wordItems_list1[i].Init(i, isLockLook, list_Words[i], this, isdown);
+                wordItems_list1[i].Init(i, isUnLock, list_Words[i], this, isdown);
             }
         }
         else if (MapIndex == 2)
@@ -337,22 +337,22 @@ public class MapManager : MonoBehaviour
                 {
                     isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, GameLevelType.LevelType.AncientChinese) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
                 }
-                bool isLockLook = false;
+                bool isUnLock = false;
                 if (i == 0)
                 {
                     if (list_Words[0].sort - 1 <= learnCount)
                     {
-                        isLockLook = true;
+                        isUnLock = true;
                     }
                 }
                 else
                 {
                     if (list_Words[i - 1].learntime.Length > 0)
                     {
-                        isLockLook = true;
+                        isUnLock = true;
                     }
                 }
-                wordItems_list2[i].Init(i, isLockLook, list_Words[i], this, isdown);
+                wordItems_list2[i].Init(i, isUnLock, list_Words[i], this, isdown);
 
             }
         }
@@ -385,22 +385,22 @@ public class MapManager : MonoBehaviour
                 {
                     isdown = GetServerVersion.GetResourseVersion(list_Words[i].id, GameLevelType.LevelType.AncientChinese) == SystemUtil.GetWordResourseVersion(list_Words[i].id) ? true : false;
                 }
-                bool isLockLook = false;
+                bool isUnLock = false;
                 if (i == 0)
                 {
                     if (list_Words[0].sort - 1 <= learnCount)
                     {
-                        isLockLook = true;
+                        isUnLock = true;
                     }
                 }
                 else
                 {
                     if (list_Words[i - 1].learntime.Length > 0)
                     {
-                        isLockLook = true;
+                        isUnLock = true;
                     }
                 }
-                wordItems_list3[i].Init(i, isLockLook, list_Words[i], this, isdown);
+                wordItems_list3[i].Init(i, isUnLock, list_Words[i], this, isdown);
             }
         }
     }

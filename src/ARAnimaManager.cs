@@ -75,7 +75,7 @@ public class ARAnimaManager : MonoBehaviour
             // All three names use the same server resource version, so the saved zip, the path
             // that is unzipped and deleted, and the URL match.
             singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
-            singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
+            singleWordZipPath = GlobalDownLoadZipPath.GetSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
             singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, GameModuleType.zipper));
 
             string dataPath = GlobalDownLoadZipPath.ZipFliePath();

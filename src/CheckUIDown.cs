@@ -26,7 +26,7 @@ public class CheckUIDown : MonoBehaviour
     private string downUrl;//Zip下载地址
 
     private string zipPackageName;//压缩包名称
-    private string DeleteZipPath;
+    private string zipPath;
     private string UnZipPath;//Zip解压的路径
     private int listNumber;//列表个数
     private UserNetWorkType workType;//网络状态 wifi移动
@@ -88,7 +88,7 @@ public class CheckUIDown : MonoBehaviour
             case UIType.musicui:
                 downUrl = GlobalDownLoadZipPath.GetMusicZipUrl ();
                 zipPackageName = GlobalDownLoadZipPath.GetMusicUIZipName ();
-                DeleteZipPath = GlobalDownLoadZipPath.DeleteMusicUIZipPath ();
+                zipPath = GlobalDownLoadZipPath.GetMusicUIZipPath ();
                 UnZipPath = GlobalDownLoadZipPath.GetMusicUIUnZipPath ();
                 // spriteArray must hold at least 5 sprites, in the order music, idiom, poetry,
                 // story, shenhua.
@@ -129,7 +129,7 @@ public class CheckUIDown : MonoBehaviour
             case UIType.cygsui:
                 downUrl = GlobalDownLoadZipPath.GetCygsZipUrl ();
                 zipPackageName = GlobalDownLoadZipPath.GetCygsUIZipName ();
-                DeleteZipPath = GlobalDownLoadZipPath.DeleteCygsUIZipPath ();
+                zipPath = GlobalDownLoadZipPath.GetCygsUIZipPath ();
                 UnZipPath = GlobalDownLoadZipPath.GetCygsUIUnZipPath ();
                 backageImage.sprite = spriteArray[1];
                 List<VedioInfo> vedioInfo = ServiceVedioInfo.GetVedioInfoByType (VideoType.Cygs);//列表长度
@@ -147,7 +147,7 @@ public class CheckUIDown : MonoBehaviour
             case UIType.poetryui:
                 downUrl = GlobalDownLoadZipPath.GetPoetryZipUrl ();
                 zipPackageName = GlobalDownLoadZipPath.GetPoetryUIZipName ();
-                DeleteZipPath = GlobalDownLoadZipPath.DeletePoetryUIZipPath ();
+                zipPath = GlobalDownLoadZipPath.GetPoetryUIZipPath ();
                 UnZipPath = GlobalDownLoadZipPath.GetPoetryUIUnZipPath ();
                 backageImage.sprite = spriteArray[2];
                 List<VedioInfo> vedioInfo2 = ServiceVedioInfo.GetVedioInfoByType (VideoType.Poetry);//列表长度
@@ -165,7 +165,7 @@ public class CheckUIDown : MonoBehaviour
             case UIType.storyui:
                 downUrl = GlobalDownLoadZipPath.GetSrotyZipUrl ();
                 zipPackageName = GlobalDownLoadZipPath.GetStoryUIZipName ();
-                DeleteZipPath = GlobalDownLoadZipPath.DeleteStroyUIZipPath ();
+                zipPath = GlobalDownLoadZipPath.GetStroyUIZipPath ();
                 UnZipPath = GlobalDownLoadZipPath.GetStoryUIUnZipPath ();
                 backageImage.sprite = spriteArray[3];
                 List<VedioInfo> vedioInfo3 = ServiceVedioInfo.GetVedioInfoByType (VideoType.Story);//列表长度
@@ -183,7 +183,7 @@ public class CheckUIDown : MonoBehaviour
             case UIType.shenhuaui:
                 downUrl = GlobalDownLoadZipPath.GetShenHuaZipUrl ();
                 zipPackageName = GlobalDownLoadZipPath.GetShenHuaUIZipName ();
-                DeleteZipPath = GlobalDownLoadZipPath.DeleteShenHuaUIZipPath ();
+                zipPath = GlobalDownLoadZipPath.GetShenHuaUIZipPath ();
                 UnZipPath = GlobalDownLoadZipPath.GetShenHuaUIUnZipPath ();
                 backageImage.sprite = spriteArray[4];
                 print(" backageImage.sprite" + backageImage.sprite);
@@ -327,8 +327,8 @@ public class CheckUIDown : MonoBehaviour
                 Directory.CreateDirectory (UnZipPath);
             }
             startUnZip = true;
-            // Unpacks from DeleteZipPath, so that path and the saved zip are expected to match.
-            ZipUtil.UnzipFile (DeleteZipPath, UnZipPath, null, IsUnZip);
+            // Unpacks from zipPath, so that path and the saved zip are expected to match.
+            ZipUtil.UnzipFile (zipPath, UnZipPath, null, IsUnZip);
         }
         else
         {
@@ -346,9 +346,9 @@ public class CheckUIDown : MonoBehaviour
     {
         CheckZipPackage.instance.Open();
         StopCoroutine(DownLoadUtil.DownloadAndSave(downUrl, zipDownPath, zipPackageName, IsFinished));
-        if (File.Exists (DeleteZipPath))
+        if (File.Exists (zipPath))
         {
-            File.Delete (DeleteZipPath);
+            File.Delete (zipPath);
         }
         zhedang.SetActive(false);
         StopCoroutine(StartRun());
@@ -368,9 +368,9 @@ public class CheckUIDown : MonoBehaviour
         {
             // The zip is removed once unpacked. Setting isDownUI to true stops the dragon
             // animation.
-            if (File.Exists (DeleteZipPath))
+            if (File.Exists (zipPath))
             {
-                File.Delete (DeleteZipPath);
+                File.Delete (zipPath);
             }
             isDownUI = true;
             isUnzipOver = true;
@@ -389,9 +389,9 @@ public class CheckUIDown : MonoBehaviour
             UI_MainManager.instance.SetViewMainCam (true);
             Global.isOpenUI = false;
             isDownUI = false;
-            if (File.Exists (DeleteZipPath))
+            if (File.Exists (zipPath))
             {
-                File.Delete (DeleteZipPath);
+                File.Delete (zipPath);
             }
             zhedang.SetActive(false);
             StopCoroutine (StartRun ());

@@ -157,49 +157,49 @@ public class GlobalDownLoadZipPath  {
     /// Full local path of a downloaded zip under the shared zip folder, used to remove it after
     /// unpacking.
     /// </summary>
-    public static string DeleteSceneZipPath(int index,string resourseVersion)
+    public static string GetSceneZipPath(int index,string resourseVersion)
     {
         string url = ZipFliePath()+"/"+ GetSceneZipName(index,resourseVersion);
         return url;
     }
 
-    public static string DeleteSingleWordZipPath(int index,string resourseVersion)
+    public static string GetSingleWordZipPath(int index,string resourseVersion)
     {
         string url = ZipFliePath()+"/"+ GetSingleWordZipName(index,resourseVersion);
         return url;
     }
 
-    public static string DeleteWordZipPath(int index, string resourseVersion)
+    public static string GetWordZipPath(int index, string resourseVersion)
     {
         string url = ZipFliePath()+"/"+ GetWordZipName(index, resourseVersion);
         return url;
     }
 
-    public static string DeleteMusicUIZipPath()
+    public static string GetMusicUIZipPath()
     {
         string url = ZipFliePath()+ "/"+ GetMusicUIZipName();
         return url;
     }
 
-    public static string DeletePoetryUIZipPath()
+    public static string GetPoetryUIZipPath()
     {
         string url = ZipFliePath()+"/"+ GetPoetryUIZipName();
         return url;
     }
 
-    public static string DeleteStroyUIZipPath()
+    public static string GetStroyUIZipPath()
     {
         string url = ZipFliePath()+"/"+ GetStoryUIZipName();
         return url;
     }
 
-    public static string DeleteShenHuaUIZipPath()
+    public static string GetShenHuaUIZipPath()
     {
         string url = ZipFliePath()+"/"+ GetShenHuaUIZipName();
         return url;
     }
 
-    public static string DeleteCygsUIZipPath()
+    public static string GetCygsUIZipPath()
     {
         string url = ZipFliePath()+ "/" + GetCygsUIZipName();
         return url;

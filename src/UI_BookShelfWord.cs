@@ -114,7 +114,7 @@ public class UI_BookShelfWord : MonoBehaviour
 
         //获取当前的版本  单个词语
         singleWordName = GlobalDownLoadZipPath.GetSingleWordZipName(word.id,GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
-        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
+        singleWordZipPath = GlobalDownLoadZipPath.GetSingleWordZipPath(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
         singleWordUrl = GlobalDownLoadZipPath.GetSingleWordZipUrl(word.id, GetServerVersion.GetResourseVersion(word.id, GameLevelType.LevelType.AncientChinese));
         string zipPath = GlobalDownLoadZipPath.ZipFliePath();
 

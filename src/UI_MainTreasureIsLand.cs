@@ -226,7 +226,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
         {
             // Path of the zip for the current server version; the unzip callbacks use it to delete
             // the archive afterwards.
-            scenePath = GlobalDownLoadZipPath.DeleteSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1));
+            scenePath = GlobalDownLoadZipPath.GetSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1));
             if (!isDownSceneAssetbundle && index != 1)
             {
                 // Remembers the network type at the start; the download callback compares against
@@ -411,9 +411,9 @@ public class UI_MainTreasureIsLand : MonoBehaviour
             if (!isDownSceneAssetbundle)
             {
                 StopCoroutine(download);
-                if (File.Exists(GlobalDownLoadZipPath.DeleteSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1))))
+                if (File.Exists(GlobalDownLoadZipPath.GetSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1))))
                 {
-                    File.Delete(GlobalDownLoadZipPath.DeleteSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1)));
+                    File.Delete(GlobalDownLoadZipPath.GetSceneZipPath(index, GetServerVersion.GetResourseVersion(index, 1)));
                 }
                 return false;
             }

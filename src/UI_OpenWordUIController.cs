@@ -56,7 +56,7 @@ public class UI_OpenWordUIController : MonoBehaviour {
         string path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/word" + word.id;
         isAllDone = true;
         isFail = false;
-        wordzipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(word.id,GetServerVersion.GetResourseVersion(word.id,GameLevelType.LevelType.AncientChinese));
+        wordzipPath = GlobalDownLoadZipPath.GetSingleWordZipPath(word.id,GetServerVersion.GetResourseVersion(word.id,GameLevelType.LevelType.AncientChinese));
         LogManager.Clear();
         // A download is needed when the word folder is missing, or when the server version differs
         // from the stored one and the server version is not empty.

@@ -191,7 +191,7 @@ public class UnKnownBoxController : MonoBehaviour
         isAllDone = true;
         isFail = false;
         TreasureManager.instance.currentWaitBox = this;
-        singleWordZipPath = GlobalDownLoadZipPath.DeleteSingleWordZipPath(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese));
+        singleWordZipPath = GlobalDownLoadZipPath.GetSingleWordZipPath(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese));
         //第一步,先判断路径下是否有该文件
         if (!System.IO.Directory.Exists(path) || (GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese) != SystemUtil.GetWordResourseVersion(wordRandom.id) && GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese).Length > 0))
         {

@@ -53,7 +53,7 @@ namespace Game.Tests
             Assert.True(saved);
             var steps = new List<float>();
             bool unzipped = false;
-            ZipUtil.UnzipFile(GlobalDownLoadZipPath.DeleteSingleWordZipPath(7, "1"), GlobalDownLoadZipPath.GetWordUnZipPath(), null, (ok, p) => { steps.Add(p); unzipped = ok; });
+            ZipUtil.UnzipFile(GlobalDownLoadZipPath.GetSingleWordZipPath(7, "1"), GlobalDownLoadZipPath.GetWordUnZipPath(), null, (ok, p) => { steps.Add(p); unzipped = ok; });
             Assert.Equal(new[] { 0.25f, 0.5f, 0.75f, 1f }, steps);
             Assert.True(unzipped && GlobalDownLoadZipPath.CheckWordIsDown(7));
             Assert.True(File.Exists(dataDir + "/word/word7/image/wordjiaguwen/7jg"));
@@ -67,7 +67,7 @@ namespace Game.Tests
             hub.shengHuaUIbutton.onClick.Invoke();
             Assert.True(WaitFor(() => myths.gameObject.activeSelf && !hub.CheckUIDown.gameObject.activeSelf));
             Assert.True(File.Exists(dataDir + "/shenhuaui/image/11view") && File.Exists(dataDir + "/shenhuaui/image/11word"));
-            Assert.False(File.Exists(GlobalDownLoadZipPath.DeleteShenHuaUIZipPath()));
+            Assert.False(File.Exists(GlobalDownLoadZipPath.GetShenHuaUIZipPath()));
             Assert.Empty(Debug.errors);
         }
 
@@ -81,7 +81,7 @@ namespace Game.Tests
             Assert.True(WaitFor(() => CheckZipPackage.instance.gameObject.activeSelf));
             Assert.False(hub.CheckUIDown.gameObject.activeSelf || myths.gameObject.activeSelf || Global.isOpenUI);
             Assert.True(Camera.main.enabled);
-            Assert.False(File.Exists(GlobalDownLoadZipPath.DeleteShenHuaUIZipPath()));
+            Assert.False(File.Exists(GlobalDownLoadZipPath.GetShenHuaUIZipPath()));
         }
 
         [Fact]

@@ -21,7 +21,7 @@ public class AudioManager : MonoBehaviour {
 
     /// <summary>
     /// Static, so the pool outlives a scene reload while the instance it is parented to may not;
-    /// sources from a destroyed instance stay in the list until Play prunes them.
+    /// sources from a destroyed instance stay in the list until Play or StopAudio prunes them.
     /// </summary>
     private static List<AudioSource> list_Audios = new List<AudioSource>();
     private List<AudioClip> list_WaitOrderClip;
@@ -295,19 +295,6 @@ public class AudioManager : MonoBehaviour {
         if (instance.audioWaitOrder == null)
             return false;
         return instance.audioWaitOrder.isPlaying;
-    }
-
-    /// <summary>
-    /// Polls each frame until the current clip ends, then empties the queue.
-    /// </summary>
-    private static IEnumerator WaitClear()
-    {
-        while (instance.audioWaitOrder.isPlaying)
-        {
-            yield return new WaitForEndOfFrame();
-        }
-        instance.list_WaitOrderClip.Clear();
-        instance.audioWaitOrder.Stop();
     }
 
     /// <summary>

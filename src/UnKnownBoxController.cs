@@ -190,6 +190,8 @@ public class UnKnownBoxController : MonoBehaviour
         path = GlobalDownLoadZipPath.GetWordUnZipPath() + "/word" + wordRandom.id;
         isAllDone = true;
         isFail = false;
+        // Records which box the player is waiting on. A later tap on another box replaces it, so
+        // only that box opens its UI.
         TreasureManager.instance.currentWaitBox = this;
         singleWordZipPath = GlobalDownLoadZipPath.GetSingleWordZipPath(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese));
         //第一步,先判断路径下是否有该文件
@@ -235,9 +237,6 @@ public class UnKnownBoxController : MonoBehaviour
             }
             else
             {
-                // Records which box the player is waiting on. A later download from another box
-                // replaces it, so only that box opens its UI.
-                TreasureManager.instance.currentWaitBox = this;
                 StartCoroutine(download = DownLoadUtil.DownloadAndSave(GlobalDownLoadZipPath.GetSingleWordZipUrl(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese)),
                   unzip,GlobalDownLoadZipPath.GetSingleWordZipName(wordRandom.id, GetServerVersion.GetResourseVersion(wordRandom.id, GameLevelType.LevelType.AncientChinese)), IsFinished));
             }

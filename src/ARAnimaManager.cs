@@ -102,8 +102,10 @@ public class ARAnimaManager : MonoBehaviour
                 isFail = true;
                 isDownloading = false;
                 NetWorkWindow.Instance.Show();
-                // No wait loop runs here: the loading image goes and the card can be scanned again.
+                // No wait loop runs here: the loading image and card effect go and the card can be
+                // scanned again.
                 imageDownload.gameObject.SetActive(false);
+                cardEffect.SetActive(false);
                 word = null;
             }
             else
@@ -114,6 +116,9 @@ public class ARAnimaManager : MonoBehaviour
                     isFail = true;
                     isDownloading = false;
                     NetWorkWindow.Instance.Show();
+                    imageDownload.gameObject.SetActive(false);
+                    cardEffect.SetActive(false);
+                    word = null;
                 }
                 else
                 {

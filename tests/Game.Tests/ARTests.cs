@@ -68,17 +68,24 @@ namespace Game.Tests
             Assert.False(Directory.Exists(dataDir + "/word/word1"));
         }
 
-        /// <summary>A card scanned offline drops its loading image; scanned again once the network is back, it opens its lesson.</summary>
-        [Fact]
-        public void ACardScannedOfflineOpensOnceTheNetworkIsBack()
+        /// <summary>A card scanned offline, or before the server's version list has come, drops its loading image and
+        /// effect; scanned again once the network or the list is back, it opens its lesson.</summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ACardScannedOfflineOrBeforeTheVersionListOpensOnceItIsBack(bool offline)
         {
             Scene();
             ar.Init();
-            Application.internetReachability = NetworkReachability.NotReachable;
+            var versions = GetServerVersion.serverAssetBunldesVersionList.ToArray();
+            if (offline) Application.internetReachability = NetworkReachability.NotReachable;
+            else GetServerVersion.serverAssetBunldesVersionList.Clear();
             card.SetActive(true);
             Assert.True(noNetwork.nwWindow.activeSelf);
             Assert.False(cards.imageDownload.activeSelf);
+            Assert.False(cards.cardEffect.activeSelf);
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            if (!offline) GetServerVersion.serverAssetBunldesVersionList.AddRange(versions);
             card.SetActive(false);
             card.SetActive(true);
             Assert.True(WaitFor(() => lesson.gameObject.activeSelf, 10));

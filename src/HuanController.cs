@@ -17,9 +17,9 @@ public class HuanController : AnimalController
             // if sizeVec is applied again.
             sizeVec = new Vector3(sizeVec.x, sizeVec.y / 2, sizeVec.z);
             ui_ItemBullet.Init(needItemID, null, this);
-            anima.SetBool("isHurt", true);
             if (anima == null)
                 anima = GetComponent<Animator>();
+            anima.SetBool("isHurt", true);
 
 
             ui_ItemBullet.gameObject.SetActive(true);

@@ -21,9 +21,9 @@ public class JiController : AnimalController
             jiaolianObj.gameObject.SetActive(true);
 
             ui_ItemBullet.Init(needItemID, null, this);
-            anima.SetBool("isHurt", true);
             if (anima == null)
                 anima = GetComponent<Animator>();
+            anima.SetBool("isHurt", true);
 
 
             ui_ItemBullet.gameObject.SetActive(true);

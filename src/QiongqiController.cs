@@ -18,9 +18,9 @@ public class QiongqiController : AnimalController
             objShangkou.SetActive(true);
             objBengdai.SetActive(false);
             ui_ItemBullet.Init(needItemID, null, this);
-            anima.SetBool("isHurt", true);
             if (anima == null)
                 anima = GetComponent<Animator>();
+            anima.SetBool("isHurt", true);
 
 
             ui_ItemBullet.gameObject.SetActive(true);

@@ -298,8 +298,8 @@ public class UI_WhacAMoleManager : UI_ToysGameUI
     }
 
     /// <summary>
-    /// The check for 0 hearts runs before the wait, so the lose screen opens at once. This path
-    /// does not call BackCam.
+    /// The check for 0 hearts runs before the wait, so the lose screen opens at once and the camera
+    /// is given back as in HitEnd.
     /// </summary>
     IEnumerator WaitUp()
     {
@@ -317,6 +317,7 @@ public class UI_WhacAMoleManager : UI_ToysGameUI
             {
                 isDone = true;
                 UI_ToysGameLose.instance.Init(gameObject);
+                BackCam();
             }
             else
             {

@@ -63,6 +63,7 @@ namespace Game.Tests
             var game = Open(type);
             int items = Global.listItems.Count;
             Assert.True(Engine.StepUntil(() => UI_ToysGameLose.instance.gameObject.activeSelf, 2000));
+            Assert.Equal(RenderMode.ScreenSpaceOverlay, UI_ToysGameController.instance.canvas.renderMode);
             Click(UI_ToysGameLose.instance.buttonClose);
             Assert.False(game.gameObject.activeSelf);
             Assert.False(Global.isOpenUI);

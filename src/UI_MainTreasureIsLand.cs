@@ -290,6 +290,7 @@ public class UI_MainTreasureIsLand : MonoBehaviour
         }
         else
         {
+            ui_MainTreasure.zhedang.SetActive(false);
             downloadIcon.SetActive(true);
             progressSceneBar.fillAmount = 1f;
             progressSceneBar.gameObject.SetActive(false);
@@ -302,7 +303,8 @@ public class UI_MainTreasureIsLand : MonoBehaviour
         yield return www;
         if (www.error != null)
         {
-
+            // The island can be tapped again.
+            isClick = false;
         }
         else
         {

@@ -81,6 +81,19 @@ namespace Game.Tests
             Assert.Empty(Debug.errors);
         }
 
+        /// <summary>A scene package that cannot be unzipped shows the download icon again and unblocks the screen.</summary>
+        [Fact]
+        public void ASceneThatFailsToUnzipCanBeDownloadedAgain()
+        {
+            Directory.CreateDirectory(Path.Combine(dataDir, "scene"));
+            File.WriteAllText(Path.Combine(dataDir, "scene/scene2"), "");
+            var islands = Picker(85);
+            islands[1].GetComponent<Button>().onClick.Invoke();
+            Assert.True(WaitFor(() => picker.zhedang.activeSelf));
+            Assert.True(WaitFor(() => islands[1].downloadIcon.activeSelf));
+            Assert.False(picker.zhedang.activeSelf);
+        }
+
         [Fact]
         public void TheFirstIslandNeedsNoDownloadWhileALockedOneOpensNothing()
         {
@@ -94,19 +107,25 @@ namespace Game.Tests
             Assert.Equal("Treasure1", Loaded());
         }
 
-        /// <summary>An island whose scene is on disk, tapped offline, opens on a tap once the network is back.</summary>
-        [Fact]
-        public void AnIslandTappedOfflineOpensOnceTheNetworkIsBack()
+        /// <summary>An island whose scene is on disk, tapped offline, opens on a tap once the network is back; one whose
+        /// scene file fails to load opens on a tap once the file is there.</summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AnIslandThatCouldNotOpenItsSceneOpensOnTheNextTap(bool offline)
         {
             Directory.CreateDirectory(Path.Combine(dataDir, "scene/scene2"));
-            File.WriteAllText(Path.Combine(dataDir, "scene/scene2/Treasure2.unity3d"), "");
+            string scene = Path.Combine(dataDir, "scene/scene2/Treasure2.unity3d");
+            if (offline) File.WriteAllText(scene, "");
             SystemUtil.WriteSceneResourseVersion(2, "1");
             var islands = Picker(85);
             Assert.False(islands[1].downloadIcon.activeSelf);
-            Application.internetReachability = NetworkReachability.NotReachable;
+            if (offline) Application.internetReachability = NetworkReachability.NotReachable;
             islands[1].GetComponent<Button>().onClick.Invoke();
-            Assert.True(noNetwork.nwWindow.activeSelf);
+            if (offline) Assert.True(noNetwork.nwWindow.activeSelf);
+            else Frames(5);
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            File.WriteAllText(scene, "");
             islands[1].GetComponent<Button>().onClick.Invoke();
             Assert.Equal("Treasure2", Loaded());
         }

@@ -115,6 +115,9 @@ public class HundunController : MonoBehaviour
         StopCoroutine(FlyDown());
         gameObject.SetActive(false);
         isDown = true;
+        // An animal left from a descent that SetActive(false) cut short would take FlyDown's animal
+        // branch, so it is dropped.
+        currentAnimal = null;
         currentChest = chest;
         beginVec = transform.position = new Vector3(currentChest.transform.position.x, currentChest.transform.position.y + 20, currentChest.transform.position.z + 5);
         transform.LookAt(beginVec + Vector3.back * 5);

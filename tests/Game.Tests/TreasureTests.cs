@@ -213,6 +213,21 @@ namespace Game.Tests
             Assert.True(DataGameProgress.GetGameProgress().isneedreview);
         }
 
+        /// <summary>Hundun sent to a chest while its flight to an animal is cut short goes for the chest and leaves the animal unhurt.</summary>
+        [Fact]
+        public void HundunSentToAChestMidFlightLeavesTheAnimalBe()
+        {
+            DataGameProgress.UpdatePlotpace(1);
+            Level();
+            Loaded();
+            var animal = Object.FindObjectOfType<QiongqiController>();
+            HundunController.instance.Init(animal);
+            Frames(2);
+            HundunController.instance.Init(Object.FindObjectOfType<ChestController>());
+            Assert.True(Until(() => !HundunController.instance.isDown));
+            Assert.Equal(0, animal.animal.AnimalState);
+        }
+
         /// <summary>Hundun cages a chest; the right leaf wins and Hundun lets the chest go.</summary>
         [Fact]
         public void ChestCageWonFreesTheChest()

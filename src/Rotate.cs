@@ -45,7 +45,7 @@ public class Rotate : MonoBehaviour
     {
     }
 
-    public void OnMouseUp()
+    public void OnMouseDown()
     {
         _bGesturing = true;
         _v3LastStarPoint = Input.GetTouch(0).position ;
